@@ -107,7 +107,7 @@ public abstract class AbstractBuilding : MonoBehaviour, TileContextMenu.IOptionP
     /// <summary>
     /// Per resource, the first int is the amount stored and the optional second int is the limit.
     /// </summary>
-    public virtual Dictionary<Resource, (int, int?)> StoredResources { get; set; } = new Dictionary<Resource, (int, int?)>();
+    public virtual Dictionary<Resource, (int current, int? max)> StoredResources { get; set; } = new Dictionary<Resource, (int current, int? max)>();
 
     public virtual IProductionMember.InputEfficiencyMode EfficiencyMode => IProductionMember.InputEfficiencyMode.LinearMin;
     public virtual IReadOnlyDictionary<Resource, int> ConstructionCosts => new Dictionary<Resource, int>();

@@ -129,7 +129,7 @@ public class BackgroundMusic : MonoBehaviour
 
         }
 
-        else if (Planet.Current.Biome == PlanetInfo.BIOME.GREENHOUSE_1)
+        else if (Planet.Current.Biome == PlanetInfo.BIOME.FOREST)
 
         {
 

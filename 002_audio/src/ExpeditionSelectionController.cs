@@ -22,9 +22,9 @@ public class ExpeditionSelectionController : MonoBehaviour
         if (expeditionTarget == null)
             return;
         
-        // Only idle targets open the planning menu. Any state other than idle or droneTravelling
-        // is ignored.
-        if (expeditionTarget.ExpeditionState == ExpeditionTarget.State.idle)
+        // Only idle (available) targets open the planning menu. Any state other than available or
+        // droneTravelling is ignored.
+        if (expeditionTarget.ExpeditionState == ExpeditionTarget.State.available)
         {
             UI.Open(expeditionTarget);
         }

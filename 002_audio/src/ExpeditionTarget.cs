@@ -139,8 +139,8 @@ public class ExpeditionTarget : MonoBehaviour, IQuickDisableTarget, ILongProduct
     {
         if(this.gameObject == null ||ExpeditionState != State.building)
             return;
-        // Integer division: a cost of 10 over 3 rounds gives a step of 3, not 3.33, before
-        // conversion to float.
+        // The rounds convert to float, so a cost of 10 over 3 rounds gives a step of 3.33; the
+        // fraction carries over in the desired material.
         float step = TotalMaterialCost / config.NeededRoundsToBuild;
         // Demand grows only while the sector can cover what is already owed, so a short round does
         // not pile up an ever larger debt.
@@ -193,7 +193,7 @@ public class ExpeditionTarget : MonoBehaviour, IQuickDisableTarget, ILongProduct
         if(ExpeditionBeingCompleted)
             return;
         GenericConfirmDialogue.ShowDialogue(new GenericConfirmDialogue.ConfirmDialogueData(CompleteBuildingConfirmed, "$expeditions/contextMenu/completeExpedition/label", 
-            "$expeditions/contextMenu/completeExpedition/description", canclowCloseDialogue: true));
+            "$expeditions/contextMenu/completeExpedition/description", showCancel: true));
     }
 
     private void CompleteBuildingConfirmed()

@@ -46,7 +46,7 @@ public class FindShipPiece : ScriptableExpeditionResult
         // closed any other way.
         GenericConfirmDialogue.ShowDialogue(new GenericConfirmDialogue.ConfirmDialogueData(WorldSpeedControl.unlock, 
             "$expeditions/result/puzzlePieceFound/name","$expeditions/result/puzzlePieceFound/description",
-            canclowCloseDialogue: false));
+            showCancel: false));
         Planet.Current.Continue();
         GlobalEvents.UnlockPlayerInput?.Invoke();
     }

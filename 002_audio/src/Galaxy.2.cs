@@ -57,6 +57,23 @@ public class PlanetInfo
     public int Index { get; private set; }
     public int Seed { get; private set; }
 
+    /// <summary>
+    /// Infos of the planet at <paramref name="index"/>. Name and biome depend only on the galaxy
+    /// seed and the index, so they stay the same when a trip changes the planet seed. In the
+    /// tutorial every planet is the onboarding planet with its fixed seed and no disasters.
+    /// </summary>
+    public PlanetInfo(Galaxy galaxy, int index)
+    {
+        Index = index;
+        Biome = galaxy.Difficulty.isTutorial() ? BIOME.ONBOARDING : (BIOME)(index % 4);
+        Seed = Biome == BIOME.ONBOARDING ? OnboardingSeed : galaxy.GetPlanetSeed(index);
+        Name = PlanetNameGenerator.ResolveName(galaxy.Seed + index);
+        MetaResource = Resource.RESEARCH;
+        desastersToIntesityMap = biomeDesasterConfig.TryGetValue(Biome, out var desasters)
+            ? desasters.ToDictionary(desaster => desaster.Item1, desaster => desaster.Item2)
+            : new Dictionary<System.Type, uint>();
+    }
+
     public bool Visited => Galaxy.ActiveGalaxy.ExploredPlanets.ContainsKey(Index);
     public bool Unlocked => Galaxy.ActiveGalaxy.UnlockedPlanets.Contains(Index);
     public bool HasUncollectedPiece 

@@ -220,18 +220,18 @@ public partial class Galaxy
             ShipPartFound = CurrentExcursion.PieceCollected
         };
 
-        // Relies on enum order: only levels strictly between NORMAL and TUTORIAL reset unlocks
-        // when a piece is found.
-        if (ActiveGalaxy.Difficulty > Difficulty.NORMAL && ActiveGalaxy.Difficulty < Difficulty.TUTORIAL && CurrentExcursion.PieceCollected)
+        // Relies on enum order: only levels above MID (HARD, IMPOSSIBLE), where planets start
+        // locked, reset unlocks when a piece is found.
+        if (ActiveGalaxy.Difficulty > Difficulty.MID && CurrentExcursion.PieceCollected)
         {
             ActiveGalaxy.UnlockedPlanets.Clear();
             // Unlocked planets become exactly indices 0 to PiecesToCollect - 1.
             DEMOPlanets.ToList().ForEach(p => ActiveGalaxy.UnlockedPlanets.Add(p.Index));
         }
         CurrentExcursion = null;
-        // On NORMAL the galaxy is discarded and its save deleted after every completed trip. The
-        // next ActiveGalaxy read then creates a new one.
-        if (ActiveGalaxy.Difficulty == Difficulty.NORMAL)
+        // The tutorial galaxy is discarded and its save deleted after its trip. The next
+        // ActiveGalaxy read then creates a new one, whose difficulty is not set yet.
+        if (ActiveGalaxy.Difficulty == Difficulty.TUTORIAL)
         {
             ActiveGalaxy = null;
             DeleteSaveFile();

@@ -30,7 +30,7 @@ public class LocalMetaResourceExtractorBuilding : AbstractBuilding
         researchDeposit = OccupiedTile.GetComponentInChildren<ResearchDeposit>();
         if (researchDeposit == null)
         {
-            Debug.LogError($"Research Building was built on a tile without a Research {nameof(ResourceDeposit)}");
+            Debug.LogError($"Research Building was built on a tile without a Research {nameof(ResearchDeposit)}");
         }
         // needs to be last
         base.OnBuildingConstructed();

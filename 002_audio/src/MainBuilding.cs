@@ -111,7 +111,7 @@ public class MainBuilding : AbstractBuilding
         get
         {
             // Easy or lower difficulty also yields energy and food on top of material dust.
-            if (Galaxy.ActiveGalaxy.Difficulty <= Difficulty.Easy)
+            if (Galaxy.ActiveGalaxy.Difficulty <= Difficulty.EASY)
             {
                 return new Dictionary<Resource, int>() 
                 {        

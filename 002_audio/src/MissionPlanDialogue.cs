@@ -70,7 +70,7 @@ public class MissionPlanDialogue : MonoBehaviour
         
         foreach(GameObject disabled in deactivateOnTutorialMode)
         {
-            disabled.SetActive(Galaxy.ActiveGalaxy.Difficulty != Galaxy.Difficulty.Tutorial);
+            disabled.SetActive(Galaxy.ActiveGalaxy.Difficulty != Difficulty.TUTORIAL);
         }
         
         // Launch gets focus only when the dialogue was opened from the selected planet button, as

@@ -37,10 +37,10 @@ public class PipelinedScriptableWorldGenerator : ScriptableWorldGenerator
 
     private (int,int) computeWidthHeight()
     {
-        if (Galaxy.ActiveGalaxy.Difficulty == Difficulty.Chill)
+        if (Galaxy.ActiveGalaxy.Difficulty == Difficulty.TUTORIAL)
         {
-            // This reads as Chill's int value minus one, capped at 2, and shrinks both dimensions
-            // by that amount.
+            // This reads as TUTORIAL's int value minus one (-1), capped at 2, so both dimensions
+            // grow by one rather than by the inverse value (four) of the branch below.
             int chillyStack = Galaxy.ActiveGalaxy.Difficulty.AsInt() - 1;
             chillyStack = Mathf.Min(2, chillyStack);
             return (Width - chillyStack, Length - chillyStack);

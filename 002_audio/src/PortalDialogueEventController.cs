@@ -80,7 +80,7 @@ public class PortalDialogueEventController : MonoBehaviour {
     } else {
       PlanetaryEventLog.Enqueue(new PlanetaryEventLog.PlanetaryEvent(
         string.Format(Translation.Translate("$HUD/Events/Portal/PortalBuiltFinal"), Planet.Current.SectorCount - 1,
-          maxSectorCount - 1), portal.OccupiedTile, delay: 15f) {
+          maxSectorCount - 1), portal.OccupiedTile, relevanceDuration: 15f) {
         // The count is re-checked when the delayed final notice finishes, since sectors may have
         // been removed in the meantime.
         finishedCallback = () => {

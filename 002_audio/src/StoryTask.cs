@@ -20,7 +20,7 @@ public class StoryTask : IDisposable
     public event Action ActivatedCallback;
     public event Action CompletedCallback;
 
-    public StoryTask(string TranslationKey, GameplayTrigger activationTrigger, GameplayTrigger completionTrigger, bool repeating = false, Action ActivatedCallback = null, Action CompletedCallback = null)
+    public StoryTask(string TranslationKey, GameplayTrigger activationTrigger = null, GameplayTrigger completionTrigger = null, bool repeating = false, Action ActivatedCallback = null, Action CompletedCallback = null)
     {
         translationKey = TranslationKey;
         ActivationTrigger = activationTrigger;
@@ -28,6 +28,20 @@ public class StoryTask : IDisposable
         this.ActivatedCallback = ActivatedCallback;
         this.CompletedCallback = CompletedCallback;
         this.repeating = repeating;
+    }
+
+    /// <summary>
+    /// A condition given as a lambda is wrapped in a plain <see cref="GameplayTrigger"/>; a missing
+    /// one stays a null trigger, as in the constructor above.
+    /// </summary>
+    public StoryTask(string TranslationKey, GameplayTrigger.Check activationTrigger, GameplayTrigger completionTrigger, bool repeating = false, Action ActivatedCallback = null, Action CompletedCallback = null)
+        : this(TranslationKey, activationTrigger is null ? null : new GameplayTrigger(activationTrigger), completionTrigger, repeating, ActivatedCallback, CompletedCallback)
+    {
+    }
+
+    public StoryTask(string TranslationKey, GameplayTrigger.Check activationTrigger = null, GameplayTrigger.Check completionTrigger = null, bool repeating = false, Action ActivatedCallback = null, Action CompletedCallback = null)
+        : this(TranslationKey, activationTrigger, completionTrigger is null ? null : new GameplayTrigger(completionTrigger), repeating, ActivatedCallback, CompletedCallback)
+    {
     }
 
     /// <summary>

@@ -66,7 +66,7 @@ public class StoryTaskManager
 		// breaking the enumeration.
 		foreach (StoryTask task in new List<StoryTask>(storyTasks))
 		{
-			// Events fire only when TickState returns true. readyForSubmit, failed and succeeded
+			// Events fire only when TickState returns true. cancelled, failed and done
 			// all count as completion.
 			if (task.TickState() == true)
 			{
@@ -76,9 +76,9 @@ public class StoryTaskManager
 						StoryTaskActivated?.Invoke(task);
 						break;
 
-					case StoryTask.TaskState.readyForSubmit:
+					case StoryTask.TaskState.cancelled:
 					case StoryTask.TaskState.failed:
-					case StoryTask.TaskState.succeeded:
+					case StoryTask.TaskState.done:
 						StoryTaskCompleted?.Invoke(task);
 						break;
 				}

@@ -376,7 +376,7 @@ public class TileOutline : MonoBehaviour
             // Only tiles in the given set count, so the corners where the group ends are left
             // empty.
             quadTiles = QuadTiles.Select(qt => tiles.FirstOrDefault(tile => qt + position == tile.GridPosition)).Where(t => t != null).ToArray();
-            quadTilesOutline = quadTiles.Where(t => t.outline).ToArray();
+            quadTilesOutline = quadTiles;
             this.position = position;
         }
     }

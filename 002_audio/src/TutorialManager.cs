@@ -140,6 +140,6 @@ public class TutorialManager : MonoBehaviour
 		// Yields null when no asset has this name. A null tutorial then reaches the popup.
 		TutorialContent tutorial = Contents.FirstOrDefault((TutorialContent content) => string.Equals(content.name, name, StringComparison.InvariantCultureIgnoreCase));
 		popup.CurrentTutorial = tutorial;
-		MenuManager.showMenu(popup);
+		MenuManager.OpenMenu(popup);
 	}
 }

@@ -1,0 +1,4 @@
+// Named by a `using` line in Tile.cs.
+namespace DefaultNamespace.upgrades
+{
+}

@@ -1,0 +1,4 @@
+// Named by a `using` line in PlayerCommands.cs.
+namespace Norrevel.UI.BuildMenu
+{
+}

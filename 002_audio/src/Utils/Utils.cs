@@ -1,0 +1,4 @@
+// Named by a `using` line in LinearMenuController.cs.
+namespace Utils
+{
+}

@@ -1,0 +1,79 @@
+// Stand-in for the Unity engine: not the engine.
+using System;
+using System.Linq;
+
+namespace UnityEngine
+{
+    /// <summary>Base of everything the engine owns. A destroyed object compares equal to null.</summary>
+    public class Object
+    {
+        private static int nextId;
+        private readonly int id = ++nextId;
+        private string objectName = "";
+        internal bool destroyed;
+
+        /// <summary>A component's name is its GameObject's name.</summary>
+        public string name
+        {
+            get => this is Component c && c.go is not null ? c.go.name : objectName;
+            set
+            {
+                if (this is Component c && c.go is not null) c.go.name = value;
+                else objectName = value;
+            }
+        }
+
+        public int GetInstanceID() => id;
+
+        public override string ToString() => $"{name} ({GetType().FullName})";
+
+        public override bool Equals(object other) => other is Object o ? this == o : other is null && destroyed;
+
+        public override int GetHashCode() => id;
+
+        /// <summary>Two objects are equal when they are the same one; a destroyed one also equals null.</summary>
+        public static bool operator ==(Object a, Object b)
+        {
+            if (a is null) return b is null || b.destroyed;
+            return b is null ? a.destroyed : ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b) => !(a == b);
+
+        public static implicit operator bool(Object o) => o is not null && !o.destroyed;
+
+        /// <summary>Destroys at the end of the frame, or t seconds of game time later.</summary>
+        public static void Destroy(Object obj, float t = 0f) => EngineLoop.ScheduleDestroy(obj, t);
+
+        public static void DestroyImmediate(Object obj) => EngineLoop.DestroyNow(obj);
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            var t = (target as GameObject)?.transform ?? (target as Component)?.transform;
+            while (t?.parentRef is not null) t = t.parentRef;
+            if (t is not null) Transform.SetScene(t.go, SceneManagement.SceneManager.dontDestroyScene);
+        }
+
+        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object =>
+            EngineLoop.objects.Where(g => !g.destroyed && (includeInactive || g.activeInHierarchy))
+                .SelectMany(g => g.components.Cast<Object>().Prepend(g)).OfType<T>().ToArray();
+
+        public static T FindObjectOfType<T>(bool includeInactive = false) where T : Object =>
+            FindObjectsOfType<T>(includeInactive).FirstOrDefault();
+
+        public static T Instantiate<T>(T original) where T : Object =>
+            Cloner.Clone(original, null, true, null, default);
+
+        public static T Instantiate<T>(T original, Transform parent) where T : Object =>
+            Cloner.Clone(original, parent, false, null, default);
+
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
+            Cloner.Clone(original, parent, worldPositionStays, null, default);
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+            Cloner.Clone(original, null, true, position, rotation);
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
+            Cloner.Clone(original, parent, true, position, rotation);
+    }
+}

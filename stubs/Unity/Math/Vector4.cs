@@ -1,0 +1,16 @@
+// Stand-in for the Unity engine: not the engine.
+using System;
+
+namespace UnityEngine
+{
+    /// <summary>Four floats, as passed to shader vector properties.</summary>
+    [Serializable]
+    public struct Vector4
+    {
+        public float x, y, z, w;
+
+        public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+
+        public static implicit operator Vector4(Vector3 v) => new Vector4(v.x, v.y, v.z, 0f);
+    }
+}
