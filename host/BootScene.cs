@@ -29,7 +29,7 @@ public static class BootScene
     private static AudioMixerGroup musicGroup;
 
     /// <summary>The music group of the game's audio mixer asset (one asset, kept across scenes).</summary>
-    private static AudioMixerGroup MusicGroup()
+    public static AudioMixerGroup MusicGroup()
     {
         return musicGroup ?? (musicGroup = new AudioMixerGroup { name = "Music", audioMixer = new AudioMixer { name = "Mixer" } });
     }

@@ -64,6 +64,7 @@ public static class GalaxyScene
         SceneBuild.Set(bootstrapper, "CheatConsole", cheatConsole);
         SceneBuild.Set(bootstrapper, "SkipIndicator", skipIndicator);
         SceneBuild.Set(bootstrapper, "input", BuildPlayerInput(bootstrapperObject, bootstrapper));
+        SettingsAndMusic.BuildGalaxy(root, canvas);
 
         root.SetActive(true);
     }
@@ -94,12 +95,14 @@ public static class GalaxyScene
     public static void BuildMenu(GameObject menu)
     {
         SceneBuild.Text(menu, "MenuTitle", "$UI/GalaxyView/missionControlRoom");
+        GalaxyMenu.Build(menu);
     }
 
     private static void BuildCheatConsole(GameObject console)
     {
         var cheatConsole = SceneBuild.Add<CheatConsole>(console);
         SceneBuild.Set(cheatConsole, "output", SceneBuild.Text(console, "CheatConsoleOutput", ""));
+        PlanetCheats.AddInputLine(console, cheatConsole);
     }
 
     /// <summary>

@@ -32,7 +32,7 @@ public class GameHost
         {
             SceneManager.AddScene(BootScene.Name, BootScene.Build);
             SceneManager.AddScene(GalaxyScene.Name, GalaxyScene.Build);
-            SceneManager.AddScene(PlanetSceneName, BuildPlanet);
+            SceneManager.AddScene(PlanetSceneName, PlanetScene.Build);
             scenesRegistered = true;
         }
         SceneManager.LoadScene(BootScene.Name);
@@ -44,14 +44,6 @@ public class GameHost
         EngineLoop.RunFrame(FrameTime);
     }
 
-    /// <summary>
-    /// The planet scene that Planet runs. Filled by the planet issue; until then it holds only an
-    /// EventSystem.
-    /// </summary>
-    private static void BuildPlanet()
-    {
-        new GameObject("EventSystem").AddComponent<EventSystem>();
-    }
 
     public void Execute(string line)
     {
@@ -68,6 +60,12 @@ public class GameHost
                 break;
             case "key" when parts.Length >= 2 && parts.Length <= 3 && parts[1].Contains('/'):
                 Key(parts[1], parts.Length == 3 ? parts[2] : null);
+                break;
+            case "key" when parts.Length == 4 && parts[1].Contains('/') && float.TryParse(parts[3], NumberStyles.Float, CultureInfo.InvariantCulture, out float held):
+                Key(parts[1], parts[2], held);
+                break;
+            case "point" when parts.Length == 2:
+                Point(parts[1]);
                 break;
             case "hover" when parts.Length == 3 && TryGrid(parts, out int hx, out int hy):
                 Hover(hx, hy);
@@ -112,7 +110,8 @@ public class GameHost
         }
     }
 
-    private void Key(string mapAndAction, string value)
+    /// <summary>Performs MAP/ACTION with VALUE; given HOLDSECONDS, holds it that long (frames run) before releasing.</summary>
+    private void Key(string mapAndAction, string value, float holdSeconds = -1f)
     {
         int slash = mapAndAction.IndexOf('/');
         object parsed = null;
@@ -126,23 +125,73 @@ public class GameHost
             }
             parsed = xy.Length == 2 ? new Vector2(xy[0].Value, xy[1].Value) : (object)xy[0].Value;
         }
-        int fired = InputSystem.TriggerAction(mapAndAction.Substring(0, slash), mapAndAction.Substring(slash + 1), parsed);
+        string map = mapAndAction.Substring(0, slash), action = mapAndAction.Substring(slash + 1);
+        int fired = holdSeconds < 0f ? InputSystem.TriggerAction(map, action, parsed) : InputSystem.HoldAction(map, action, parsed);
+        if (holdSeconds >= 0f && fired > 0)
+        {
+            Wait(holdSeconds);
+            InputSystem.ReleaseAction(map, action);
+        }
         if (fired == 0)
         {
             output.WriteLine($"no enabled action {mapAndAction}");
         }
     }
 
-    /// <summary>Hovering a tile needs the planet scene's TileSelectionManager; it comes with the planet issue.</summary>
+    /// <summary>The pointer moves onto tile (X,Y) of the active sector, or off the tiles where there is none.</summary>
     private void Hover(int x, int y)
     {
-        output.WriteLine("no sector");
+        if (TileAt(x, y, out var tile))
+        {
+            UnityEngine.Object.FindObjectOfType<TileSelectionManager>().HoverTile(tile);
+        }
     }
 
-    /// <summary>Clicking a tile needs the planet scene's TileSelectionManager; it comes with the planet issue.</summary>
+    /// <summary>The pointer clicks tile (X,Y) of the active sector.</summary>
     private void SelectTile(int x, int y)
     {
-        output.WriteLine("no sector");
+        if (TileAt(x, y, out var tile) && tile != null)
+        {
+            UnityEngine.Object.FindObjectOfType<TileSelectionManager>().SelectTile(tile);
+        }
+    }
+
+    /// <summary>The tile at (X,Y) of the active sector (null and a note where it has none); false without a sector.</summary>
+    private bool TileAt(int x, int y, out Tile tile)
+    {
+        var sector = Planet.Current == null ? null : Planet.Current.ActiveSector;
+        tile = sector == null || sector.Tiles == null ? null : sector.GetTileOrDefault(new Vector2Int(x, y));
+        if (tile == null)
+        {
+            output.WriteLine(sector == null ? "no sector" : $"no tile at {x} {y}");
+        }
+        return sector != null;
+    }
+
+    private GameObject pointed;
+
+    /// <summary>Moves the pointer onto the active GameObject NAME: pointer exit on the one it was on, pointer enter on NAME.</summary>
+    private void Point(string name)
+    {
+        var data = new PointerEventData(EventSystem.current);
+        if (pointed != null)
+        {
+            foreach (var handler in pointed.GetComponents<Component>().OfType<IPointerExitHandler>())
+            {
+                handler.OnPointerExit(data);
+            }
+        }
+        pointed = GameObject.Find(name);
+        if (pointed == null)
+        {
+            output.WriteLine($"no active object named {name}");
+            return;
+        }
+        data.position = pointed.transform.position;
+        foreach (var handler in pointed.GetComponents<Component>().OfType<IPointerEnterHandler>())
+        {
+            handler.OnPointerEnter(data);
+        }
     }
 
     /// <summary>Runs frames of 1/30 s until SECONDS of game time have passed (at least one frame).</summary>
@@ -166,6 +215,19 @@ public class GameHost
         {
             output.WriteLine($"{text.gameObject.name}: {text.text}");
         }
+        SettingsAndMusic.PrintAudio(output);
+        var camera = PlanetHud.CameraSummary();
+        if (camera != null)
+        {
+            output.WriteLine(camera);
+        }
+        var sector = PlanetScene.SectorSummary();
+        if (sector != null)
+        {
+            output.WriteLine(sector);
+        }
+        if (PlanetExpeditions.Summary() is string expeditions) output.WriteLine(expeditions);
+        if (PlanetTutorial.Summary() is string tutorial) output.WriteLine(tutorial);
         var selected = EventSystem.current == null ? null : EventSystem.current.currentSelectedGameObject;
         output.WriteLine("selected: " + (selected == null ? "none" : selected.name));
     }

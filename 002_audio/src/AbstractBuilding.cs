@@ -144,7 +144,7 @@ public abstract class AbstractBuilding : MonoBehaviour, TileContextMenu.IOptionP
 
     protected virtual void AbandonCallback()
     {
-        Sector.DestroyBuilding(this);
+        Sector.DestroyBuilding(this, true);
     }
 
     #endregion

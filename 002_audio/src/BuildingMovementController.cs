@@ -20,24 +20,14 @@ public class BuildingMovementController : MonoBehaviour
     }
 
     /// <summary>
-    /// Smoothing starts from the current pose, so the first frames do not jump.
+    /// Smoothing starts from rest for rotations (their value is a per-frame step) and from the
+    /// current scale for scales, so the first frames do not jump.
     /// </summary>
     private void Start()
     {
         foreach (MovementConfig config in _rotations)
         {
-            switch (config.Axis)
-            {
-                case MovementConfig.AxisType.X:
-                    config.LastValue = config.Target.localRotation.eulerAngles.x;
-                    break;
-                case MovementConfig.AxisType.Y:
-                    config.LastValue = config.Target.localRotation.eulerAngles.y;
-                    break;
-                case MovementConfig.AxisType.Z:
-                    config.LastValue = config.Target.localRotation.eulerAngles.z;
-                    break;
-            }
+            config.LastValue = 0;
         }
         foreach (MovementConfig config in _scales)
         {

@@ -61,9 +61,9 @@ public class CarveRiverLocalMinimaBased : ScriptableWorldGenerationStep
     HashSet<Vector2Int> riverTilesPositions = new();
         foreach (RiverCandidate river in chosenRivers)
         {
-            // A positive TotalSlope means the first node is higher than the last. Reversing the
-            // node list changes which end the river is walked from.
-            if(river.TotalSlope > 0)
+            // A negative TotalSlope means the first node is lower than the last. Reversing the
+            // node list then walks the river from its high end down.
+            if(river.TotalSlope < 0)
             {
                 river.nodes.Reverse();
             }

@@ -74,7 +74,7 @@ public class CycleOptionsButton : MonoBehaviour
 
         optionContents = Options;
 
-        index = Mathf.Clamp(index, 0, Options.Length);
+        index = Mathf.Clamp(index, 0, Options.Length - 1);
 
 
 

@@ -54,8 +54,8 @@ public class DepositWaterDroplets : ScriptableWorldGenerationStep
     {
         // The velocity is damped before the gradient is added, so older motion fades out quickly.
         droplet.velocity *= 0.3f;
-        //Bind to ground/tile gradient
-        droplet.velocity += GetTileGradient(droplet.tilePosition,world); 
+        //Bind to ground/tile gradient: against it, so the droplet runs downhill
+        droplet.velocity -= GetTileGradient(droplet.tilePosition,world); 
         //Apply velocity, set inactive if there is no more tile
         droplet.position += Vector2.ClampMagnitude(droplet.velocity,1);
         droplet.inactive = !world.PositionHasTile(droplet.tilePosition);

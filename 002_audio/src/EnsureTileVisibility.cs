@@ -16,7 +16,7 @@ public class EnsureTileVisibility : ScriptableWorldGenerationStep
     {
         // Tiles are visited in ascending x+y order, so all three previous neighbours are finished
         // before each tile.
-        foreach (var position in world.Tiles.Keys.OrderBy(tile => Vector2.Dot(new Vector2(-1, -1), tile)))
+        foreach (var position in world.Tiles.Keys.OrderBy(tile => Vector2.Dot(new Vector2(1, 1), tile)))
         {
             List<WorldInGeneration.TileInfo> previousTiles = new();
             foreach (var previousOffset in previousOffsets)

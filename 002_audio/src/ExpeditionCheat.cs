@@ -99,11 +99,12 @@ public class ExpeditionCheat : MonoBehaviourConsoleCheat
 
 	/// <summary>
 	/// Collects every possible result of every POI prefab; a choice group adds each of its options
-	/// and then itself, so groups can be triggered directly as well. Duplicates are kept.
+	/// and then itself, so groups can be triggered directly as well. Duplicates are kept. Prefabs
+	/// are not active in a scene, so the search includes inactive objects.
 	/// </summary>
 	private ScriptableExpeditionResult[] GetResults()
 	{
-		return POITile.Prefabs.Select(p => p.GetComponentInChildren<ExpeditionTarget>())
+		return POITile.Prefabs.Select(p => p.GetComponentInChildren<ExpeditionTarget>(true))
 		              .SelectMany(target => target.config.possibleResults)
 		              .SelectMany(result => result is RewardChoiceGroup choice
 			                                  ? choice.Options.Append(result)

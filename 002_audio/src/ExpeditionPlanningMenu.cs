@@ -59,9 +59,10 @@ public class ExpeditionPlanningMenu : AbstractMenu
     {
         var costEntry = Instantiate(CostEntryTemplate, CostContainer);
         CostEntries.Add(costEntry);
-        // Whole numbers print without decimals, so 3 rounds shows as "3".
-        costEntry.GetComponentInChildren<TMP_Text>().text = number.ToString();
-        costEntry.GetComponentInChildren<Image>().sprite = icon;
+        // Whole numbers print without decimals, so 3 rounds shows as "3". The menu opens only
+        // after its costs are filled in, so the closed (inactive) entry is searched as well.
+        costEntry.GetComponentInChildren<TMP_Text>(true).text = number.ToString();
+        costEntry.GetComponentInChildren<Image>(true).sprite = icon;
     }
 
     public void Close()

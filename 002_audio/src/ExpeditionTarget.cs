@@ -231,8 +231,11 @@ public class ExpeditionTarget : MonoBehaviour, IQuickDisableTarget, ILongProduct
         // single option the reroll loop would never end.
         if(results.Length > 1)
         {
+            // A different index starts a new streak.
             if(chainResultIndex == resultIndex)
                 chainLength++;
+            else
+                (chainResultIndex, chainLength) = (resultIndex, 1);
             if(chainLength > maxChainLength)
             {
                 while(resultIndex == chainResultIndex ){

@@ -81,8 +81,9 @@ public partial class Galaxy
             throw new FileNotFoundException(path);
         }
         byte[] bytes = File.ReadAllBytes(path);
-        ActiveGalaxy = Serializer.Deserialize(bytes);
-        return ActiveGalaxy;
+        // Returns what was read, not the ActiveGalaxy getter: for a file of another version that is
+        // null, and the getter would load the same file again without end.
+        return ActiveGalaxy = Serializer.Deserialize(bytes);
     }
 
     /// <summary>
@@ -181,9 +182,9 @@ public partial class Galaxy
         {
             CollectedResources.Add(CurrentExcursion.PlanetInfo.MetaResource, 0);
         }
-        // This sets the whole stored total for the planet's meta resource to zero, not just this
-        // trip's share.
-        CollectedResources[CurrentExcursion.PlanetInfo.MetaResource] = 0;
+        // Only this trip's share is dropped; the galaxy keeps its total (mended: the whole stored
+        // total for the planet's meta resource was set to zero).
+        CurrentExcursion.CollectedResources = 0;
         CurrentExcursion = null;
     }
 

@@ -147,8 +147,8 @@ public class GameSettings : MonoBehaviour
         }
     }
     /// <summary>
-    /// Writes without awaiting, then clears both maps, so values from before this call are no
-    /// longer in memory.
+    /// Writes the file (making the User folder if needed), then clears both maps, so values from
+    /// before this call are no longer in memory.
     /// </summary>
     public static void SaveToFile(string path)
     {
@@ -157,7 +157,8 @@ public class GameSettings : MonoBehaviour
         {
             sb.AppendLine($"{kv.Key}{separator}{kv.Value}");
         }
-        File.WriteAllTextAsync(path + SettingsPath, sb.ToString());
+        Directory.CreateDirectory(Path.GetDirectoryName(path + SettingsPath));
+        File.WriteAllText(path + SettingsPath, sb.ToString());
         values.Clear();
         OnChanged.Clear();
     }

@@ -129,8 +129,8 @@ public static class ExternalGlobalValueReader
             string key = keyAndValue[0];
             string value = keyAndValue[1];
 
-            // Integers are tried first, so "3" is treated as an int even for a float field. It
-            // then goes through the int setter, which gets an argument of the wrong type.
+            // Integers are tried first, so "3" is treated as an int even for a float field; it is
+            // then applied through the float setter.
             if (int.TryParse(value, out int intValue))
                 intValues[key] = intValue;
             else if (float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float floatValue))
@@ -164,7 +164,10 @@ public static class ExternalGlobalValueReader
                 Debug.LogWarning($"No such GlobalVariable:'{fieldName}'");
                 continue;
             }
-            setIntMethod.Invoke(fieldInfo.GetValue(null), new object[]{value});
+            if (fieldInfo.GetValue(null) is ModifyableFloat floatField)
+                floatField.SetBaseValue(value);
+            else
+                setIntMethod.Invoke(fieldInfo.GetValue(null), new object[]{value});
         }
     }
 }

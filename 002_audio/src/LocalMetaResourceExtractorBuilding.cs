@@ -18,7 +18,7 @@ public class LocalMetaResourceExtractorBuilding : AbstractBuilding
         { Resource.MATERIAL, GlobalValues.MetaResourceExtractorConstructionCost}
     };
 
-    public override Dictionary<Resource, (int current, int? max)> StoredResources { get; set; }
+    public override Dictionary<Resource, (int current, int? max)> StoredResources { get; set; } = new();
 
     private void Start()
     {

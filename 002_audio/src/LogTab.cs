@@ -99,7 +99,7 @@ public class LogTab : Tab
         StringBuilder builder = new();
         builder.AppendLine("- " + string.Format(Translation.Translate("$UI/GalaxyView/MissionLog/Title"), excursion.RunID) + " -");
         builder.AppendLine(BuildEntry("$UI/GalaxyView/MissionLog/Entry/Target", warp, excursion.PlanetInfo.Name));
-        builder.AppendLine(BuildEntry("$UI/GalaxyView/MissionLog/Entry/Part", warp, excursion.PieceCollected.ToString()));
+        builder.AppendLine(BuildEntry("$UI/GalaxyView/MissionLog/Entry/Part", warp, Translation.Translate(excursion.PieceCollected ? "$UI/Generic/yes" : "$UI/Generic/no")));
         builder.AppendLine(BuildEntry("$UI/GalaxyView/MissionLog/Entry/Sent", warp, excursion.SettlerBudget.ToString()));
         builder.AppendLine(BuildEntry("$UI/GalaxyView/MissionLog/Entry/Returned", warp, excursion.ReturnedSettlers.ToString()));
         builder.AppendLine(BuildEntry("$UI/GalaxyView/MissionLog/Entry/Research", warp, excursion.CollectedResources.ToString()));

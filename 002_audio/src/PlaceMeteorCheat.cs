@@ -19,7 +19,7 @@ public class PlaceMeteorCheat : ICheatCommand
 	    return "spawning meteor...";
     }
 
-    public string Usage => "usage: meteor";
+    public string Usage => "usage: placemeteor";
 }
 
 class MeteorCheatTileSelection : ITileSelection

@@ -20,8 +20,11 @@ public class Planet : MonoBehaviour, ModifyableVariable.IContext
     [SerializeField]
     private PlanetVisualConfig visualConfig;
 
-    // all unlocked buildings, buildings will always be unlocked for planets
-    public HashSet<Type> UnlockedBuildingTypes;
+    // all unlocked buildings: every building type no permanent upgrade unlocks is always unlocked
+    // for planets, the others are added by PermUpgrades.ApplyAllUnlocked
+    public HashSet<Type> UnlockedBuildingTypes = new HashSet<Type>(typeof(AbstractBuilding).Assembly.GetTypes()
+        .Where(type => type.IsSubclassOf(typeof(AbstractBuilding)))
+        .Except(PermUpgrades.Groups.SelectMany(group => group.Upgrades).Select(upgrade => upgrade.Item).OfType<UnlockBuildingsUpgrade>().SelectMany(unlock => unlock.buildings)));
 
     private PlanetSector _activeSector;
     public Action<PlanetSector> ActiveSectorChanged;
@@ -234,15 +237,16 @@ public class Planet : MonoBehaviour, ModifyableVariable.IContext
             this.Stop();
             rocketStartAnimationPlayer.PlayRocketAnimation(FindRocketManagerWithRocket().Sector, () =>
             {
-                // A result of zero means every settler on the planet is on the active sector.
-                // Otherwise the reason shows the number carried from the active sector.
-                if (this.GetSettlerCountOnPlanet() - this.ActiveSector.AmountSettlersOnSector() == 0)
+                // A result of zero means every settler on the planet is on the rocket's sector,
+                // whose settlers return. Otherwise the reason shows their number (mended: the
+                // active sector's were counted).
+                if (this.GetSettlerCountOnPlanet() - rocketSector.Sector.AmountSettlersOnSector() == 0)
                 {
                     this.EndExcursion(true, "$UI/Excursion/GameOver/ReasonRocketExtracted");
                 }
                 else
                 {
-                    this.EndExcursion(true, string.Format(Translation.Translate("$UI/Excursion/GameOver/ReasonRocketExtractedNumbered"), this.ActiveSector.AmountSettlersOnSector()));
+                    this.EndExcursion(true, string.Format(Translation.Translate("$UI/Excursion/GameOver/ReasonRocketExtractedNumbered"), rocketSector.Sector.AmountSettlersOnSector()));
 
                 }
             });
@@ -414,7 +418,9 @@ public class Planet : MonoBehaviour, ModifyableVariable.IContext
             // Incremented only after the sector is fully generated, so the next CreateSector call
             // passes the next count to createNextSector.
             this._sectorsCreatedCounter++;
-            AutarkisLogger.Log(new SectorGeneratedLogEntry(sector.Seed, sector.Index));
+            // Logged once Init has set the sector's index (mended: logged here, before Init, every
+            // sector was logged as sector 0 with sector 0's seed).
+            sector.OnSectorInitialized += initialized => AutarkisLogger.Log(new SectorGeneratedLogEntry(initialized.Seed, initialized.Index));
             callback.Invoke(sector);
 
             sector.OnBuildingBuilt += (building) => this.detailGenerator.generateDetails(building.OccupiedTile);

@@ -18,7 +18,10 @@ public class PlanetSector : MonoBehaviour, ModifyableVariable.IContext
     [SerializeField] private TileWaveConfig mainBuildingBuiltTileWaveConfig;
     [SerializeField] private TilePropGenerationPipeline tilePropGenerationPipeline;
 
-    private readonly Dictionary<Resource, CappedInt> SectorResourceStorages = new();
+    // Every resource has an unbounded storage from the start, so the creation callback can add
+    // settlers before Init runs.
+    private readonly Dictionary<Resource, CappedInt> SectorResourceStorages =
+        ((Resource[])Enum.GetValues(typeof(Resource))).ToDictionary(resource => resource, resource => new CappedInt(0, 0, int.MaxValue));
 
     private readonly List<ILongProduction> prioritySortedLongProductions = new();
 
@@ -135,8 +138,7 @@ public class PlanetSector : MonoBehaviour, ModifyableVariable.IContext
 
         Index = sectorCreatedCounter;
 
-        // Only the first sector gets starting material. This needs a MATERIAL storage entry, or
-        // the indexer throws.
+        // Only the first sector gets starting material.
         if (Index == 0)
         {
             AddResource(Resource.MATERIAL,GlobalValues.NewSectorStartingMaterial);
@@ -190,7 +192,7 @@ public class PlanetSector : MonoBehaviour, ModifyableVariable.IContext
     public event Action OnTick;
     
     [UsedImplicitly]
-    public ProductionCycle ProductionCycle { get; private set; }
+    public ProductionCycle ProductionCycle { get; private set; } = new ProductionCycle();
 
     public void TickMainLoop()
     {
@@ -302,8 +304,6 @@ public class PlanetSector : MonoBehaviour, ModifyableVariable.IContext
 
     public int GetResource(Resource resource)
     {
-        // Resources without a storage read as 0 here, unlike the indexer-based methods, which
-        // throw.
         return SectorResourceStorages.GetValueOrDefault(resource)?.Current ?? 0;
     }
 
@@ -371,7 +371,6 @@ public class PlanetSector : MonoBehaviour, ModifyableVariable.IContext
         if (requiresResources)
         {
             // All costs are checked before any is deducted, so a failed build charges nothing.
-            // Each cost resource must have a storage entry, or the dictionary indexer throws.
             if (template.ConstructionCosts.Any(r => SectorResourceStorages[r.Key].Current < r.Value))
             {
                 GlobalEvents.ShowErrorMessageCommand.Invoke("not enough resources", this);

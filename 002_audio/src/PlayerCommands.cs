@@ -40,9 +40,9 @@ public class PlayerCommands : MonoBehaviour
             return;
         }
 
-        // SignedAngle is counter-clockwise positive in -180..180; for example input (1, 0) gives
-        // -90, raised as 270.
-        var angle = Vector2.SignedAngle(Vector2.up, macChosenController.normalized);
+        // SignedAngle is counter-clockwise positive in -180..180, so it is negated; for example
+        // input (1, 0) gives 90 and input (-1, 0) gives -90, raised as 270.
+        var angle = -Vector2.SignedAngle(Vector2.up, macChosenController.normalized);
         circleMenuDirection.raise(angle < 0 ? angle + 360f : angle, this);
     }
 

@@ -49,7 +49,7 @@ public class PortalBuilding : AbstractBuilding
         { Resource.ENERGY, GlobalValues.PortalBuildingInputEnergy }
     };
 
-    public override Dictionary<Resource, (int current, int? max)> StoredResources { get; set; }
+    public override Dictionary<Resource, (int current, int? max)> StoredResources { get; set; } = new();
 
     public override TileContextMenu.ContextMenuOption[] Options
     {

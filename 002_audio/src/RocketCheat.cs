@@ -26,9 +26,9 @@ public class RocketCheat : ICheatCommand
         var rocketManager = Planet.Current.FindRocketManagerWithRocket()
                             ?? Planet.Current.ActiveSector.RocketManager;
         
-        if(!rocketManager.HasRocket)
+        if(!rocketManager.HasRocket && !rocketManager.TryCreateRocket())
 		{
-			rocketManager.TryCreateRocket();
+			return "No rocket can be built in this sector!";
 		}
 
         var rocket = rocketManager.Rocket;
@@ -39,7 +39,7 @@ public class RocketCheat : ICheatCommand
         // and leaves 40% of the third.
         percentage *= totalNumberOfParts;
 
-        while(percentage > 100 && rocket.CompletedParts < rocket.PartConfigs.Count)
+        while(percentage >= 100 && rocket.CompletedParts < rocket.PartConfigs.Count)
         {
             percentage -= 100;
             rocket.MarkCurrentPartDone();

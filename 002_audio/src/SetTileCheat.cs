@@ -76,7 +76,7 @@ public class SetTileCheat : MonoBehaviourConsoleCheat
 				// tile.
 				if(!float.TryParse(args[1], out float height))
 				{
-					return args[1]+" is not an integer";
+					return args[1]+" is not a number";
 				}
 				
 				var tileHeightSelection =
@@ -84,7 +84,7 @@ public class SetTileCheat : MonoBehaviourConsoleCheat
 			
 				TileSelectionManager.RequestSelection(tileHeightSelection);
 			
-				return $"setting tile height to {height}%...";
+				return $"setting tile height to {height}...";
 			}
 
 			case OpCode.list:
@@ -105,7 +105,7 @@ public class SetTileCheat : MonoBehaviourConsoleCheat
 		return "operation "+args[0]+" not found";
 	}
 
-	public override string Usage => "usage: tile <CONFIG TILECONFIG|HEIGHT 0-100|LIST>";
+	public override string Usage => "usage: tile <CONFIG TILECONFIG|HEIGHT 0-1|LIST>";
 
 	private enum OpCode
 	{

@@ -8,7 +8,7 @@ public class SettlerContingentCheat : ICheatCommand
 {
     public string[] Aliases => new[] { "settler", "s" };
 
-    public string Usage => "usage: settler [command]";
+    public string Usage => "usage: settler <amount>";
 
     public string Apply(string[] args)
     {

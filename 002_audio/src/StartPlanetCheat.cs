@@ -3,7 +3,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Starts a demo planet excursion and reloads the scene; index defaults to 0 and budget to 15.
+/// Starts a demo planet excursion and reloads the scene; index defaults to 0 and budget to the
+/// settlers available, at most 15.
 /// </summary>
 public class StartPlanetCheat : ICheatCommand
 {
@@ -15,7 +16,7 @@ public class StartPlanetCheat : ICheatCommand
     {
         if(args.Length > 2)
         {
-	        return this.ErrorString("invalid amount of arguments! Usage: "+ Usage);
+	        return this.ErrorString("invalid amount of arguments!");
         }
 
         int index = 0;
@@ -34,7 +35,9 @@ public class StartPlanetCheat : ICheatCommand
 	        }
         }
 
-        int budget = 15;
+        // The settlers of a running excursion come back when it is reset below.
+        int available = Galaxy.ActiveGalaxy.SettlerContingent + (Galaxy.CurrentExcursion?.SettlerBudget ?? 0);
+        int budget = Math.Min(15, available);
         
         if(args.Length > 1) { 
 	        
@@ -43,9 +46,9 @@ public class StartPlanetCheat : ICheatCommand
 		        return this.ErrorString("Second argument is not an int!");
 	        }
 
-	        if(budget < 0)
+	        if(budget < 0 || budget > available)
 	        {
-		        return this.ErrorString("Invalid budget!");
+		        return this.ErrorString("Invalid budget! (0-"+available+")");
 	        }
         }
 

@@ -31,6 +31,7 @@ public class StoryTaskManager
 			TileSelectionManager.TileSelectionFilter = null;
 			TileContextMenu.OptionFilter = null;
 			BuildMenuVisibilityConfig.Filter = null;
+			AbstractBuilding.TutorialIsBlockingAbandon = false;
 			storyTasks.Clear();
 		}
 	}

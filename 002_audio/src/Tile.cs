@@ -126,8 +126,9 @@ public class Tile : MonoBehaviour
         if (Config == null)
             return;
 
-        // A negative hash gives a negative index here and Prefabs[variant] throws.
-        var variant = Seed % Config.Prefabs.Count;
+        // The hash is negative for about half the positions, so the remainder's absolute value is
+        // the index.
+        var variant = Mathf.Abs(Seed % Config.Prefabs.Count);
         _tileVisual = Instantiate(Config.Prefabs[variant], parentForTile);
 
         // A fresh mesh is needed so props from the last refresh are not piled onto the new ones.

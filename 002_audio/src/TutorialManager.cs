@@ -110,14 +110,14 @@ public class TutorialManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The name is not memorized here. ShowContent does not add it either, so the same name can
-	/// show again until something calls Memorize. With a delay, a second trigger inside the wait
-	/// starts a second popup.
+	/// The name is memorized at once, so a second trigger inside the wait shows nothing (mended:
+	/// it was never memorized, so every trigger showed it again).
 	/// </summary>
 	public static void ShowIfUnknownAndMemorize(string name, float waitTime = 2.5f)
 	{
 		if (!IsKnown(name))
 		{
+			Memorize(name);
 			if (waitTime != 0f)
 			{
 				Instance.StartCoroutine(Instance.showAndWait(name, waitTime));

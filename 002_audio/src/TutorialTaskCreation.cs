@@ -192,8 +192,9 @@ public static class StoryTaskFactory
                 completionTrigger: () => Galaxy.CurrentExcursion.CollectedResources >= 5,
                 ActivatedCallback: () =>
                 {
-                    // Tiles tagged Mineral are the ones highlighted as research targets.
-                    foreach(var pair in Planet.Current.GetSectorByIndex(2).Tiles.Where(pair=>pair.Value.Config.TileTagFlags.HasFlag(TileTag.Mineral)))
+                    // The research tiles (METARESOURCE, where the station stands) are highlighted
+                    // (mended: the Mineral tiles were, where no station can be built).
+                    foreach(var pair in Planet.Current.GetSectorByIndex(2).Tiles.Where(pair=>pair.Value.Config.TileTagFlags.HasFlag(TileTag.METARESOURCE)))
                     {
                         TileHighlighter.Add(pair.Value);
                     }

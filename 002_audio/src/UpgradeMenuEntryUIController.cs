@@ -52,7 +52,7 @@ public class UpgradeMenuEntryUIController : MonoBehaviour
         set
         {
             node = value;
-            nameText.setText(node.Key);
+            nameText.setText(node.NameKey);
             descriptionText.setText(node.DescriptionKey);
             button.targetGraphic.color = node.CanUnlock ? Color.white : Color.gray;
             if (!node.CanUnlock)

@@ -55,8 +55,8 @@ public class UpgradeMenuUIController : MonoBehaviour
     private void OnEnable() => RefreshEntries();
 
     /// <summary>
-    /// First() throws when no upgrades are available.
+    /// Selects nothing when no upgrades are available, e.g. after buying the last one.
     /// </summary>
-    public void SelectFirst() => EventSystem.current.SetSelectedGameObject(entries.First().gameObject);
+    public void SelectFirst() => EventSystem.current.SetSelectedGameObject(entries.FirstOrDefault()?.gameObject);
 
 }

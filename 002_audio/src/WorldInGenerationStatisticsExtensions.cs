@@ -37,7 +37,7 @@ public static class WorldInGenerationStatisticsExtensions
                 largestCluster = largestCluster > currentCluster ? largestCluster : currentCluster;
                 currentCluster = 0;
                 // Seeds a new cluster from any unexplored tile, which may itself lack the tag and
-                // then count 0.
+                // then count 0 and spread no further.
                 frontier.Enqueue(world.TilesList.Where((tile => !exploredTiles.Contains(tile))).First());
             }
 
@@ -51,9 +51,9 @@ public static class WorldInGenerationStatisticsExtensions
                 currentCluster++;
             }
             
-            // Only tagged neighbours are enqueued, so clusters grow through tagged tiles only;
-            // duplicates in the queue are dropped by the Add check above.
-            foreach (var neighbour in current.Neighbours.Where(nb => !exploredTiles.Contains(nb) && nb.tileConfig.TileTagFlags.HasFlag(tagFilter)))
+            // Only tagged tiles enqueue, and only tagged neighbours, so clusters grow through tagged
+            // tiles only; duplicates in the queue are dropped by the Add check above.
+            foreach (var neighbour in current.Neighbours.Where(nb => current.tileConfig.TileTagFlags.HasFlag(tagFilter) && !exploredTiles.Contains(nb) && nb.tileConfig.TileTagFlags.HasFlag(tagFilter)))
             {
                 frontier.Enqueue(neighbour);
             }

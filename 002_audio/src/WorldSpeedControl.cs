@@ -99,8 +99,9 @@ public static class WorldSpeedControl
     public static void clearPauseHandles()
     {
         pauseHandles.Clear();
-        // Sets 1 rather than the speed-curve value, so the game resumes at normal speed even if
-        // CurrentSpeed is higher.
+        // Resets the speed too, so the game resumes at normal speed (mended: the kept CurrentSpeed
+        // came back with the next ContinueGame, so a new excursion ran at the last one's speed).
+        CurrentSpeed = 0;
         Time.timeScale = 1f;
 
         if (SpeedControlsUI.Instance)

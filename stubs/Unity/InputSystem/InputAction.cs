@@ -46,6 +46,7 @@ namespace UnityEngine.InputSystem
 
         private readonly List<InputBinding> m_Bindings = new List<InputBinding>();
         private object m_Value;
+        private InputControl m_PressedOn;
 
         public InputAction(string name = null, InputActionType type = InputActionType.Value, string binding = null)
         {
@@ -95,12 +96,26 @@ namespace UnityEngine.InputSystem
         /// <summary>Started, performed with the value (1 for a button given none), then canceled with no value.</summary>
         internal void Trigger(object value, InputControl control)
         {
+            Press(value, control);
+            Release();
+        }
+
+        /// <summary>Started, then performed with the value (1 for a button given none); held until <see cref="Release"/>.</summary>
+        internal void Press(object value, InputControl control)
+        {
             if (value == null && type == InputActionType.Button)
                 value = 1f;
             m_Value = value;
+            m_PressedOn = control;
             Raise(started, InputActionPhase.Started, InputActionChange.ActionStarted, control);
             if (enabled)
                 Raise(performed, InputActionPhase.Performed, InputActionChange.ActionPerformed, control);
+        }
+
+        /// <summary>Canceled with no value, on the control it was pressed on.</summary>
+        internal void Release()
+        {
+            var control = m_PressedOn;
             m_Value = null;
             Raise(canceled, InputActionPhase.Canceled, InputActionChange.ActionCanceled, control);
             if (enabled)

@@ -48,6 +48,32 @@ namespace UnityEngine.InputSystem
             return matches.Count;
         }
 
+        /// <summary>
+        /// Like <see cref="TriggerAction"/>, but the actions stay held (started, performed with value)
+        /// until <see cref="ReleaseAction"/>. Returns how many actions were pressed.
+        /// </summary>
+        public static int HoldAction(string map, string action, object value, InputDevice device = null)
+        {
+            device ??= Keyboard.current ?? AddDevice<Keyboard>();
+            var matches = Matching(map, action);
+            foreach (var a in matches)
+                if (a.enabled)
+                    a.Press(value, device);
+            return matches.Count;
+        }
+
+        /// <summary>Releases (canceled) every enabled held action with that map and action name.</summary>
+        public static void ReleaseAction(string map, string action)
+        {
+            foreach (var a in Matching(map, action))
+                if (a.enabled && (a.phase == InputActionPhase.Started || a.phase == InputActionPhase.Performed))
+                    a.Release();
+        }
+
+        private static List<InputAction> Matching(string map, string action) => s_EnabledActions.Where(a =>
+            string.Equals(a.actionMap?.name, map, StringComparison.OrdinalIgnoreCase) &&
+            string.Equals(a.name, action, StringComparison.OrdinalIgnoreCase)).ToList();
+
         /// <summary>Adds a device and makes it the current one of its kind.</summary>
         public static TDevice AddDevice<TDevice>() where TDevice : InputDevice, new()
         {

@@ -1,4 +1,0 @@
-// Named by a `using` line in PlayerCommands.cs.
-namespace Norrevel.UI.BuildMenu
-{
-}
