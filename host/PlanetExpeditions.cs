@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -10,13 +9,12 @@ using UnityEngine.UI;
 /// the POI tile's visual (its config and results: material, research, the ship part, alien
 /// buildings, tile changes and reward choices), the planning menu that opens on a site's tile, the
 /// choice menu, the hovered research deposit's stock and a meteor desaster on every sector prefab.
-/// The research deposit sits on the research tile's visual (PlanetScene), the missile factory is PlanetBuildings' prefab, the
-/// confirmation dialogue that completes an expedition is PlanetExcursionEnd's.
+/// The research deposit sits on the research tile's visual (PlanetScene), the missile factory is
+/// PlanetBuildings' prefab, the dialogue that completes an expedition is PlanetExcursionEnd's.
 /// </summary>
 public static class PlanetExpeditions
 {
-    /// <summary>The sites' expedition config and all results by asset name (the cheat lists them so).</summary>
-    public static ExpeditionConfig Config { get; private set; }
+    /// <summary>The expedition results by asset name (the cheat lists them so).</summary>
     public static Dictionary<string, ScriptableExpeditionResult> Results { get; private set; }
 
     public static void Build(GameObject root)
@@ -38,8 +36,7 @@ public static class PlanetExpeditions
         SceneBuild.Set(tileStat, "text", SceneBuild.Text(statPanel, "MetaResourceCount", ""));
         statPanel.SetActive(false);
 
-        Config = BuildConfig(prefabs);
-        BuildSite(prefabs, PlanetScene.Tiles.Poi.Prefabs[0], Config);
+        BuildSite(prefabs, PlanetScene.Tiles.Poi.Prefabs[0], BuildConfig(prefabs));
 
         // The missile's engine trail (PlanetBuildings' missile prefab) has its particles: on arrival the
         // missile leaves the trail behind and stops its emission.
@@ -58,7 +55,7 @@ public static class PlanetExpeditions
     /// "expedition at (x, y): building 4/10" for every expedition site of the active sector (what
     /// its beacon and progress bar show), "finished site at (x, y): Building" for each finished
     /// one, "missile factory at (x, y): N missiles" for each factory, then
-    /// "meteors falling: N"; null outside the planet scene.
+    /// "meteors falling: N, M intercepted"; null outside the planet scene.
     /// </summary>
     public static string Summary()
     {
@@ -77,7 +74,7 @@ public static class PlanetExpeditions
             .Select(tile => $"finished site at {tile.GridPosition}" + (tile.HasBuilding ? ": " + tile.GetBuilding().BuildingName : "")));
         lines.AddRange(sector.Buildings.OfType<AntiMeteorMissileFactoryBuilding>()
             .Select(factory => $"missile factory at {factory.OccupiedTile.GridPosition}: {factory.MissilesInStorage} missiles"));
-        lines.Add("meteors falling: " + sector.InterceptableObjects.Count);
+        lines.Add($"meteors falling: {sector.InterceptableObjects.Count}, {sector.InterceptableObjects.Iterator.Count(meteor => meteor.IsIntercepted)} intercepted");
         return string.Join("\n", lines);
     }
 
@@ -178,12 +175,13 @@ public static class PlanetExpeditions
     private static ExpeditionConfig BuildConfig(GameObject prefabs)
     {
         Results = new Dictionary<string, ScriptableExpeditionResult>();
-        T Result<T>(string name, string key) where T : ScriptableExpeditionResult
+        // A choice group shows its options' titles, not its own.
+        T Result<T>(string name, string key = null) where T : ScriptableExpeditionResult
         {
             var result = ScriptableObject.CreateInstance<T>();
             result.name = name;
-            result.Title = "$expeditions/result/" + key + "/name";
-            result.Description = "$expeditions/result/" + key + "/description";
+            result.Title = key == null ? "" : "$expeditions/result/" + key + "/name";
+            result.Description = key == null ? "" : "$expeditions/result/" + key + "/description";
             Results[name] = result;
             return result;
         }
@@ -204,7 +202,7 @@ public static class PlanetExpeditions
             return result;
         }
         var mine = Alien<PassiveMaterialGeneratorBuilding>("MaterialGenerator");
-        var alienTechnology = Result<RewardChoiceGroup>("AlienTechnology", "EnergyGenerator");
+        var alienTechnology = Result<RewardChoiceGroup>("AlienTechnology");
         alienTechnology.Options = new ScriptableExpeditionResult[]
         {
             Alien<PassiveEnergyGeneratorBuilding>("EnergyGenerator"), Alien<EnergyToFoodConverterBuilding>("EnergyToFoodConverter"),
@@ -221,7 +219,7 @@ public static class PlanetExpeditions
             SceneBuild.Set(result, "configBlacklist", new[] { PlanetScene.Tiles.Research, PlanetScene.Tiles.Minerals, PlanetScene.Tiles.Poi, PlanetScene.Tiles.PoiFinished });
             return result;
         }
-        var landscape = Result<RewardChoiceGroup>("Landscape", "Blossom");
+        var landscape = Result<RewardChoiceGroup>("Landscape");
         landscape.Options = new ScriptableExpeditionResult[]
         {
             Land("Blossom", PlanetScene.Tiles.Wood, "Average"), Land("Flood", PlanetScene.Tiles.River, "Min"), Land("Explosion", PlanetScene.Tiles.BlackLand, "Keep"),
@@ -251,7 +249,8 @@ public static class PlanetExpeditions
 
     /// <summary>
     /// The expedition site on the POI tile's visual: the tall beacon until it is built, the smoke
-    /// cover and progress bar while building, the short beacon until the result; it finishes as POIFinished.
+    /// cover and progress bar while building, the short beacon until the result; it finishes as
+    /// POIFinished.
     /// </summary>
     private static void BuildSite(GameObject prefabs, GameObject visual, ExpeditionConfig config)
     {

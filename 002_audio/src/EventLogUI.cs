@@ -94,7 +94,9 @@ public class EventLogUI : MonoBehaviour
             PlanetaryEventLog.JumpToEvent(planetaryEvent.eventID);            
         });
 
-        newButtonInstance.GetComponentInChildren<TranslateTextmeshPro>().setText(planetaryEvent.message);
+        // Inactive included: while events may not be shown (tutorial) the panel is hidden (mended:
+        // the text was not found then and every event threw).
+        newButtonInstance.GetComponentInChildren<TranslateTextmeshPro>(true).setText(planetaryEvent.message);
         // Add throws if the ID is already present; IDs come from a rising counter.
         eventButtonInstances.Add(planetaryEvent.eventID, newButtonInstance);
         StoryTasksUIRefresh.Instance.RefreshUI();

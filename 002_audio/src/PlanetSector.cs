@@ -54,7 +54,7 @@ public class PlanetSector : MonoBehaviour, ModifyableVariable.IContext
     public bool IsActiveSector => Planet.ActiveSector == this;
 
     [UsedImplicitly]
-    public bool IsCapitolSector => this.Index == this.Planet.PlanetSectors.Count - 1;
+    public bool IsCapitolSector => this == this.Planet.PlanetSectors.Last();
     
     
     [UsedImplicitly]

@@ -64,10 +64,12 @@ public class TileSelectionManager : MonoBehaviour
             return;
         }
 
-        // The statics outlive the scene; a reloaded scene starts without a hover or selection.
+        // The statics outlive the scene; a reloaded scene starts without a hover or selection, and
+        // without the hover handler of a selection that was still running.
         instance = null;
         hoveredTile = null;
         ActiveTileSelection = null;
+        OnTileHovered = null;
     }
 
     /// <summary>

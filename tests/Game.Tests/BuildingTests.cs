@@ -196,3 +196,25 @@ public class BuildingTests : PlanetHostTest
         Assert.Equal(90f, farm.transform.Find("Visuals/Sprinkler").localEulerAngles.y, 3);
     }
 }
+
+/// <summary>The main building of the newest sector keeps its flag, and its rocket stands beside it.</summary>
+public class CapitolTests : ExcursionHostTest
+{
+    [Fact]
+    public void AfterTheFirstColonyIsGivenUp_TheRemainingSectorIsTheCapitol()
+    {
+        StartTrip();
+        var (main, portal, main2) = OpenSecondSector();
+        Assert.True(main2.IsCapitol);
+        Assert.False(main.IsCapitol);
+
+        Run("wait 6");
+        Menu(portal, "$buildings/portal/contextMenu/Settler/Send1");
+        Menu(main, "$buildings/shared/contextMenu/demolish/label");
+        Run("click DialogueConfirm", "wait 8");
+        Assert.Same(main2.Sector, Planet.Current.PlanetSectors.Single());
+        Assert.True(main2.transform.Find("Visuals/MainFlag").gameObject.activeSelf);
+        Assert.True(main2.IsCapitol);
+        Assert.Equal("RocketAnchorBesideFlag", main2.GetPositionForRocket().name);
+    }
+}

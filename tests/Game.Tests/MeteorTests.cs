@@ -116,6 +116,7 @@ public class MeteorTests : PlanetHostTest
             Assert.Equal(targets.Select(tile => tile.GridPosition), meteors.Select(meteor => meteor.TargetPositions.Single()));
             Assert.Equal(new[] { true, true, true, true, false, false }, meteors.Select(meteor => meteor.IsIntercepted));
             Assert.Equal(0, factory.MissilesInStorage);
+            Assert.Contains("meteors falling: 6, 4 intercepted", Screen());
 
             Run("wait 5");
             Assert.Equal(0, Sector.InterceptableObjects.Count);
