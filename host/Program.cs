@@ -17,5 +17,7 @@ public static class Program
             }
         }
         Application.Quit();
+        // As the engine does on quitting: every object is destroyed (OnDisable, OnDestroy).
+        EngineLoop.Reset();
     }
 }
