@@ -4,15 +4,12 @@ using UnityEngine;
 
 /// <summary>
 /// The production step of one sector. Each step every member puts out what its current efficiency
-/// allows (made from the inputs it was given in the step before), energy, food and workers are
-/// handed to the members within the producers' distribution radius, and intermediate products are
-/// refined. The results go into each member's CurrentProductionReport.
+/// allows (made from the inputs it was given in the step before), energy, food and workers reach
+/// the members within the producers' distribution radius, and intermediate products are refined.
+/// The results go into each member's CurrentProductionReport.
 /// </summary>
 public class ProductionCycle
 {
-    /// <summary>
-    /// Registration order; it breaks ties between members of the same priority.
-    /// </summary>
     private readonly List<IProductionMember> members = new();
 
     /// <summary>
@@ -38,51 +35,23 @@ public class ProductionCycle
         var outputs = members.ToDictionary(member => member,
             member => member.EffectiveOutput(member.CurrentProductionReport?.provided));
 
-        // Only the shared resources travel to other members; what is left of them is lost.
+        // Only the shared resources travel to other members.
         var supply = outputs.ToDictionary(output => output.Key,
             output => output.Value.Where(resource => resource.Key.IsSharedWithinDistributionRadius())
                 .ToDictionary(resource => resource.Key, resource => resource.Value));
         var reach = members.ToDictionary(member => member,
             member => new HashSet<Vector2Int>(member.DistributionTargets));
-        var consumers = members.Where(member => !member.Disabled).ToList();
-        var consumersInReach = members.ToDictionary(producer => producer,
-            producer => consumers.Count(consumer => consumer != producer && reach[producer].Contains(consumer.Position)));
 
         var provided = new Dictionary<IProductionMember, Dictionary<Resource, int>>();
         var deficit = false;
-        // OrderByDescending is stable, so equal priorities keep registration order.
-        foreach (var consumer in consumers.OrderByDescending(PriorityOf))
+        foreach (var consumer in members.Where(member => !member.Disabled))
         {
-            var received = provided[consumer] = new Dictionary<Resource, int>();
-            // Producers that reach the fewest consumers are drawn from first, so those that can
-            // serve many are kept for the others; then the nearest first.
-            var producers = members
-                .Where(producer => producer != consumer && reach[producer].Contains(consumer.Position))
-                .OrderBy(producer => consumersInReach[producer])
-                .ThenBy(producer => (producer.Position - consumer.Position).sqrMagnitude)
-                .ToList();
-
-            foreach (var (resource, demand) in consumer.BaseInput)
-            {
-                var missing = demand;
-                foreach (var producer in producers)
-                {
-                    if (missing <= 0)
-                    {
-                        break;
-                    }
-
-                    var taken = Mathf.Min(missing, supply[producer].GetValueOrDefault(resource));
-                    if (taken > 0)
-                    {
-                        supply[producer][resource] -= taken;
-                        missing -= taken;
-                    }
-                }
-
-                received[resource] = demand - Mathf.Max(0, missing);
-                deficit |= missing > 0;
-            }
+            // Each producer's output reaches every member in its radius in full, as the tutorial's
+            // map has one house supplying two turbines with workers.
+            var producers = members.Where(producer => producer != consumer && reach[producer].Contains(consumer.Position)).ToList();
+            var received = provided[consumer] = consumer.BaseInput.ToDictionary(input => input.Key,
+                input => Mathf.Min(input.Value, producers.Sum(producer => supply[producer].GetValueOrDefault(input.Key))));
+            deficit |= consumer.BaseInput.Any(input => received[input.Key] < input.Value);
         }
 
         foreach (var member in members)
@@ -136,22 +105,5 @@ public class ProductionCycle
         }
 
         return refined;
-    }
-
-    /// <summary>
-    /// Members that supply energy, food or workers are served first so the supply network keeps
-    /// running, then the other producers; members that make nothing (e.g. the portal's energy
-    /// store) come last.
-    /// </summary>
-    private static int PriorityOf(IProductionMember member)
-    {
-        if (member.BaseOutput.Count == 0)
-        {
-            return ProductionPriority.Low;
-        }
-
-        return member.BaseOutput.Keys.Any(ResourceExtensions.IsSharedWithinDistributionRadius)
-            ? ProductionPriority.High
-            : ProductionPriority.Default;
     }
 }
