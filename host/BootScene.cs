@@ -12,8 +12,7 @@ public static class BootScene
 
     public static void Build()
     {
-        var root = SceneBuild.Create("Boot");
-        root.SetActive(false);
+        var root = SceneBuild.Inactive("Boot");
 
         SceneBuild.Add<EventSystem>(SceneBuild.Create("EventSystem", root));
         var settings = SceneBuild.Add<GameSettings>(SceneBuild.Create("GameSettings", root));

@@ -12,17 +12,14 @@ using UnityEngine.UI;
 /// </summary>
 public static class GalaxyMenu
 {
-    public static void Build(GameObject menu)
+    public static void Build(GameObject menu, IntroBootstrapper bootstrapper, GameObject canvas)
     {
-        var bootstrapper = SceneRoot(menu).GetComponentInChildren<IntroBootstrapper>(true);
-        var templates = SceneBuild.Create("Templates", menu);
-        templates.SetActive(false);
+        var templates = SceneBuild.Inactive("Templates", menu);
 
-        var tooltip = SceneBuild.Create("Tooltip", menu);
-        tooltip.SetActive(false);
+        var tooltip = SceneBuild.Inactive("Tooltip", menu);
         var tooltipManager = SceneBuild.Add<TooltipManager>(SceneBuild.Create("TooltipManager", menu));
         SceneBuild.Set(tooltipManager, "TooltipRect", SceneBuild.Add<RectTransform>(tooltip));
-        SceneBuild.Set(tooltipManager, "text", SceneBuild.Add<TranslateTextmeshPro>(SceneBuild.Text(tooltip, "TooltipText", "").gameObject));
+        SceneBuild.Set(tooltipManager, "text", SceneBuild.Translated(tooltip, "TooltipText"));
 
         BuildResources(menu);
         var missionPlan = BuildMissionPlan(menu, bootstrapper);
@@ -42,19 +39,9 @@ public static class GalaxyMenu
         SceneBuild.Button(tabBar, "Tab_UpgradeList", "$UI/GalaxyView/Research/Title", upgradeList.Select);
 
         BuildDeleteSave(menu);
-        BuildWinScreen(menu.transform.parent.gameObject);
+        BuildWinScreen(canvas);
 
         SceneBuild.Add<GalaxyMenuNames>(menu);
-    }
-
-    private static GameObject SceneRoot(GameObject go)
-    {
-        var root = go.transform;
-        while (root.parent != null)
-        {
-            root = root.parent;
-        }
-        return root.gameObject;
     }
 
     /// <summary>Settlers and research (GalaxyResourceUI) and the galaxy seed (PublishGalaxySeed).</summary>
@@ -79,13 +66,12 @@ public static class GalaxyMenu
     /// </summary>
     private static MissionPlanDialogue BuildMissionPlan(GameObject menu, IntroBootstrapper bootstrapper)
     {
-        var panel = SceneBuild.Create("MissionPlan", menu);
-        panel.SetActive(false);
+        var panel = SceneBuild.Inactive("MissionPlan", menu);
         var dialogue = SceneBuild.Add<MissionPlanDialogue>(panel);
         SceneBuild.Text(panel, "MissionPlanHeading", "$UI/GalaxyView/MissionStart/Title");
         SceneBuild.Set(dialogue, "planetRenderer", SceneBuild.Add<PlanetRenderer>(SceneBuild.Create("MissionPlanPlanet", panel)));
         SceneBuild.Set(dialogue, "Title", SceneBuild.Text(panel, "MissionPlanTitle", ""));
-        SceneBuild.Set(dialogue, "PlanetSurfaceDescr", SceneBuild.Add<TranslateTextmeshPro>(SceneBuild.Text(panel, "MissionPlanSurface", "").gameObject));
+        SceneBuild.Set(dialogue, "PlanetSurfaceDescr", SceneBuild.Translated(panel, "MissionPlanSurface"));
         var partText = SceneBuild.Text(panel, "MissionPlanPart", "$UI/GalaxyView/MissionStart/PieceNotCollected");
         SceneBuild.Set(dialogue, "PartFoundText", partText.GetComponent<TranslateTextmeshPro>());
         SceneBuild.Set(dialogue, "PartFoundTooltip", SceneBuild.Add<TooltipTarget>(partText.gameObject));
@@ -150,8 +136,7 @@ public static class GalaxyMenu
     /// <summary>The mission log: placeholder, and one animated text per finished excursion.</summary>
     private static LogTab BuildLogTab(GameObject tabs, GameObject templates)
     {
-        var tab = SceneBuild.Create("LogTab", tabs);
-        tab.SetActive(false);
+        var tab = SceneBuild.Inactive("LogTab", tabs);
         var logTab = SceneBuild.Add<LogTab>(tab);
         SceneBuild.Text(tab, "LogTitle", "$UI/GalaxyView/MissionLog/Entry/Title");
         var placeholder = SceneBuild.Text(tab, "LogPlaceholder", "$UI/GalaxyView/MissionLog/Placeholder");
@@ -170,8 +155,7 @@ public static class GalaxyMenu
     /// <summary>The ship: one ShipPart per DEMO planet, found or missing.</summary>
     private static ShipTab BuildShipTab(GameObject tabs)
     {
-        var tab = SceneBuild.Create("ShipTab", tabs);
-        tab.SetActive(false);
+        var tab = SceneBuild.Inactive("ShipTab", tabs);
         var shipTab = SceneBuild.Add<ShipTab>(tab);
         SceneBuild.Text(tab, "ShipName", "$UI/GalaxyView/Ship/ShipName");
         SceneBuild.Text(tab, "ShipMission", "$UI/GalaxyView/Ship/Mission/Subtitle");
@@ -197,8 +181,7 @@ public static class GalaxyMenu
     /// <summary>The upgrade menu: one entry (name, description, costs, button) per available upgrade.</summary>
     private static Tab BuildUpgradesTab(GameObject tabs, GameObject templates)
     {
-        var tab = SceneBuild.Create("UpgradesTab", tabs);
-        tab.SetActive(false);
+        var tab = SceneBuild.Inactive("UpgradesTab", tabs);
         var upgradesTab = SceneBuild.Add<Tab>(tab);
         var controller = SceneBuild.Add<UpgradeMenuUIController>(tab);
         SceneBuild.Set(controller, "menuEntriesRoot", SceneBuild.Create("UpgradeEntries", tab).transform);
@@ -218,8 +201,7 @@ public static class GalaxyMenu
     /// <summary>The plain upgrade list (PermUpgradeMenu): one button per available upgrade.</summary>
     private static Tab BuildUpgradeListTab(GameObject tabs, GameObject templates)
     {
-        var tab = SceneBuild.Create("UpgradeListTab", tabs);
-        tab.SetActive(false);
+        var tab = SceneBuild.Inactive("UpgradeListTab", tabs);
         var listTab = SceneBuild.Add<Tab>(tab);
         var list = SceneBuild.Create("UpgradeList", tab);
         var menu = SceneBuild.Add<PermUpgradeMenu>(list);
@@ -230,8 +212,7 @@ public static class GalaxyMenu
     /// <summary>The delete-save button and its confirmation dialogue (hidden until asked).</summary>
     private static void BuildDeleteSave(GameObject menu)
     {
-        var dialogueObject = SceneBuild.Create("ConfirmDelete", menu);
-        dialogueObject.SetActive(false);
+        var dialogueObject = SceneBuild.Inactive("ConfirmDelete", menu);
         var dialogue = SceneBuild.Add<ConfirmDialogue>(dialogueObject);
         SceneBuild.Text(dialogueObject, "ConfirmDeleteTitle", "$UI/GalaxyView/DeleteSaveFile/Title");
         SceneBuild.Text(dialogueObject, "ConfirmDeleteDescription", "$UI/GalaxyView/DeleteSaveFile/Description");

@@ -16,8 +16,7 @@ public static class GalaxyScene
 
     public static void Build()
     {
-        var root = SceneBuild.Create("Galaxy");
-        root.SetActive(false);
+        var root = SceneBuild.Inactive("Galaxy");
 
         SceneBuild.Add<TranslationConfig>(SceneBuild.Create("TranslationConfig", root));
         SceneBuild.Add<EventSystem>(SceneBuild.Create("EventSystem", root));
@@ -29,30 +28,29 @@ public static class GalaxyScene
         var bootstrapper = SceneBuild.Add<IntroBootstrapper>(bootstrapperObject);
         var canvas = SceneBuild.Create("Canvas", root);
 
-        var difficulty = Panel("DifficultySelector", canvas);
+        var difficulty = SceneBuild.Inactive("DifficultySelector", canvas);
         BuildDifficultySelector(difficulty);
 
-        var intro = Panel("Intro", canvas);
+        var intro = SceneBuild.Inactive("Intro", canvas);
         TextPanel(intro, "IntroText", new[] { 10, 20, 24, 27, 30, 40, 50, 60, 70, 80, 90, 100, 110, 120, 130, 140, 150, 160, 170, 180, 190, 200, 210, 220, 230, 240, 250, 260 }, bootstrapper.OnIntroDone);
 
-        var menu = Panel("Menu", canvas);
-        BuildMenu(menu);
+        var menu = SceneBuild.Inactive("Menu", canvas);
+        BuildMenu(menu, bootstrapper, canvas);
 
-        var missionExplain = Panel("MissionExplain", canvas);
+        var missionExplain = SceneBuild.Inactive("MissionExplain", canvas);
         TextPanel(missionExplain, "MissionExplainText", new[] { 500, 510, 520, 530 }, bootstrapper.OnMissionExplainDone);
 
-        var gameOver = Panel("GameOver", canvas);
+        var gameOver = SceneBuild.Inactive("GameOver", canvas);
         TextPanel(gameOver, "GameOverText", new[] { 600, 610, 620 }, bootstrapper.OnGameOverDone);
 
-        var outro = Panel("Outro", canvas);
+        var outro = SceneBuild.Inactive("Outro", canvas);
         TextPanel(outro, "OutroText", new[] { 705, 710, 715, 720, 725, 730, 735, 740 }, bootstrapper.OnOutroDone);
 
         var skipIndicator = SceneBuild.Text(canvas, "SkipIndicator", "Press skip twice to skip");
         skipIndicator.color = new Color(1, 1, 1, 0.2f);
 
         // The console is closed until OnCheatMenu opens it.
-        var cheatConsole = Panel("CheatConsole", canvas);
-        BuildCheatConsole(cheatConsole);
+        var cheatConsole = PlanetCheats.BuildConsole(canvas);
 
         SceneBuild.Set(bootstrapper, "DifficultySelector", difficulty);
         SceneBuild.Set(bootstrapper, "Intro", intro);
@@ -67,13 +65,6 @@ public static class GalaxyScene
         SettingsAndMusic.BuildGalaxy(root, canvas);
 
         root.SetActive(true);
-    }
-
-    private static GameObject Panel(string name, GameObject parent)
-    {
-        var panel = SceneBuild.Create(name, parent);
-        panel.SetActive(false);
-        return panel;
     }
 
     /// <summary>One button per SelectDifficulty option, named Difficulty_&lt;Level&gt;.</summary>
@@ -92,17 +83,10 @@ public static class GalaxyScene
     /// The galaxy menu. Issue "galaxy menu" adds its tabs (NavigatorTab, LogTab, ShipTab…), the
     /// mission plan dialogue and the settings buttons here.
     /// </summary>
-    public static void BuildMenu(GameObject menu)
+    public static void BuildMenu(GameObject menu, IntroBootstrapper bootstrapper, GameObject canvas)
     {
         SceneBuild.Text(menu, "MenuTitle", "$UI/GalaxyView/missionControlRoom");
-        GalaxyMenu.Build(menu);
-    }
-
-    private static void BuildCheatConsole(GameObject console)
-    {
-        var cheatConsole = SceneBuild.Add<CheatConsole>(console);
-        SceneBuild.Set(cheatConsole, "output", SceneBuild.Text(console, "CheatConsoleOutput", ""));
-        PlanetCheats.AddInputLine(console, cheatConsole);
+        GalaxyMenu.Build(menu, bootstrapper, canvas);
     }
 
     /// <summary>

@@ -53,10 +53,10 @@ public static class PlanetBuildings
         // Details between neighbouring buildings of different heights.
         var details = new ColonyDetailGenerator();
         SceneBuild.Set(details, "colonyDetailPrefabs", new List<GameObject> { SceneBuild.Create("ColonyDetail", prefabs) });
-        SceneBuild.Set(details, "scaleFactor", Constant(1f));
+        SceneBuild.Set(details, "scaleFactor", SceneBuild.Constant(1f));
         SceneBuild.Set(root.GetComponentInChildren<Planet>(true), "detailGenerator", details);
 
-        var canvas = Rect("BuildingsCanvas", root);
+        var canvas = SceneBuild.Rect("BuildingsCanvas", root);
         SceneBuild.Add<Canvas>(canvas);
         var events = new Dictionary<string, FloatValueGameEvent>();
         FloatValueGameEvent Event(string name) => events.TryGetValue(name, out var e) ? e : events[name] = ScriptableObject.CreateInstance<FloatValueGameEvent>();
@@ -103,16 +103,9 @@ public static class PlanetBuildings
 
     private static Sprite Sprite(string path) => Resources.Load<Sprite>(path);
 
-    private static GameObject Rect(string name, GameObject parent)
-    {
-        var go = SceneBuild.Create(name, parent);
-        go.AddComponent<RectTransform>();
-        return go;
-    }
-
     private static ResourceIcon Icon(GameObject parent, string name)
     {
-        var go = Rect(name, parent);
+        var go = SceneBuild.Rect(name, parent);
         SceneBuild.Add<Image>(go);
         var icon = SceneBuild.Add<ResourceIcon>(go);
         SceneBuild.Set(icon, "mapping", mapping);
@@ -122,15 +115,12 @@ public static class PlanetBuildings
     /// <summary>A resource icon with an amount text named TEXTNAME.</summary>
     private static ResourceText ResourceTextTemplate(GameObject parent, string name, string textName)
     {
-        var go = Rect(name, parent);
+        var go = SceneBuild.Rect(name, parent);
         var text = SceneBuild.Add<ResourceText>(go);
         SceneBuild.Set(text, "icon", Icon(go, textName + "Icon"));
         SceneBuild.Set(text, "text", SceneBuild.Text(go, textName, ""));
         return text;
     }
-
-    private static TranslateTextmeshPro Translated(GameObject parent, string name) =>
-        SceneBuild.Add<TranslateTextmeshPro>(SceneBuild.Text(parent, name, "").gameObject);
 
     private static Material BlankMaterial() => new Material(Shader.Find("Blank"));
 
@@ -166,7 +156,7 @@ public static class PlanetBuildings
         SceneBuild.Set(turn, "axis", BuildingMovementController.MovementConfig.AxisType.Y);
         SceneBuild.Set(turn, "multiplier", 90f);
         var smooth = new SmoothFloatMovement(0.5f, 0f, false);
-        SceneBuild.Set(smooth, "maxSpeed", Constant(1000f));
+        SceneBuild.Set(smooth, "maxSpeed", SceneBuild.Constant(1000f));
         SceneBuild.Set(turn, "_smoothMovement", smooth);
         var movement = SceneBuild.Add<BuildingMovementController>(farm.gameObject);
         SceneBuild.Set(movement, "_rotations", new List<BuildingMovementController.MovementConfig> { turn });
@@ -211,7 +201,11 @@ public static class PlanetBuildings
         var missileController = SceneBuild.Add<DefenseMissileController>(missile);
         SceneBuild.Set(missileController, "xzInfluenceCurve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
         SceneBuild.Set(missileController, "speedCurve", AnimationCurve.Linear(0f, 0f, 1f, 1f));
-        SceneBuild.Set(missileController, "engineParticleSystem", SceneBuild.Create("Engine", missile).transform);
+        // The engine trail has its particles: on arrival the missile leaves the trail behind and
+        // stops its emission.
+        var engine = SceneBuild.Create("Engine", missile);
+        SceneBuild.Add<ParticleSystem>(engine);
+        SceneBuild.Set(missileController, "engineParticleSystem", engine.transform);
         SceneBuild.Set(factory, "missileTemplate", missileController);
         factory.MissileVisuals = Enumerable.Range(0, GlobalValues.MissileFactoryCapacity)
             .Select(i => SceneBuild.Create("Missile" + i, factory.VisualsRoot)).ToArray();
@@ -224,7 +218,7 @@ public static class PlanetBuildings
     }
 
     /// <summary>A building prefab named after its building (e.g. HousePrefab) with its icons, refined-resource text and visuals.</summary>
-    private static T Building<T>(GameObject prefabs, string name = null) where T : AbstractBuilding
+    public static T Building<T>(GameObject prefabs, string name = null) where T : AbstractBuilding
     {
         var go = SceneBuild.Create(name ?? typeof(T).Name.Replace("Building", "") + "Prefab", prefabs);
         var building = SceneBuild.Add<T>(go);
@@ -237,13 +231,6 @@ public static class PlanetBuildings
     }
 
     private static Sprite[] ContextIcons(params string[] names) => names.Select(n => Sprite("Icons/Context/" + n)).ToArray();
-
-    private static FloatVariableReference Constant(float value)
-    {
-        var reference = new FloatVariableReference();
-        SceneBuild.Set(reference, "constantValue", value);
-        return reference;
-    }
 
     // ---------------------------------------------------------------- placing buildings
 
@@ -280,7 +267,7 @@ public static class PlanetBuildings
     /// </summary>
     private static SingleTileProductionUI BuildProductionUI(GameObject parent)
     {
-        var go = Rect("TileProductionUI", parent);
+        var go = SceneBuild.Rect("TileProductionUI", parent);
         var ui = SceneBuild.Add<SingleTileProductionUI>(go);
         var highlight = SceneBuild.Create("TileHighlight", go);
         SceneBuild.Add<MeshFilter>(highlight);
@@ -290,14 +277,13 @@ public static class PlanetBuildings
         SceneBuild.Set(ui, "canvas", SceneBuild.Add<Canvas>(go));
         SceneBuild.Set(ui, "mapping", mapping);
 
-        var details = Rect("HoverDetails", go);
+        var details = SceneBuild.Rect("HoverDetails", go);
         SceneBuild.Set(ui, "hoverDetailsContainer", details.GetComponent<RectTransform>());
-        var templates = SceneBuild.Create("Templates", go);
-        templates.SetActive(false);
+        var templates = SceneBuild.Inactive("Templates", go);
 
         RectTransform List(string name, string label)
         {
-            var list = Rect(name, details);
+            var list = SceneBuild.Rect(name, details);
             SceneBuild.Text(list, name + "Label", label);
             return list.GetComponent<RectTransform>();
         }
@@ -309,17 +295,17 @@ public static class PlanetBuildings
         SceneBuild.Set(ui, "StoredResourceLevelTemplate", ResourceTextTemplate(templates, "Level", "StoredLevel"));
         SceneBuild.Set(ui, "StoredResourceLevelContainer", List("Levels", ""));
 
-        var floor = Rect("Floor", templates);
+        var floor = SceneBuild.Rect("Floor", templates);
         SceneBuild.Set(ui, "OutputFloorTemplate", SceneBuild.Add<Image>(floor));
-        SceneBuild.Set(ui, "OutputFloorContainer", Rect("OutputFloor", go).GetComponent<RectTransform>());
+        SceneBuild.Set(ui, "OutputFloorContainer", SceneBuild.Rect("OutputFloor", go).GetComponent<RectTransform>());
 
-        var status = Rect("RefinementStatus", templates);
+        var status = SceneBuild.Rect("RefinementStatus", templates);
         var statusUi = SceneBuild.Add<ProductionStatusUI>(status);
         SceneBuild.Set(statusUi, "inputIcon", Icon(status, "RefinedFromIcon"));
         SceneBuild.Set(statusUi, "outputIcon", Icon(status, "RefinedToIcon"));
         SceneBuild.Set(statusUi, "progressText", SceneBuild.Text(status, "RefinementProgress", ""));
         SceneBuild.Set(ui, "productionStatusTemplate", statusUi);
-        SceneBuild.Set(ui, "refinedProductionContainer", Rect("Refinements", details).GetComponent<RectTransform>());
+        SceneBuild.Set(ui, "refinedProductionContainer", SceneBuild.Rect("Refinements", details).GetComponent<RectTransform>());
 
         // Hidden until a building's preview hovers a tile.
         go.SetActive(false);
@@ -338,14 +324,14 @@ public static class PlanetBuildings
         var config = ScriptableObject.CreateInstance<BuildMenuVisibilityConfig>();
         SceneBuild.Set(config, "<Buildings>k__BackingField", MenuOrder.Select(type => Prefabs[type]).ToList());
 
-        var entry = Rect("BuildMenuEntry", prefabs);
+        var entry = SceneBuild.Rect("BuildMenuEntry", prefabs);
         SceneBuild.Add<Image>(entry);
         var entryButton = SceneBuild.Add<RadialMenuIconButton>(entry);
         SceneBuild.Set(entryButton, "ActiveTint", Color.white);
         SceneBuild.Set(entryButton, "InactiveTint", new Color(1f, 1f, 1f, 0.3f));
 
         var menuObject = SceneBuild.Create("BuildMenu", canvas);
-        var ring = Rect("BuildMenuRing", menuObject);
+        var ring = SceneBuild.Rect("BuildMenuRing", menuObject);
         ring.GetComponent<RectTransform>().sizeDelta = new Vector2(600f, 600f);
         var radialMenu = SceneBuild.Add<RadialMenu>(ring);
         SceneBuild.Set(radialMenu, "Template", entryButton);
@@ -361,10 +347,10 @@ public static class PlanetBuildings
         SceneBuild.Set(menu, "radialMenu", radialMenu);
         SceneBuild.Set(menu, "buildingTileSelection", selection);
         SceneBuild.Set(menu, "tileSelectionManager", tileSelectionManager);
-        SceneBuild.Set(menu, "buildingName", Translated(details, "BuildMenuName"));
-        SceneBuild.Set(menu, "buildingDescription", Translated(details, "BuildMenuDescription"));
+        SceneBuild.Set(menu, "buildingName", SceneBuild.Translated(details, "BuildMenuName"));
+        SceneBuild.Set(menu, "buildingDescription", SceneBuild.Translated(details, "BuildMenuDescription"));
         SceneBuild.Set(menu, "costTemplate", ResourceTextTemplate(prefabs, "BuildCost", "BuildMenuCost"));
-        SceneBuild.Set(menu, "costContainer", Rect("BuildMenuCosts", details).transform);
+        SceneBuild.Set(menu, "costContainer", SceneBuild.Rect("BuildMenuCosts", details).transform);
         foreach (var field in new[] { "openBuildMenuGameEvent", "buildGameEvent", "closeActiveCircleMenu",
                      "selectHighlightedAndCloseCircleMenuGameEvent", "circleMenuDirection", "cancelBuildMode" })
         {
@@ -420,32 +406,32 @@ public static class PlanetBuildings
     /// </summary>
     private static void BuildContextMenu(GameObject canvas, GameObject prefabs)
     {
-        var option = Rect("ContextOption", prefabs);
+        var option = SceneBuild.Rect("ContextOption", prefabs);
         SceneBuild.Add<Image>(option);
         var optionButton = SceneBuild.Add<IconButton>(option);
 
         var go = SceneBuild.Create("TileContextMenu", canvas);
-        var ring = Rect("ContextMenu", go);
+        var ring = SceneBuild.Rect("ContextMenu", go);
         ring.GetComponent<RectTransform>().sizeDelta = new Vector2(700f, 700f);
         var half = SceneBuild.Add<HalfRadialMenuController>(ring);
 
-        var indicatorObject = Rect("ContextMenuIndicator", ring);
+        var indicatorObject = SceneBuild.Rect("ContextMenuIndicator", ring);
         var indicator = SceneBuild.Add<HalfRadialSelectionIndicator>(indicatorObject);
-        SceneBuild.Set(indicator, "left", Rect("IndicatorLeft", indicatorObject).transform);
-        SceneBuild.Set(indicator, "right", Rect("IndicatorRight", indicatorObject).transform);
-        SceneBuild.Set(indicator, "fillLeft", SceneBuild.Add<Image>(Rect("IndicatorFillLeft", indicatorObject)));
-        SceneBuild.Set(indicator, "fillRight", SceneBuild.Add<Image>(Rect("IndicatorFillRight", indicatorObject)));
+        SceneBuild.Set(indicator, "left", SceneBuild.Rect("IndicatorLeft", indicatorObject).transform);
+        SceneBuild.Set(indicator, "right", SceneBuild.Rect("IndicatorRight", indicatorObject).transform);
+        SceneBuild.Set(indicator, "fillLeft", SceneBuild.Add<Image>(SceneBuild.Rect("IndicatorFillLeft", indicatorObject)));
+        SceneBuild.Set(indicator, "fillRight", SceneBuild.Add<Image>(SceneBuild.Rect("IndicatorFillRight", indicatorObject)));
 
         SceneBuild.Set(half, "iconButtonTemplate", optionButton);
-        SceneBuild.Set(half, "buttonContainer", Rect("ContextOptions", ring).transform);
+        SceneBuild.Set(half, "buttonContainer", SceneBuild.Rect("ContextOptions", ring).transform);
         SceneBuild.Set(half, "indicator", indicator);
 
         var menu = SceneBuild.Add<TileContextMenu>(go);
         SceneBuild.Set(menu, "radialMenu", half);
-        SceneBuild.Set(menu, "optionText", Translated(ring, "ContextOptionText"));
-        SceneBuild.Set(menu, "optionDescription", Translated(ring, "ContextOptionDescription"));
+        SceneBuild.Set(menu, "optionText", SceneBuild.Translated(ring, "ContextOptionText"));
+        SceneBuild.Set(menu, "optionDescription", SceneBuild.Translated(ring, "ContextOptionDescription"));
         SceneBuild.Set(menu, "costTemplate", ResourceTextTemplate(prefabs, "ContextCost", "ContextOptionCost"));
-        SceneBuild.Set(menu, "costContainer", Rect("ContextOptionCosts", ring).transform);
+        SceneBuild.Set(menu, "costContainer", SceneBuild.Rect("ContextOptionCosts", ring).transform);
     }
 
     // ---------------------------------------------------------------- HUD texts
@@ -456,7 +442,7 @@ public static class PlanetBuildings
     /// </summary>
     private static void BuildStats(GameObject canvas, GameObject prefabs)
     {
-        var panel = Rect("SectorStatsPanel", prefabs);
+        var panel = SceneBuild.Rect("SectorStatsPanel", prefabs);
         var panelController = SceneBuild.Add<GameWorldStatPanelController>(panel);
         panelController.publishSettlers = SceneBuild.Text(panel, "AllSettlers", "");
         panelController.publishAvailableSettlers = SceneBuild.Text(panel, "FrozenSettlers", "");
@@ -469,12 +455,12 @@ public static class PlanetBuildings
         SceneBuild.Set(panelController, "activeSectorColor", Color.white);
         SceneBuild.Set(panelController, "inActiveSectorColor", Color.gray);
 
-        var stats = Rect("SectorStats", canvas);
+        var stats = SceneBuild.Rect("SectorStats", canvas);
         var statsController = SceneBuild.Add<GameWorldStatsController>(stats);
         SceneBuild.Set(statsController, "statsPanelPrefab", panelController);
         SceneBuild.Set(statsController, "parent", stats.transform);
 
-        var tileStats = Rect("TileStats", canvas);
+        var tileStats = SceneBuild.Rect("TileStats", canvas);
         var tileStatsController = SceneBuild.Add<TileStatsMainPanelController>(tileStats);
         SceneBuild.Set(tileStatsController, "publishPropertyValues", new[] { TileAttribute.Fertility, TileAttribute.Minerals, TileAttribute.Wind, TileAttribute.Sun }
             .Select(attribute =>

@@ -10,11 +10,7 @@ public static class PlanetCheats
 {
     public static void Build(GameObject root)
     {
-        var console = SceneBuild.Create("CheatConsole", root);
-        console.SetActive(false);
-        var cheatConsole = SceneBuild.Add<CheatConsole>(console);
-        SceneBuild.Set(cheatConsole, "output", SceneBuild.Text(console, "CheatConsoleOutput", ""));
-        AddInputLine(console, cheatConsole);
+        BuildConsole(root);
 
         // The scene cheats register with the console when their object starts.
         var cheats = SceneBuild.Create("Cheats", root);
@@ -28,13 +24,15 @@ public static class PlanetCheats
     }
 
     /// <summary>
-    /// The console's input line: a text field whose Enter (onSubmit, a persistent scene listener)
-    /// hands the typed line to <see cref="CheatConsole.Submit"/>.
+    /// A closed cheat console with its output text and its input line: a text field whose Enter
+    /// (onSubmit, a persistent scene listener) hands the typed line to <see cref="CheatConsole.Submit"/>.
     /// </summary>
-    public static TMP_InputField AddInputLine(GameObject console, CheatConsole cheatConsole)
+    public static GameObject BuildConsole(GameObject parent)
     {
-        var input = SceneBuild.Add<TMP_InputField>(SceneBuild.Create("CheatConsoleInput", console));
-        input.onSubmit.AddPersistentListener(cheatConsole.Submit);
-        return input;
+        var console = SceneBuild.Inactive("CheatConsole", parent);
+        var cheatConsole = SceneBuild.Add<CheatConsole>(console);
+        SceneBuild.Set(cheatConsole, "output", SceneBuild.Text(console, "CheatConsoleOutput", ""));
+        SceneBuild.Add<TMP_InputField>(SceneBuild.Create("CheatConsoleInput", console)).onSubmit.AddPersistentListener(cheatConsole.Submit);
+        return console;
     }
 }

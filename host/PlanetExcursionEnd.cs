@@ -20,8 +20,7 @@ public static class PlanetExcursionEnd
     {
         var prefabs = PlanetScene.Prefabs;
         var menus = SceneBuild.Add<MenuManager>(SceneBuild.Create("ExcursionMenus", root));
-        var canvas = SceneBuild.Create("ExcursionCanvas", root);
-        canvas.AddComponent<RectTransform>();
+        var canvas = SceneBuild.Rect("ExcursionCanvas", root);
         SceneBuild.Add<Canvas>(canvas);
 
         BuildRocketParts(prefabs);
@@ -47,8 +46,8 @@ public static class PlanetExcursionEnd
         {
             var part = ScriptableObject.CreateInstance<RocketPartConfig>();
             part.name = "RocketPart" + i;
-            SceneBuild.Set(part, "materialNeeded", Constant(GlobalValues.RocketCost.BaseValue));
-            SceneBuild.Set(part, "timeNeeded", Constant(GlobalValues.RocketCost.BaseValue * GlobalValues.RocketTicksPerMaterial.BaseValue));
+            SceneBuild.Set(part, "materialNeeded", SceneBuild.Constant(GlobalValues.RocketCost.BaseValue));
+            SceneBuild.Set(part, "timeNeeded", SceneBuild.Constant(GlobalValues.RocketCost.BaseValue * GlobalValues.RocketTicksPerMaterial.BaseValue));
             return part;
         }).ToList();
         var models = Enumerable.Range(0, RocketParts).Select(i =>
@@ -109,7 +108,7 @@ public static class PlanetExcursionEnd
 
         foreach (var config in PlanetScene.SectorConfigs.Values)
         {
-            SceneBuild.Set(config, "amountOfModsToSelectPerCard", Constant(1f));
+            SceneBuild.Set(config, "amountOfModsToSelectPerCard", SceneBuild.Constant(1f));
             SceneBuild.Set(config, "availableGroups", groups);
         }
     }
@@ -152,11 +151,10 @@ public static class PlanetExcursionEnd
     {
         var entry = SceneBuild.Create("SectorCardModifier", prefabs);
         var entryController = SceneBuild.Add<SelectNextGameworldCardEntryController>(entry);
-        var entryText = SceneBuild.Add<TranslateTextmeshPro>(SceneBuild.Text(entry, "SectorCardModifierText", "").gameObject);
+        var entryText = SceneBuild.Translated(entry, "SectorCardModifierText");
         ((UnityEvent<string>)SceneBuild.Get(entryController, "publishDescription")).AddPersistentListener(new UnityAction<string>(entryText.setText));
 
-        var card = SceneBuild.Create("SectorCard", prefabs);
-        card.AddComponent<RectTransform>();
+        var card = SceneBuild.Rect("SectorCard", prefabs);
         var cardController = SceneBuild.Add<SelectNextGameworldCardController>(card);
         SceneBuild.Set(cardController, "entryPrefab", entryController);
         SceneBuild.Set(cardController, "advantageParent", SceneBuild.Create("SectorCardModifiers", card).transform);
@@ -185,7 +183,7 @@ public static class PlanetExcursionEnd
         var ui = SceneBuild.Create("RocketConfirmationUI", canvas);
         var menuObject = SceneBuild.Create("RocketConfirmation", ui);
         var menu = SceneBuild.Add<DefaultConfirmationMenuController>(menuObject);
-        SceneBuild.Set(menu, "promptText", SceneBuild.Add<TranslateTextmeshPro>(SceneBuild.Text(menuObject, "RocketLaunchPrompt", "").gameObject));
+        SceneBuild.Set(menu, "promptText", SceneBuild.Translated(menuObject, "RocketLaunchPrompt"));
         SceneBuild.Button(menuObject, "RocketLaunchConfirm", "$UI/confirm", menu.Confirm);
         SceneBuild.Set(menu, "cancelButtonGO", SceneBuild.Button(menuObject, "RocketLaunchCancel", "$UI/cancel", menu.Cancel).gameObject);
         var controller = SceneBuild.Add<StartRocketConfirmationUIController>(ui);
@@ -214,16 +212,15 @@ public static class PlanetExcursionEnd
     /// </summary>
     private static void BuildGameOverScreen(GameObject root, GameObject canvas)
     {
-        var panel = SceneBuild.Create("GameOverScreen", canvas);
-        panel.AddComponent<RectTransform>();
+        var panel = SceneBuild.Rect("GameOverScreen", canvas);
         var screen = SceneBuild.Add<GameOverScreen>(panel);
         SceneBuild.Text(panel, "GameOverHeader", "$UI/Excursion/GameOver/MissionHeader");
-        SceneBuild.Set(screen, "Result", Translated(panel, "GameOverResult"));
-        SceneBuild.Set(screen, "Reason", Translated(panel, "GameOverReason"));
+        SceneBuild.Set(screen, "Result", SceneBuild.Translated(panel, "GameOverResult"));
+        SceneBuild.Set(screen, "Reason", SceneBuild.Translated(panel, "GameOverReason"));
         foreach (var (field, label) in new[] { ("Settlers", "Settlers"), ("Research", "Research"), ("PartFound", "PartFound"), ("Duration", "Duration") })
         {
             SceneBuild.Text(panel, "GameOver" + field + "Label", "$UI/Excursion/GameOver/Stats/" + label);
-            SceneBuild.Set(screen, field, Translated(panel, "GameOver" + field));
+            SceneBuild.Set(screen, field, SceneBuild.Translated(panel, "GameOver" + field));
         }
         SceneBuild.Text(panel, "GameOverContinue", "$UI/Excursion/GameOver/ContinuePrompt");
         SceneBuild.Set(screen, "panel", panel);
@@ -240,8 +237,8 @@ public static class PlanetExcursionEnd
     {
         var go = SceneBuild.Create("ConfirmDialogue", canvas);
         var dialogue = SceneBuild.Add<GenericConfirmDialogue>(go);
-        SceneBuild.Set(dialogue, "TitleText", Translated(go, "DialogueTitle"));
-        SceneBuild.Set(dialogue, "DescriptionText", Translated(go, "DialogueDescription"));
+        SceneBuild.Set(dialogue, "TitleText", SceneBuild.Translated(go, "DialogueTitle"));
+        SceneBuild.Set(dialogue, "DescriptionText", SceneBuild.Translated(go, "DialogueDescription"));
         var confirm = SceneBuild.Button(go, "DialogueConfirm", "$UI/confirm", dialogue.Confirm);
         var cancel = SceneBuild.Button(go, "DialogueCancel", "$UI/cancel", dialogue.Hide);
         SceneBuild.Set(dialogue, "confirmationButtonGO", confirm.gameObject);
@@ -251,13 +248,4 @@ public static class PlanetExcursionEnd
         SceneBuild.Set(dialogue, "menuManager", menus);
     }
 
-    private static TranslateTextmeshPro Translated(GameObject parent, string name) =>
-        SceneBuild.Add<TranslateTextmeshPro>(SceneBuild.Text(parent, name, "").gameObject);
-
-    private static FloatVariableReference Constant(float value)
-    {
-        var reference = new FloatVariableReference();
-        SceneBuild.Set(reference, "constantValue", value);
-        return reference;
-    }
 }

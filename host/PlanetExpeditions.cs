@@ -20,16 +20,16 @@ public static class PlanetExpeditions
     public static void Build(GameObject root)
     {
         var prefabs = PlanetScene.Prefabs;
-        var menus = root.GetComponentInChildren<MenuManager>(true) ?? SceneBuild.Add<MenuManager>(SceneBuild.Create("MenuManager", root));
-        var canvas = Rect("ExpeditionCanvas", root);
+        var menus = root.GetComponentInChildren<MenuManager>(true);
+        var canvas = SceneBuild.Rect("ExpeditionCanvas", root);
         SceneBuild.Add<Canvas>(canvas);
         BuildChoiceMenu(canvas, prefabs, menus);
         var planning = BuildPlanningMenu(canvas, prefabs, menus);
         SceneBuild.Set(SceneBuild.Add<ExpeditionSelectionController>(SceneBuild.Create("ExpeditionSelection", root)), "UI", planning);
 
         // The hovered research deposit's remaining research.
-        var stat = Rect("MetaResourceTileStat", canvas);
-        var statPanel = Rect("MetaResourcePanel", stat);
+        var stat = SceneBuild.Rect("MetaResourceTileStat", canvas);
+        var statPanel = SceneBuild.Rect("MetaResourcePanel", stat);
         var tileStat = SceneBuild.Add<MetaResourceTileStat>(stat);
         SceneBuild.Set(tileStat, "MetaResourceTile", PlanetScene.Tiles.Research);
         SceneBuild.Set(tileStat, "UIElement", statPanel);
@@ -37,11 +37,6 @@ public static class PlanetExpeditions
         statPanel.SetActive(false);
 
         BuildSite(prefabs, PlanetScene.Tiles.Poi.Prefabs[0], BuildConfig(prefabs));
-
-        // The missile's engine trail (PlanetBuildings' missile prefab) has its particles: on arrival the
-        // missile leaves the trail behind and stops its emission.
-        var missile = (DefenseMissileController)SceneBuild.Get(PlanetBuildings.Prefabs[typeof(AntiMeteorMissileFactoryBuilding)], "missileTemplate");
-        SceneBuild.Add<ParticleSystem>(((Transform)SceneBuild.Get(missile, "engineParticleSystem")).gameObject);
 
         // Each sector has its meteors; they fall only on planets whose biome has them.
         var meteor = SceneBuild.Create("Meteor", prefabs);
@@ -78,24 +73,7 @@ public static class PlanetExpeditions
         return string.Join("\n", lines);
     }
 
-    private static GameObject Rect(string name, GameObject parent)
-    {
-        var go = SceneBuild.Create(name, parent);
-        go.AddComponent<RectTransform>();
-        return go;
-    }
-
-    private static TranslateTextmeshPro Translated(GameObject parent, string name) =>
-        SceneBuild.Add<TranslateTextmeshPro>(SceneBuild.Text(parent, name, "").gameObject);
-
     private static Sprite Sprite(string path) => Resources.Load<Sprite>(path);
-
-    private static FloatVariableReference Constant(float value)
-    {
-        var reference = new FloatVariableReference();
-        SceneBuild.Set(reference, "constantValue", value);
-        return reference;
-    }
 
     /// <summary>A blank effect that removes itself after the seconds.</summary>
     private static GameObject Effect(string name, GameObject prefabs, float lifetime)
@@ -110,17 +88,17 @@ public static class PlanetExpeditions
     /// <summary>ChoiceMenu: one entry (Choice_0, Choice_1…) per offered reward with its title and description.</summary>
     private static void BuildChoiceMenu(GameObject canvas, GameObject prefabs, MenuManager menus)
     {
-        var entryObject = Rect("ChoiceEntry", prefabs);
+        var entryObject = SceneBuild.Rect("ChoiceEntry", prefabs);
         var entry = SceneBuild.Add<ChoiceMenuEntry>(entryObject);
         entry.button = SceneBuild.Add<Button>(entryObject);
-        entry.title = Translated(entryObject, "ChoiceTitle");
-        entry.description = Translated(entryObject, "ChoiceDescription");
-        entry.Icon = SceneBuild.Add<Image>(Rect("ChoiceIcon", entryObject));
+        entry.title = SceneBuild.Translated(entryObject, "ChoiceTitle");
+        entry.description = SceneBuild.Translated(entryObject, "ChoiceDescription");
+        entry.Icon = SceneBuild.Add<Image>(SceneBuild.Rect("ChoiceIcon", entryObject));
 
         // Active, so its Start makes it the shared instance; the menu manager shows and hides it.
-        var go = Rect("ChoiceMenu", canvas);
+        var go = SceneBuild.Rect("ChoiceMenu", canvas);
         var menu = SceneBuild.Add<ChoiceMenu>(go);
-        var choices = SceneBuild.Add<Canvas>(Rect("ChoiceMenuCanvas", go));
+        var choices = SceneBuild.Add<Canvas>(SceneBuild.Rect("ChoiceMenuCanvas", go));
         choices.enabled = false;
         SceneBuild.Set(menu, "menuManager", menus);
         SceneBuild.Set(menu, "menuEntryTemplate", entry);
@@ -143,22 +121,22 @@ public static class PlanetExpeditions
         SceneBuild.Set(icons, "resourceIconMapping", mapping);
         SceneBuild.Set(icons, "timeIcon", Sprite("Icons/Time"));
 
-        var cost = Rect("ExpeditionCostEntry", prefabs);
+        var cost = SceneBuild.Rect("ExpeditionCostEntry", prefabs);
         SceneBuild.Add<Image>(cost);
         SceneBuild.Text(cost, "ExpeditionCost", "");
 
         // Closed at start: the menu manager opens it, the menu shows its panel.
-        var go = Rect("ExpeditionPlanningMenu", canvas);
+        var go = SceneBuild.Rect("ExpeditionPlanningMenu", canvas);
         go.SetActive(false);
         var menu = SceneBuild.Add<ExpeditionPlanningMenu>(go);
-        var panel = Rect("ExpeditionPlanningPanel", go);
+        var panel = SceneBuild.Rect("ExpeditionPlanningPanel", go);
         SceneBuild.Add<Canvas>(panel);
         panel.SetActive(false);
         SceneBuild.Set(menu, "GlobalIconSprites", icons);
         SceneBuild.Set(menu, "Canvas", panel.GetComponent<Canvas>());
         SceneBuild.Set(menu, "Title", SceneBuild.Text(panel, "ExpeditionTitle", ""));
         SceneBuild.Set(menu, "Description", SceneBuild.Text(panel, "ExpeditionDescription", ""));
-        SceneBuild.Set(menu, "CostContainer", Rect("ExpeditionCosts", panel).GetComponent<RectTransform>());
+        SceneBuild.Set(menu, "CostContainer", SceneBuild.Rect("ExpeditionCosts", panel).GetComponent<RectTransform>());
         SceneBuild.Set(menu, "CostEntryTemplate", cost);
         SceneBuild.Set(menu, "Confirm", SceneBuild.Button(panel, "ExpeditionBuild", "$UI/confirm", menu.Build));
         SceneBuild.Set(menu, "Cancel", SceneBuild.Button(panel, "ExpeditionCancel", "$UI/cancel", menu.Close));
@@ -198,7 +176,7 @@ public static class PlanetExpeditions
         BuildAlienBuilding Alien<TBuilding>(string key) where TBuilding : AbstractBuilding
         {
             var result = Result<BuildAlienBuilding>(key, key);
-            result.building = AlienBuilding<TBuilding>(prefabs);
+            result.building = PlanetBuildings.Building<TBuilding>(prefabs);
             return result;
         }
         var mine = Alien<PassiveMaterialGeneratorBuilding>("MaterialGenerator");
@@ -228,23 +206,11 @@ public static class PlanetExpeditions
         var config = ScriptableObject.CreateInstance<ExpeditionConfig>();
         config.name = "Expedition";
         SceneBuild.Set(config, "<TotalRequiredMaterial>k__BackingField", 10);
-        SceneBuild.Set(config, "neededRoundsToBuild", Constant(5f));
+        SceneBuild.Set(config, "neededRoundsToBuild", SceneBuild.Constant(5f));
         SceneBuild.Set(config, "<ExpeditionTitle>k__BackingField", "$expeditions/dialogue/title");
         SceneBuild.Set(config, "<ExpeditionDescription>k__BackingField", "$expeditions/dialogue/description");
         config.possibleResults = new List<ScriptableExpeditionResult> { materialCache, artifact, shipPart, mine, alienTechnology, landscape };
         return config;
-    }
-
-    /// <summary>An alien building's prefab: icons, the refined-resource text of the scene's buildings, visuals.</summary>
-    private static T AlienBuilding<T>(GameObject prefabs) where T : AbstractBuilding
-    {
-        var go = SceneBuild.Create(typeof(T).Name.Replace("Building", "") + "Prefab", prefabs);
-        var building = SceneBuild.Add<T>(go);
-        SceneBuild.Set(building, "icon", Sprite("Icons/Buildings/" + building.BuildingName));
-        SceneBuild.Set(building, "AbandonIcon", Sprite("Icons/Context/Demolish"));
-        SceneBuild.Set(building, "ResourceRefinedVFX", SceneBuild.Get(PlanetBuildings.Prefabs[typeof(HouseBuilding)], "ResourceRefinedVFX"));
-        building.VisualsRoot = SceneBuild.Create("Visuals", go);
-        return building;
     }
 
     /// <summary>
@@ -259,8 +225,7 @@ public static class PlanetExpeditions
         var progress = SceneBuild.Create("ExpeditionProgress", visual);
         SceneBuild.Add<Canvas>(progress);
         progress.SetActive(false);
-        var pause = SceneBuild.Create("ExpeditionPaused", visual);
-        pause.SetActive(false);
+        var pause = SceneBuild.Inactive("ExpeditionPaused", visual);
         var smoke = SceneBuild.Create("SmokeCover", visual);
         SceneBuild.Add<MeshFilter>(smoke);
         SceneBuild.Add<MeshRenderer>(smoke).sharedMaterial = new Material(Shader.Find("Expedition/Smoke"));

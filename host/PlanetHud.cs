@@ -83,19 +83,19 @@ public static class PlanetHud
         SceneBuild.Set(shake, "shakeSpeed", 0.25f);
         SceneBuild.Set(shake, "shakeDistanceMultiplierOverTime", AnimationCurve.Linear(0, 1, 1, 0));
         var smooth = new SmoothVector3Movement(0.05f, 0);
-        SceneBuild.Set(smooth, "maxSpeed", Value(1000));
+        SceneBuild.Set(smooth, "maxSpeed", SceneBuild.Constant(1000));
         SceneBuild.Set(shake, "smooth", smooth);
 
         var movement = SceneBuild.Add<PlayerMovement>(rig);
-        SceneBuild.Set(movement, "movementSpeed", Value(20));
+        SceneBuild.Set(movement, "movementSpeed", SceneBuild.Constant(20));
         SceneBuild.Set(movement, "movementSpeedMappingCurve", AnimationCurve.Linear(0, 0, 1, 1));
         var zoom = new SmoothFloatMovement(0.2f, 0, true);
-        SceneBuild.Set(zoom, "maxSpeed", Value(1000));
+        SceneBuild.Set(zoom, "maxSpeed", SceneBuild.Constant(1000));
         SceneBuild.Set(movement, "zoomMovement", zoom);
-        SceneBuild.Set(movement, "minZoomValue", Value(MinZoom));
-        SceneBuild.Set(movement, "maxZoomValue", Value(MaxZoom));
-        SceneBuild.Set(movement, "defaultZoomValue", Value(DefaultZoom));
-        SceneBuild.Set(movement, "zoomSpeedFactor", Value(5));
+        SceneBuild.Set(movement, "minZoomValue", SceneBuild.Constant(MinZoom));
+        SceneBuild.Set(movement, "maxZoomValue", SceneBuild.Constant(MaxZoom));
+        SceneBuild.Set(movement, "defaultZoomValue", SceneBuild.Constant(DefaultZoom));
+        SceneBuild.Set(movement, "zoomSpeedFactor", SceneBuild.Constant(5));
         SceneBuild.Set(movement, "blockSpeedControl", ScriptableObject.CreateInstance<FloatValueGameEvent>());
         SceneBuild.Set(movement, "unblockSpeedControl", ScriptableObject.CreateInstance<FloatValueGameEvent>());
         SceneBuild.Set(movement, "publishMoveToNextGameworldGameEvent", ScriptableObject.CreateInstance<FloatValueGameEvent>());
@@ -111,11 +111,11 @@ public static class PlanetHud
     /// <summary>ErrorMessageManager: one toast per message under the panel, gone after its time.</summary>
     private static void BuildErrorMessages(GameObject canvas, GameObject prefabs)
     {
-        var entry = Rect("ErrorMessage", prefabs);
+        var entry = SceneBuild.Rect("ErrorMessage", prefabs);
         var controller = SceneBuild.Add<ErrorMessageEntryController>(entry);
         ((UnityEvent<string>)SceneBuild.Get(controller, "publishMessageToShow")).AddPersistentListener(Setter(SceneBuild.Text(entry, "ErrorMessageText", "")));
 
-        var panel = Rect("ErrorMessages", canvas);
+        var panel = SceneBuild.Rect("ErrorMessages", canvas);
         var manager = SceneBuild.Add<ErrorMessageManager>(panel);
         SceneBuild.Set(manager, "panelParent", panel.transform);
         SceneBuild.Set(manager, "errorMessageEntryPrefab", entry);
@@ -131,14 +131,14 @@ public static class PlanetHud
     {
         SceneBuild.Add<PlanetaryEventLog>(SceneBuild.Create("PlanetaryEventLog", root));
 
-        var sidebar = Rect("Sidebar", canvas);
+        var sidebar = SceneBuild.Rect("Sidebar", canvas);
         var refresh = SceneBuild.Add<StoryTasksUIRefresh>(sidebar);
         SceneBuild.Set(refresh, "UIPanel", sidebar.transform);
-        SceneBuild.Set(refresh, "TaskPanel", Rect("TaskPanel", sidebar).transform);
+        SceneBuild.Set(refresh, "TaskPanel", SceneBuild.Rect("TaskPanel", sidebar).transform);
 
         // EventLogUI stays enabled while it hides and shows its panel.
-        var eventLog = Rect("EventLog", sidebar);
-        var panel = Rect("EventsPanel", eventLog);
+        var eventLog = SceneBuild.Rect("EventLog", sidebar);
+        var panel = SceneBuild.Rect("EventsPanel", eventLog);
         SceneBuild.Set(refresh, "EventPanel", panel.transform);
         var template = SceneBuild.Button(prefabs, "EventButton", "", null);
         SceneBuild.Add<TranslateTextmeshPro>(template.transform.GetChild(0).gameObject);
@@ -154,7 +154,7 @@ public static class PlanetHud
         var rect = box.AddComponent<RectTransform>();
         rect.sizeDelta = new Vector2(300, 60);
         rect.pivot = Vector2.zero;
-        var text = SceneBuild.Add<TranslateTextmeshPro>(SceneBuild.Text(box, "TooltipText", "").gameObject);
+        var text = SceneBuild.Translated(box, "TooltipText");
         box.SetActive(false);
 
         var manager = SceneBuild.Add<TooltipManager>(SceneBuild.Create("TooltipManager", canvas));
@@ -165,7 +165,7 @@ public static class PlanetHud
 
         // The hovered tile's description (TileSelectionManager.OnTileHovered); hides itself in Start.
         var tileTooltip = SceneBuild.Create("TileTooltip", canvas);
-        var tileText = SceneBuild.Add<TranslateTextmeshPro>(SceneBuild.Text(tileTooltip, "TileTooltipText", "").gameObject);
+        var tileText = SceneBuild.Translated(tileTooltip, "TileTooltipText");
         SceneBuild.Set(SceneBuild.Add<TileTooltipController>(tileTooltip), "text", tileText);
     }
 
@@ -174,7 +174,7 @@ public static class PlanetHud
     {
         var hints = SceneBuild.Create("Hints", canvas);
         var toast = SceneBuild.Create("HintToast", hints);
-        var text = SceneBuild.Add<TranslateTextmeshPro>(SceneBuild.Text(toast, "HintText", "").gameObject);
+        var text = SceneBuild.Translated(toast, "HintText");
         var progress = SceneBuild.Add<Image>(SceneBuild.Create("HintProgress", toast));
         toast.SetActive(false);
 
@@ -205,26 +205,11 @@ public static class PlanetHud
     /// <summary>To one decimal, without a "-0.0".</summary>
     private static float Round(float value) => (float)Math.Round(value, 1) + 0f;
 
-    private static GameObject Rect(string name, GameObject parent)
-    {
-        var go = SceneBuild.Create(name, parent);
-        go.AddComponent<RectTransform>();
-        return go;
-    }
-
     private static TooltipTarget Tooltip(GameObject go, string key)
     {
         var target = SceneBuild.Add<TooltipTarget>(go);
         target.TranslationKey = key;
         return target;
-    }
-
-    /// <summary>A constant FloatVariableReference, as set in the inspector.</summary>
-    private static FloatVariableReference Value(float value)
-    {
-        var reference = new FloatVariableReference();
-        SceneBuild.Set(reference, "constantValue", value);
-        return reference;
     }
 
     /// <summary>The text's setter as a persistent UnityEvent call (kept by Instantiate, bound to the copy).</summary>

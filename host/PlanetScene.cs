@@ -37,8 +37,7 @@ public static class PlanetScene
 
     public static void Build()
     {
-        var root = SceneBuild.Create("Planet");
-        root.SetActive(false);
+        var root = SceneBuild.Inactive("Planet");
         Prefabs = SceneBuild.Create("Prefabs", root);
         Prefabs.SetActive(false);
         ErrorEvent = ScriptableObject.CreateInstance<ErrorMessageGameEvent>();

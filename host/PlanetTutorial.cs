@@ -40,9 +40,8 @@ public static class PlanetTutorial
         var panel = ((RectTransform)SceneBuild.Get(refresh, "TaskPanel")).gameObject;
         SceneBuild.Text(panel, "StoryTasksTitle", "$HUD/storyTask/Title");
 
-        var entry = SceneBuild.Create("StoryTaskEntry", prefabs);
-        entry.AddComponent<RectTransform>();
-        var text = SceneBuild.Add<TranslateTextmeshPro>(SceneBuild.Text(entry, "StoryTaskText", "").gameObject);
+        var entry = SceneBuild.Rect("StoryTaskEntry", prefabs);
+        var text = SceneBuild.Translated(entry, "StoryTaskText");
         SceneBuild.Set(SceneBuild.Add<StoryTaskUIEntryController>(entry), "text", text);
 
         var controller = SceneBuild.Add<StoryTaskUIController>(SceneBuild.Create("StoryTasks", root));
@@ -76,19 +75,18 @@ public static class PlanetTutorial
     /// <summary>The pop-up (hidden until the manager opens it): title, page contents, arrows and Done.</summary>
     private static TutorialPopup BuildPopup(GameObject canvas, GameObject prefabs)
     {
-        var go = SceneBuild.Create("TutorialPopup", canvas);
-        go.AddComponent<RectTransform>();
+        var go = SceneBuild.Rect("TutorialPopup", canvas);
         var popup = SceneBuild.Add<TutorialPopup>(go);
         // Selected when the pop-up opens: left and right turn its pages.
         SceneBuild.Set(SceneBuild.Add<TutorialPopupNavigationSelectable>(go), "popup", popup);
 
         var renderer = SceneBuild.Add<TutorialPageRenderer>(go);
-        SceneBuild.Set(renderer, "TitleText", SceneBuild.Add<TranslateTextmeshPro>(SceneBuild.Text(go, "TutorialTitle", "").gameObject));
+        SceneBuild.Set(renderer, "TitleText", SceneBuild.Translated(go, "TutorialTitle"));
         var content = SceneBuild.Create("TutorialContent", go);
         SceneBuild.Set(renderer, "ContentContainer", content.AddComponent<RectTransform>());
         SceneBuild.Set(renderer, "ImgTemplate", SceneBuild.Add<Image>(SceneBuild.Create("TutorialImage", prefabs)));
         SceneBuild.Set(renderer, "VideoTemplate", SceneBuild.Add<AnimatedImage>(SceneBuild.Create("TutorialVideo", prefabs)));
-        SceneBuild.Set(renderer, "TextTemplate", SceneBuild.Add<TranslateTextmeshPro>(SceneBuild.Text(prefabs, "TutorialText", "").gameObject));
+        SceneBuild.Set(renderer, "TextTemplate", SceneBuild.Translated(prefabs, "TutorialText"));
         SceneBuild.Set(popup, "PageRenderer", renderer);
 
         SceneBuild.Set(popup, "LeftArrow", SceneBuild.Button(go, "TutorialPrevious", "<", () => popup.TurnPage(-1)).gameObject);

@@ -68,8 +68,7 @@ public static class SettingsAndMusic
     public static void BuildPlanet(GameObject root)
     {
         var music = SceneBuild.Create("Music", root);
-        var prefabs = SceneBuild.Create("MusicPrefabs", root);
-        prefabs.SetActive(false);
+        var prefabs = SceneBuild.Inactive("MusicPrefabs", root);
 
         var background = SceneBuild.Add<BackgroundMusic>(SceneBuild.Create("BackgroundMusic", music));
         SceneBuild.Set(background, "musicPrefab", MusicPrefab(prefabs, "BiomeMusic", null));
