@@ -97,13 +97,10 @@ public static class PlanetExcursionEnd
     /// </summary>
     private static void BuildModifierGroups()
     {
-        var plusMinerals = Modifier("PlusMinerals", Speckle(PlanetScene.Tiles.Minerals, 10));
-        var plusFertility = Modifier("PlusFertility", Speckle(PlanetScene.Tiles.Wood, 8));
-        var moreDesert = Modifier("IncreasedDesertTiles", Speckle(PlanetScene.Tiles.Desert, 6));
-        var replaceDesert = ScriptableObject.CreateInstance<ReplaceTiles>();
-        replaceDesert.Conditions = new List<SectorPipelineStepCondition>();
-        replaceDesert.TilesToReplace = new List<TileConfig> { PlanetScene.Tiles.Desert };
-        var lessDesert = Modifier("DecreasedDesertTiles", replaceDesert);
+        var plusMinerals = Modifier("PlusMinerals", PlanetScene.Speckle(PlanetScene.Tiles.Minerals, 10, 1));
+        var plusFertility = Modifier("PlusFertility", PlanetScene.Speckle(PlanetScene.Tiles.Wood, 8, 1));
+        var moreDesert = Modifier("IncreasedDesertTiles", PlanetScene.Speckle(PlanetScene.Tiles.Desert, 6, 1));
+        var lessDesert = Modifier("DecreasedDesertTiles", PlanetScene.Step<ReplaceTiles>("TilesToReplace", new List<TileConfig> { PlanetScene.Tiles.Desert }));
         var groups = new[] { Group(plusMinerals), Group(plusFertility), Group(moreDesert, lessDesert) }.ToList();
 
         foreach (var config in PlanetScene.SectorConfigs.Values)
@@ -129,18 +126,6 @@ public static class PlanetExcursionEnd
         var group = ScriptableObject.CreateInstance<SectorGenerationModifierGroup>();
         SceneBuild.Set(group, "groupEntries", entries.ToList());
         return group;
-    }
-
-    /// <summary>One tile of the kind per onePerX tiles, on land that holds no feature.</summary>
-    private static SpeckleTiles Speckle(TileConfig kind, int onePerX)
-    {
-        var step = ScriptableObject.CreateInstance<SpeckleTiles>();
-        step.Conditions = new List<SectorPipelineStepCondition>();
-        SceneBuild.Set(step, "POITile", kind);
-        SceneBuild.Set(step, "OnePerX", onePerX);
-        SceneBuild.Set(step, "minDistance", 1);
-        SceneBuild.Set(step, "TileBlacklist", new[] { PlanetScene.Tiles.River, PlanetScene.Tiles.Geysir, PlanetScene.Tiles.Minerals, PlanetScene.Tiles.Research, PlanetScene.Tiles.Poi, kind });
-        return step;
     }
 
     /// <summary>
@@ -195,13 +180,7 @@ public static class PlanetExcursionEnd
         SceneBuild.Set(started, "unityEventsToTriggerInPreparation", new List<UnityEvent>());
         SceneBuild.Set(started, "moveAndLockPlayerToBuildingGameObjectGameEvent", ScriptableObject.CreateInstance<GameObjectGameEvent>());
         SceneBuild.Set(started, "rocketPrefab", SceneBuild.Create("LaunchingRocket", prefabs));
-        var wave = ScriptableObject.CreateInstance<TileWaveConfig>();
-        SceneBuild.Set(wave, "duration", 2f);
-        SceneBuild.Set(wave, "range", 4);
-        SceneBuild.Set(wave, "yCurve", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f)));
-        SceneBuild.Set(wave, "rangeMultiplierCurve", AnimationCurve.Linear(0f, 1f, 1f, 0f));
-        SceneBuild.Set(wave, "animationDistanceTimingShift", AnimationCurve.Linear(0f, 0f, 1f, 0.5f));
-        SceneBuild.Set(started, "tileWaveConfig", wave);
+        SceneBuild.Set(started, "tileWaveConfig", PlanetScene.Wave(range: 4, strength: 1f, duration: 2f, timingShift: 0.5f));
         SceneBuild.Set(started, "rocketStartAudioFx", SceneBuild.Add<AudioSource>(launch));
         SceneBuild.Set(root.GetComponentInChildren<Planet>(true), "rocketStartAnimationPlayer", started);
     }

@@ -220,7 +220,7 @@ public static class PlanetScene
     }
 
     /// <summary>A generation step with its fields set by name: "field", value, "field", value…</summary>
-    private static T Step<T>(params object[] fieldsAndValues) where T : ScriptableWorldGenerationStep
+    public static T Step<T>(params object[] fieldsAndValues) where T : ScriptableWorldGenerationStep
     {
         var step = ScriptableObject.CreateInstance<T>();
         step.Conditions = new List<SectorPipelineStepCondition>();
@@ -239,10 +239,10 @@ public static class PlanetScene
     private static ErodeIsland Erode(params SectorPipelineStepCondition[] conditions) =>
         Step<ErodeIsland>("ErodeOnePerX", 6, "temperature", 1.5f, "Conditions", conditions.ToList());
 
-    /// <summary>One tile of the kind per onePerX tiles, on land that holds no other feature.</summary>
-    private static SpeckleTiles Speckle(TileConfig kind, int onePerX, int minDistance) =>
+    /// <summary>One tile of the kind per onePerX tiles, on land that holds no feature and is not of the kind.</summary>
+    public static SpeckleTiles Speckle(TileConfig kind, int onePerX, int minDistance) =>
         Step<SpeckleTiles>("POITile", kind, "OnePerX", onePerX, "minDistance", minDistance,
-            "TileBlacklist", new[] { Tiles.River, Tiles.Geysir, Tiles.Minerals, Tiles.Research, Tiles.Poi });
+            "TileBlacklist", new[] { Tiles.River, Tiles.Geysir, Tiles.Minerals, Tiles.Research, Tiles.Poi, kind });
 
     /// <summary>A condition on the sector's index against 0.</summary>
     private static SectorIDCondition Condition(SectorIDCondition.CompareOp compare)
@@ -253,15 +253,15 @@ public static class PlanetScene
         return condition;
     }
 
-    /// <summary>A wave lifting the tiles around a new building, strongest at its tile.</summary>
-    private static TileWaveConfig Wave(int range, float strength)
+    /// <summary>A wave lifting the tiles around a new building (or the launching rocket), strongest at its tile.</summary>
+    public static TileWaveConfig Wave(int range, float strength, float duration = 0.6f, float timingShift = 0.3f)
     {
         var wave = ScriptableObject.CreateInstance<TileWaveConfig>();
-        SceneBuild.Set(wave, "duration", 0.6f);
+        SceneBuild.Set(wave, "duration", duration);
         SceneBuild.Set(wave, "range", range);
         SceneBuild.Set(wave, "yCurve", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f)));
         SceneBuild.Set(wave, "rangeMultiplierCurve", AnimationCurve.Linear(0f, strength, 1f, 0f));
-        SceneBuild.Set(wave, "animationDistanceTimingShift", AnimationCurve.Linear(0f, 0f, 1f, 0.3f));
+        SceneBuild.Set(wave, "animationDistanceTimingShift", AnimationCurve.Linear(0f, 0f, 1f, timingShift));
         return wave;
     }
 }
