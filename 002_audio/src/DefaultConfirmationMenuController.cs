@@ -37,12 +37,6 @@ public class DefaultConfirmationMenuController : AbstractMenu
         EventSystem.current.SetSelectedGameObject(cancelButtonGO);
     }
 
-    public override bool OnTryCancel()
-    {
-        OnCancel?.Invoke();
-        return true;
-    }
-
     public void Confirm()
     {
         GlobalEvents.UISubmit?.Invoke();

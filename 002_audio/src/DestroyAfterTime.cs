@@ -6,19 +6,14 @@ using UnityEngine;
 public class DestroyAfterTime : MonoBehaviour
 {
     [SerializeField] private float lifetime = 5f;
-    private float timer;
 
     public static void createFor(GameObject gameObject)
     {
         gameObject.AddComponent<DestroyAfterTime>();
     }
 
-    private void Update()
+    private void Start()
     {
-        timer += Time.deltaTime;
-        if (timer >= lifetime)
-        {
-            Destroy(gameObject);
-        }
+        Destroy(gameObject, lifetime);
     }
 }

@@ -182,9 +182,9 @@ public partial class Galaxy
         {
             CollectedResources.Add(CurrentExcursion.PlanetInfo.MetaResource, 0);
         }
-        // Only this trip's share is dropped; the galaxy keeps its total (mended: the whole stored
-        // total for the planet's meta resource was set to zero).
-        CurrentExcursion.CollectedResources = 0;
+        // The galaxy keeps its total: a trip's share reaches it only in CompletePlanetExcursion, so
+        // a reset takes nothing off (mended: the whole stored total for the planet's meta resource
+        // was set to zero).
         CurrentExcursion = null;
     }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 
@@ -41,5 +42,24 @@ public class ResourceText : MonoBehaviour
     private void Refresh()
     {
         text.text = max == null ? current : current + "/" + max;
+    }
+
+    /// <summary>
+    /// Replaces the texts shown in the container by one copy of the template per amount.
+    /// </summary>
+    public static void ShowAll(List<ResourceText> shown, ResourceText template, Transform container, IEnumerable<(Resource resource, int amount)> amounts)
+    {
+        foreach (var text in shown)
+        {
+            Destroy(text.gameObject);
+        }
+        shown.Clear();
+        foreach (var (resource, amount) in amounts)
+        {
+            var text = Instantiate(template, container);
+            text.Resource = resource;
+            text.Current = amount.ToString();
+            shown.Add(text);
+        }
     }
 }

@@ -165,17 +165,6 @@ public class TileContextMenu : MonoBehaviour
         optionText.setText(option?.Text() ?? "");
         optionDescription.setText(option?.Description?.Invoke() ?? "");
 
-        foreach (var costText in costTexts)
-        {
-            Destroy(costText.gameObject);
-        }
-        costTexts.Clear();
-        foreach (var (resource, cost) in option?.Costs ?? new (Resource resource, int cost)[0])
-        {
-            var costText = Instantiate(costTemplate, costContainer);
-            costText.Resource = resource;
-            costText.Current = cost.ToString();
-            costTexts.Add(costText);
-        }
+        ResourceText.ShowAll(costTexts, costTemplate, costContainer, option?.Costs ?? new (Resource resource, int cost)[0]);
     }
 }

@@ -157,22 +157,8 @@ namespace Norrevel.UI.BuildMenu
             buildingName.setText(building != null ? building.NameTranslationKey : "");
             buildingDescription.setText(building != null ? building.DescriptionTranslationKey : "");
 
-            foreach (var costText in costTexts)
-            {
-                Destroy(costText.gameObject);
-            }
-            costTexts.Clear();
-            if (building == null)
-            {
-                return;
-            }
-            foreach (var (resource, cost) in building.ConstructionCosts)
-            {
-                var costText = Instantiate(costTemplate, costContainer);
-                costText.Resource = resource;
-                costText.Current = cost.ToString();
-                costTexts.Add(costText);
-            }
+            ResourceText.ShowAll(costTexts, costTemplate, costContainer,
+                building != null ? building.ConstructionCosts.Select(cost => (cost.Key, cost.Value)) : Enumerable.Empty<(Resource, int)>());
         }
     }
 }
