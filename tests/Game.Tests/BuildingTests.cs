@@ -16,16 +16,19 @@ public abstract class PlanetHostTest : HostTest
     /// <summary>A player who has seen every tutorial pop-up (each would pause the world) starts the planet.</summary>
     protected void StartPlanet(params string[] unlockedUpgrades)
     {
-        StartGame();
-        Run("click Difficulty_Easy", "wait 1", "key Intro/Skip", "key Intro/Skip", "wait 1");
-        Directory.CreateDirectory(Path.Combine(DataDir, "User"));
-        File.WriteAllLines(Path.Combine(DataDir, "User", "Tutorials"), typeof(Tutorials).GetFields().Select(field => (string)field.GetValue(null)));
-        foreach (var upgrade in unlockedUpgrades)
-        {
-            Galaxy.ActiveGalaxy.UnlockedUpgrades.Add(upgrade);
-        }
-        Run("click Planet_0", "click Launch", "key Intro/Skip", "key Intro/Skip", "wait 6");
+        OpenMenu();
+        MarkTutorialsSeen();
+        Galaxy.ActiveGalaxy.UnlockedUpgrades.UnionWith(unlockedUpgrades);
+        LaunchFirstPlanet();
         Assert.IsType<MainBuildingTileSelection>(TileSelectionManager.ActiveTileSelection);
+    }
+
+    /// <summary>Writes User/Tutorials as a player who has seen every tutorial pop-up.</summary>
+    protected static void MarkTutorialsSeen()
+    {
+        var seen = Path.Combine(Application.persistentDataPath, "User", "Tutorials");
+        Directory.CreateDirectory(Path.GetDirectoryName(seen));
+        File.WriteAllLines(seen, typeof(Tutorials).GetFields().Select(field => (string)field.GetValue(null)));
     }
 
     protected static string At(Tile tile) => $"{tile.GridPosition.x} {tile.GridPosition.y}";
@@ -194,27 +197,5 @@ public class BuildingTests : PlanetHostTest
         Run("wait 0.5");
         Assert.Equal(0f, farm.CurrentEfficiency);
         Assert.Equal(90f, farm.transform.Find("Visuals/Sprinkler").localEulerAngles.y, 3);
-    }
-}
-
-/// <summary>The main building of the newest sector keeps its flag, and its rocket stands beside it.</summary>
-public class CapitolTests : ExcursionHostTest
-{
-    [Fact]
-    public void AfterTheFirstColonyIsGivenUp_TheRemainingSectorIsTheCapitol()
-    {
-        StartTrip();
-        var (main, portal, main2) = OpenSecondSector();
-        Assert.True(main2.IsCapitol);
-        Assert.False(main.IsCapitol);
-
-        Run("wait 6");
-        Menu(portal, "$buildings/portal/contextMenu/Settler/Send1");
-        Menu(main, "$buildings/shared/contextMenu/demolish/label");
-        Run("click DialogueConfirm", "wait 8");
-        Assert.Same(main2.Sector, Planet.Current.PlanetSectors.Single());
-        Assert.True(main2.transform.Find("Visuals/MainFlag").gameObject.activeSelf);
-        Assert.True(main2.IsCapitol);
-        Assert.Equal("RocketAnchorBesideFlag", main2.GetPositionForRocket().name);
     }
 }

@@ -14,25 +14,17 @@ public class CheatConsoleTests : HostTest
     /// <summary>Types LINE into the console's input line, presses Enter, returns the shown text, runs a frame.</summary>
     private string Cheat(string line)
     {
-        var input = Object.FindObjectsOfType<TMP_InputField>(true).Single(f => f.name == "CheatConsoleInput");
-        input.text = line;
-        input.onSubmit.Invoke(input.text);
+        SubmitCheat(line);
         var shown = Object.FindObjectsOfType<TMP_Text>(true).Single(t => t.name == "CheatConsoleOutput").text;
         Run("wait 0.03");
         return shown;
     }
 
-    private void StartInGalaxyMenu(string difficulty = "Easy")
-    {
-        StartGame();
-        Run("click Difficulty_" + difficulty, "wait 1", "key Intro/Skip", "key Intro/Skip", "wait 1");
-    }
-
     /// <summary>Launches planet 0 from the star map and waits out the sector intro.</summary>
     private void LaunchPlanet(string difficulty = "Easy")
     {
-        StartInGalaxyMenu(difficulty);
-        Run("click Planet_0", "click Launch", "key Intro/Skip", "key Intro/Skip", "wait 6");
+        OpenMenu(difficulty);
+        LaunchFirstPlanet();
     }
 
     private PlanetSector StartPlanetWithMainBuilding()
@@ -58,7 +50,7 @@ public class CheatConsoleTests : HostTest
     [Fact]
     public void ClosedConsoleRunsTypedLineByAliasInAnyCase_UnknownAliasSaysSo()
     {
-        StartInGalaxyMenu();
+        OpenMenu();
         Run("key Intro/OpenCheatMenu");
         Assert.DoesNotContain("CheatConsole", Screen());
 
@@ -72,7 +64,7 @@ public class CheatConsoleTests : HostTest
     [Fact]
     public void HelpListsEachCommandOnce_OrOneByAnyAlias_AndRefusesUnknownOnes()
     {
-        StartInGalaxyMenu();
+        OpenMenu();
 
         var all = Cheat("help").Split('\n');
         Assert.Equal(all.Length, all.Distinct().Count());
@@ -91,7 +83,7 @@ public class CheatConsoleTests : HostTest
     [Fact]
     public void DifficultyStartsANewGalaxyAtThatLevel_FromTheBootScene()
     {
-        StartInGalaxyMenu();
+        OpenMenu();
         Cheat("settler 12");
 
         Assert.Equal("Done.", Cheat("difficulty 4"));
@@ -105,7 +97,7 @@ public class CheatConsoleTests : HostTest
     [Fact]
     public void StartPlanetDefaultsToTheSettlersAvailable()
     {
-        StartInGalaxyMenu();
+        OpenMenu();
 
         Assert.Equal("Starting planet excursion!", Cheat("startplanet"));
         Assert.Equal(0, Galaxy.CurrentExcursion.TargetPlanetIndex);
@@ -132,7 +124,7 @@ public class CheatConsoleTests : HostTest
     [InlineData("globalvalues load", "invalid argument!")]
     public void GalaxyCommandsRefuseBadArgumentsWithTheirUsage_AndChangeNothing(string line, string error)
     {
-        StartInGalaxyMenu();
+        OpenMenu();
 
         var command = CheatConsole.AvailableCommands[line.Split(' ')[0]];
         Assert.Equal(error + "\nUsage: " + command.Usage, Cheat(line));
@@ -146,7 +138,7 @@ public class CheatConsoleTests : HostTest
     [Fact]
     public void GlobalValuesWriteTheTuningFile_ReadItBack_AndReset()
     {
-        StartInGalaxyMenu();
+        OpenMenu();
         try
         {
             var file = ExternalGlobalValueReader.ExternalGlobalValuesFile;

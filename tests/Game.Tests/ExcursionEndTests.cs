@@ -11,19 +11,16 @@ using Xunit;
 public abstract class ExcursionHostTest : PlanetHostTest
 {
     /// <summary>Sends the settlers less the ones taken off the budget; the player has seen the tutorial pop-ups.</summary>
-    protected void StartTrip(int budgetLess = 0, params string[] unlockedUpgrades)
+    protected void StartTrip(int budgetLess = 0, params string[] unlockedUpgrades) => StartTripTo(0, budgetLess, unlockedUpgrades);
+
+    /// <summary>The same trip to another planet of the galaxy.</summary>
+    protected void StartTripTo(int planet, int budgetLess, params string[] unlockedUpgrades)
     {
-        StartGame();
-        Run("click Difficulty_Easy", "wait 1", "key Intro/Skip", "key Intro/Skip", "wait 1");
+        OpenMenu();
         Galaxy.ActiveGalaxy.Seed = 4242;
-        foreach (var upgrade in unlockedUpgrades)
-        {
-            Galaxy.ActiveGalaxy.UnlockedUpgrades.Add(upgrade);
-        }
-        var seen = Path.Combine(Application.persistentDataPath, "User", "Tutorials");
-        Directory.CreateDirectory(Path.GetDirectoryName(seen));
-        File.WriteAllLines(seen, typeof(Tutorials).GetFields().Select(field => (string)field.GetValue(null)));
-        Run("click Planet_0");
+        Galaxy.ActiveGalaxy.UnlockedUpgrades.UnionWith(unlockedUpgrades);
+        MarkTutorialsSeen();
+        Run("click Planet_" + planet);
         Run(Enumerable.Repeat("click BudgetLess", budgetLess).ToArray());
         Run("click Launch", "key Intro/Skip", "key Intro/Skip", "wait 6");
     }
@@ -48,9 +45,6 @@ public abstract class ExcursionHostTest : PlanetHostTest
     protected void Menu(AbstractBuilding building, string option) => Run("tile " + At(building.OccupiedTile), "click " + option);
 
     protected static int PortalEnergy(PortalBuilding portal) => portal.StoredResources[Resource.ENERGY].current;
-
-    /// <summary>World speed up to five times.</summary>
-    protected void Faster() => Run("click SpeedUpButton", "click SpeedUpButton", "click SpeedUpButton");
 
     protected void WaitFor(Func<bool> done, int seconds = 60)
     {
@@ -135,13 +129,18 @@ public class ExcursionEndTests : ExcursionHostTest
         Assert.Matches("Settlers sent +: 3\\s+Settlers returned +: 0\\s+Research +: 0", screen);
     }
 
-    /// <summary>Giving up a colony (its main building) loses its sector; the trip ends with the last one.</summary>
+    /// <summary>
+    /// Giving up a colony (its main building) loses its sector, and the newest sector's main
+    /// building stays the capitol (flag, rocket beside it); the trip ends with the last one.
+    /// </summary>
     [Fact]
-    public void GivingUpAColonyLosesItsSector_TheTripIsLostWithTheLastSector()
+    public void GivingUpAColonyLosesItsSector_TheRemainingSectorIsTheCapitol_TheTripIsLostWithTheLastSector()
     {
         StartTrip();
         var (main, portal, main2) = OpenSecondSector();
         var second = Sectors.second;
+        Assert.True(main2.IsCapitol);
+        Assert.False(main.IsCapitol);
         Run("wait 6");
         Menu(portal, "$buildings/portal/contextMenu/Settler/Send1");
         Menu(main, "$buildings/shared/contextMenu/demolish/label");
@@ -149,6 +148,9 @@ public class ExcursionEndTests : ExcursionHostTest
         Run("click DialogueConfirm", "wait 8");
         Assert.Same(second, Planet.Current.PlanetSectors.Single());
         Assert.NotNull(Galaxy.CurrentExcursion);
+        Assert.True(main2.transform.Find("Visuals/MainFlag").gameObject.activeSelf);
+        Assert.True(main2.IsCapitol);
+        Assert.Equal("RocketAnchorBesideFlag", main2.GetPositionForRocket().name);
 
         Menu(main2, "$buildings/shared/contextMenu/demolish/label");
         Run("click DialogueConfirm", "wait 8");

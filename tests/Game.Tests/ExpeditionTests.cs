@@ -1,7 +1,5 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
-using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -9,13 +7,13 @@ using Xunit;
 /// Jobs 18 (expeditions at POI tiles and their results) and 19 (research from a deposit reaches
 /// the galaxy), and the rules they rest on: the result filter and streak, the deposit's yield.
 /// </summary>
-public class ExpeditionTests : ExcursionHostTest, IDisposable
+public class ExpeditionTests : ExcursionHostTest
 {
     /// <summary>The result filter is static (the tutorial steers it), so no test leaves one behind.</summary>
-    void IDisposable.Dispose()
+    protected override void ResetProgram()
     {
+        base.ResetProgram();
         ExpeditionTarget.ResultFilter = null;
-        Dispose();
     }
 
     /// <summary>The active sector's expedition sites, in grid order.</summary>
@@ -33,9 +31,7 @@ public class ExpeditionTests : ExcursionHostTest, IDisposable
     /// <summary>Types LINE into the cheat console's input line and presses Enter.</summary>
     private void Cheat(string line)
     {
-        var input = UnityEngine.Object.FindObjectsOfType<TMP_InputField>(true).Single(field => field.name == "CheatConsoleInput");
-        input.text = line;
-        input.onSubmit.Invoke(input.text);
+        SubmitCheat(line);
         Run("wait 0.1");
     }
 

@@ -6,12 +6,6 @@ using Xunit;
 /// <summary>Jobs 4-9: star map, excursion start, upgrades, new game, mission log, ship and resources.</summary>
 public class GalaxyMenuTests : HostTest
 {
-    private void OpenMenu(string difficulty)
-    {
-        StartGame();
-        Run("click Difficulty_" + difficulty, "wait 1", "key Intro/Skip", "key Intro/Skip", "wait 1");
-    }
-
     private static void SetResearch(int amount) => Galaxy.ActiveGalaxy.CollectedResources[Resource.RESEARCH] = amount;
 
     /// <summary>Plans and launches an excursion from the menu; the planet scene loads.</summary>
@@ -279,8 +273,7 @@ public class GalaxyRuleTests : HostTest
     [Fact]
     public void TheTutorialGalaxyIsDiscardedAfterItsTrip()
     {
-        StartGame();
-        Run("click Difficulty_Tutorial", "wait 1", "key Intro/Skip", "key Intro/Skip", "wait 1");
+        OpenMenu("Tutorial");
         Run("click Planet_0", "click Launch", "key Intro/Skip", "key Intro/Skip", "wait 1");
         Run("click GiveUp", "wait 1.5", "key Menus/Spacebar", "wait 1");
 

@@ -38,8 +38,7 @@ public class GalaxySaveTests : HostTest
     [Fact]
     public void ASaveCutShortStillOpensTheGalaxyItHolds_AnotherVersionStartsANewOne()
     {
-        StartGame();
-        Run("click Difficulty_Hard", "wait 1", "key Intro/Skip", "key Intro/Skip", "wait 1");
+        OpenMenu("Hard");
         var seed = Galaxy.ActiveGalaxy.Seed;
         var save = File.ReadAllText(Galaxy.GalaxySaveFileTestPath);
         File.WriteAllText(Galaxy.GalaxySaveFileTestPath, save.Substring(0, save.IndexOf("CollectedResources") + 12));

@@ -52,8 +52,7 @@ public class GalaxyStartTests : HostTest
     [Fact]
     public void GalaxyWithoutSettlersOpensOnGameOver_WhichWipesTheSave()
     {
-        StartGame();
-        Run("click Difficulty_Easy", "wait 1", "key Intro/Skip", "key Intro/Skip", "wait 1");
+        OpenMenu();
         Galaxy.ActiveGalaxy.SettlerContingent = 0;
         Galaxy.SaveActiveToFile(Galaxy.GalaxySaveFileTestPath);
 

@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -54,7 +56,29 @@ public abstract class HostTest : IDisposable
     /// <summary>What the screen shows now.</summary>
     protected string Screen() => Run("screen");
 
-    private static void ResetProgram()
+    /// <summary>Starts the program, chooses the difficulty and skips the intro, so the galaxy menu shows.</summary>
+    protected void OpenMenu(string difficulty = "Easy")
+    {
+        StartGame();
+        Run("click Difficulty_" + difficulty, "wait 1", "key Intro/Skip", "key Intro/Skip", "wait 1");
+    }
+
+    /// <summary>Launches planet 0 from the star map and waits out the sector intro.</summary>
+    protected void LaunchFirstPlanet() => Run("click Planet_0", "click Launch", "key Intro/Skip", "key Intro/Skip", "wait 6");
+
+    /// <summary>World speed up to five times.</summary>
+    protected void Faster() => Run("click SpeedUpButton", "click SpeedUpButton", "click SpeedUpButton");
+
+    /// <summary>Types LINE into the cheat console's input line and presses Enter.</summary>
+    protected static void SubmitCheat(string line)
+    {
+        var input = UnityEngine.Object.FindObjectsOfType<TMP_InputField>(true).Single(field => field.name == "CheatConsoleInput");
+        input.text = line;
+        input.onSubmit.Invoke(input.text);
+    }
+
+    /// <summary>The static state a new program starts with; a test class with more static state adds its own.</summary>
+    protected virtual void ResetProgram()
     {
         EngineLoop.Reset();
         Galaxy.ActiveGalaxy = null;

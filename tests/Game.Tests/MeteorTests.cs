@@ -1,7 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -9,40 +7,19 @@ using Xunit;
 /// Job 20: meteors fall on the sectors as often as the planet's biome says and destroy what they
 /// hit; missile factories shoot down those aimed at tiles in their range, one missile each.
 /// </summary>
-public class MeteorTests : PlanetHostTest
+public class MeteorTests : ExcursionHostTest
 {
-    /// <summary>A trip to the planet on Easy with a fixed galaxy seed (the player has seen the tutorial pop-ups).</summary>
-    private void StartTrip(int planet, params string[] unlockedUpgrades)
-    {
-        StartGame();
-        Run("click Difficulty_Easy", "wait 1", "key Intro/Skip", "key Intro/Skip", "wait 1");
-        Galaxy.ActiveGalaxy.Seed = 4242;
-        Galaxy.ActiveGalaxy.UnlockedUpgrades.UnionWith(unlockedUpgrades);
-        var seen = Path.Combine(Application.persistentDataPath, "User", "Tutorials");
-        Directory.CreateDirectory(Path.GetDirectoryName(seen));
-        File.WriteAllLines(seen, typeof(Tutorials).GetFields().Select(field => (string)field.GetValue(null)));
-        Run($"click Planet_{planet}", "click Launch", "key Intro/Skip", "key Intro/Skip", "wait 6");
-    }
-
-    /// <summary>Types LINE into the cheat console's input line and presses Enter.</summary>
-    private void Cheat(string line)
-    {
-        var input = UnityEngine.Object.FindObjectsOfType<TMP_InputField>(true).Single(field => field.name == "CheatConsoleInput");
-        input.text = line;
-        input.onSubmit.Invoke(input.text);
-    }
-
     /// <summary>Drops a meteor onto the tile, as the placemeteor cheat does.</summary>
     private void Meteor(Tile tile)
     {
-        Cheat("placemeteor");
+        SubmitCheat("placemeteor");
         Run("tile " + At(tile));
     }
 
     [Fact]
     public void MeteorsFallOverTime_AnnouncedInTheEventLog_AndDestroyTheBuildingTheyHit()
     {
-        StartTrip(0);
+        StartTrip();
         var main = PlaceMain();
         var house = Build<HouseBuilding>(0, Around(main.OccupiedTile, PlanetScene.Tiles.Wood));
         for (int i = 0; i < 300 && Sector.InterceptableObjects.Count == 0; i++)
@@ -68,7 +45,7 @@ public class MeteorTests : PlanetHostTest
     [InlineData(3, 1600)]
     public void MeteorsComeAsOftenAsThePlanetsBiomeSays(int planet, int intensity)
     {
-        StartTrip(planet);
+        StartTripTo(planet, 0);
         int hits = 0;
         Action<Tile> count = _ => hits++;
         GlobalEvents.TileDestroyedEvent += count;
@@ -92,7 +69,7 @@ public class MeteorTests : PlanetHostTest
     [Fact]
     public void AFactoryInterceptsTheMeteorsAimedWithinItsRange_OneMissileEach_UpToFourStored()
     {
-        StartTrip(0, "MissileDefBuilding");
+        StartTripTo(0, 0, "MissileDefBuilding");
         var main = PlaceMain();
         var factory = Build<AntiMeteorMissileFactoryBuilding>(6, Around(main.OccupiedTile, PlanetScene.Tiles.Wood));
         var centre = factory.OccupiedTile.GridPosition;

@@ -5,12 +5,6 @@ using Xunit;
 /// <summary>Job 26: menu music and UI sounds, the planet's biome music, jingles that duck it, ambience.</summary>
 public class MusicTests : HostTest
 {
-    private void OpenMenu(string difficulty = "Easy")
-    {
-        StartGame();
-        Run("click Difficulty_" + difficulty, "wait 1", "key Intro/Skip", "key Intro/Skip", "wait 1");
-    }
-
     /// <summary>Starts an excursion as the star map's launch does in the end.</summary>
     private void StartExcursion(int planet)
     {

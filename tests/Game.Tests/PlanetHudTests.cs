@@ -16,9 +16,8 @@ public class PlanetHudTests : HostTest
     /// </summary>
     private void StartPlanet(bool meteors = true)
     {
-        StartGame();
-        Run("click Difficulty_Easy", "wait 1", "key Intro/Skip", "key Intro/Skip", "wait 1",
-            "click Planet_0", "click Launch", "key Intro/Skip", "key Intro/Skip", "wait 1");
+        OpenMenu();
+        Run("click Planet_0", "click Launch", "key Intro/Skip", "key Intro/Skip", "wait 1");
         if (!meteors)
         {
             Planet.Current.ActiveSector.GetComponentInChildren<MeteorDesaster>().activate(0);
@@ -26,7 +25,6 @@ public class PlanetHudTests : HostTest
         Run("wait 8", "click TutorialDone");
     }
 
-    private void LaunchPlanet() => Run("click Planet_0", "click Launch", "key Intro/Skip", "key Intro/Skip", "wait 6");
 
     private static int Lines(string screen, string start) => screen.Split('\n').Count(line => line.StartsWith(start));
 
@@ -99,12 +97,12 @@ public class PlanetHudTests : HostTest
     public void NextExcursionStartsAtNormalSpeed()
     {
         StartPlanet();
-        Run("click SpeedUpButton", "click SpeedUpButton", "click SpeedUpButton");
+        Faster();
         Galaxy.ActiveGalaxy.ResetPlanetExcursion();
         SceneManager.LoadScene(GalaxyScene.Name);
         Run("wait 1");
 
-        LaunchPlanet();
+        LaunchFirstPlanet();
         Assert.Equal(1f, Time.timeScale);
         Assert.DoesNotContain("SpeedIcon1", Screen());
     }

@@ -6,13 +6,6 @@ using Xunit;
 /// <summary>Job 12: an excursion starts the planet scene, which generates its first sector and asks for the main building.</summary>
 public class PlanetStartTests : HostTest
 {
-    /// <summary>Difficulty chosen and intro skipped, so the galaxy menu shows.</summary>
-    private void OpenMenu(string difficulty = "Easy")
-    {
-        StartGame();
-        Run("click Difficulty_" + difficulty, "wait 1", "key Intro/Skip", "key Intro/Skip", "wait 1");
-    }
-
     /// <summary>
     /// Starts an excursion as the star map's launch does in the end, then waits out the first
     /// sector's intro (5 s of rising tiles).

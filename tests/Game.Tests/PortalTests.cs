@@ -12,7 +12,7 @@ public class PortalTests : ExcursionHostTest
     {
         StartTrip();
         var (_, portal, _) = OpenSecondSector();
-        var (first, second) = (Planet.Current.PlanetSectors[0], Planet.Current.PlanetSectors[1]);
+        var (first, second) = Sectors;
         Assert.Equal(first.transform.position + new Vector3(36f, 0f, 0f), second.transform.position);
         var log = File.ReadAllText(Path.Combine(Application.persistentDataPath, "AutarkisLog.txt"));
         Assert.Contains($"SectorGenerated seed={first.Seed} sector=0", log);
@@ -58,7 +58,7 @@ public class PortalTests : ExcursionHostTest
     {
         StartTrip();
         var (_, portal, _) = OpenSecondSector();
-        var (first, second) = (Planet.Current.PlanetSectors[0], Planet.Current.PlanetSectors[1]);
+        var (first, second) = Sectors;
         Run("wait 12", "click PauseButton");
         int energy = PortalEnergy(portal);
         Assert.InRange(energy, 40, 199);
@@ -86,7 +86,7 @@ public class PortalTests : ExcursionHostTest
     {
         StartTrip(0, bought ? new[] { "PortalAutomaticMaterialSending" } : new string[0]);
         var (_, portal, _) = OpenSecondSector();
-        var (first, second) = (Planet.Current.PlanetSectors[0], Planet.Current.PlanetSectors[1]);
+        var (first, second) = Sectors;
         first.AddResource(Resource.MATERIAL, 30);
         Faster();
         Run("wait 12");

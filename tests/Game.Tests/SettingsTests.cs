@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -6,14 +5,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>Job 10: settings from the galaxy scene's buttons, kept in User/settings.ini across runs.</summary>
-public class SettingsTests : HostTest, IDisposable
+public class SettingsTests : HostTest
 {
     private string SettingsFile => Path.Combine(DataDir, "User", "settings.ini");
-
-    public SettingsTests()
-    {
-        FreshStatics();
-    }
 
     [Fact]
     public void SettingsChangedWithTheButtons_AreAppliedAndBackAfterARestart()
@@ -30,7 +24,7 @@ public class SettingsTests : HostTest, IDisposable
         Assert.Contains("VSyncButton_Label: VSync an", screen);
         AssertApplied(muted: true, 2560, 1440, FullScreenMode.Windowed, quality: 1, vSync: 1);
 
-        RestartProgram();
+        Restart();
         screen = Screen();
         Assert.Contains("DifficultyTitle: Wähle einen Schwierigkeitsgrad", screen);
         Assert.Contains("ResolutionButton_Label: 2560 x 1440", screen);
@@ -127,21 +121,13 @@ public class SettingsTests : HostTest, IDisposable
 
     private static UnityEngine.Audio.AudioMixer MusicMixer() => BootScene.MusicGroup().audioMixer;
 
-    /// <summary>Quits (settings are written), then starts a new program with fresh static state.</summary>
-    private void RestartProgram()
-    {
-        Application.Quit();
-        EngineLoop.Reset();
-        FreshStatics();
-        Restart();
-    }
-
     /// <summary>
-    /// The static state a new program starts with: GameSettings' maps empty and not yet loaded,
-    /// each setting at its default and registered, English active, a new mixer asset.
+    /// A new program's static state besides the base's: GameSettings' maps empty and not yet
+    /// loaded, each setting at its default and registered, English active, a new mixer asset.
     /// </summary>
-    private static void FreshStatics()
+    protected override void ResetProgram()
     {
+        base.ResetProgram();
         const BindingFlags Static = BindingFlags.NonPublic | BindingFlags.Static;
         ((System.Collections.IDictionary)typeof(GameSettings).GetField("values", Static).GetValue(null)).Clear();
         ((System.Collections.IDictionary)typeof(GameSettings).GetField("OnChanged", Static).GetValue(null)).Clear();
@@ -159,11 +145,5 @@ public class SettingsTests : HostTest, IDisposable
     {
         typeof(Setting<T>).GetField("m_Value", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(setting, value);
         GameSettings.Register(setting);
-    }
-
-    void IDisposable.Dispose()
-    {
-        Dispose();
-        FreshStatics();
     }
 }

@@ -18,12 +18,9 @@ public class TutorialTests : HostTest
 
     private void StartTutorial()
     {
-        StartGame();
-        Run("click Difficulty_Tutorial", "wait 1", "key Intro/Skip", "key Intro/Skip", "wait 1");
+        OpenMenu("Tutorial");
         LaunchFirstPlanet();
     }
-
-    private void LaunchFirstPlanet() => Run("click Planet_0", "click Launch", "key Intro/Skip", "key Intro/Skip", "wait 6");
 
     private static string Line(string screen, string name) =>
         screen.Split('\n').Select(line => line.Trim()).FirstOrDefault(line => line.StartsWith(name + ": "))?.Substring(name.Length + 2);
@@ -60,8 +57,6 @@ public class TutorialTests : HostTest
         var text = "StoryTaskText: " + key.Translate();
         WaitFor(() => Screen().Split('\n').Where(line => line.StartsWith("StoryTaskText: ")).SequenceEqual(new[] { text }), 300);
     }
-
-    private void Faster() => Run("click SpeedUpButton", "click SpeedUpButton", "click SpeedUpButton");
 
     /// <summary>The build menu slot of T among the buildings it offers now.</summary>
     private static int Slot<T>() => PlanetBuildings.MenuOrder
