@@ -27,7 +27,7 @@ namespace UnityEngine
         [SerializeField] private AudioMixerGroup m_OutputAudioMixerGroup;
 
         [NonSerialized] private bool m_Playing;
-        [NonSerialized] private float m_Position, m_Delay, m_LastTick, m_OneShotEnd = float.NegativeInfinity;
+        [NonSerialized] private float m_Position, m_Delay, m_LastTick;
 
         /// <summary>Another clip stops playback and rewinds.</summary>
         public AudioClip clip
@@ -53,7 +53,7 @@ namespace UnityEngine
             get
             {
                 Advance();
-                return m_Playing || Time.unscaledTime < m_OneShotEnd;
+                return m_Playing;
             }
         }
 
@@ -88,14 +88,6 @@ namespace UnityEngine
         {
             m_Playing = false;
             m_Position = m_Delay = 0f;
-            m_OneShotEnd = float.NegativeInfinity;
-        }
-
-        /// <summary>Plays a clip over the current one; counts as playing until that clip's length has passed.</summary>
-        public void PlayOneShot(AudioClip oneShot, float volumeScale = 1f)
-        {
-            if (oneShot != null)
-                m_OneShotEnd = Mathf.Max(m_OneShotEnd, Time.unscaledTime + oneShot.length);
         }
 
         private void Advance()

@@ -42,7 +42,7 @@ namespace UnityEngine
             float distance = Vector3.Dot(rect.position - ray.origin, normal) / facing;
             if (distance < 0f)
                 return false;
-            localPoint = rect.localToWorldMatrix.inverse.MultiplyPoint3x4(ray.GetPoint(distance));
+            localPoint = rect.InverseTransformPoint(ray.GetPoint(distance));
             return true;
         }
 

@@ -41,7 +41,7 @@ namespace UnityEngine
 
         public override Vector3 ClosestPoint(Vector3 position)
         {
-            Vector3 local = transform.localToWorldMatrix.inverse.MultiplyPoint3x4(position) - m_Center;
+            Vector3 local = transform.InverseTransformPoint(position) - m_Center;
             Vector3 half = m_Size * 0.5f;
             var clamped = new Vector3(Mathf.Clamp(local.x, -half.x, half.x), Mathf.Clamp(local.y, -half.y, half.y), Mathf.Clamp(local.z, -half.z, half.z));
             return transform.TransformPoint(m_Center + clamped);

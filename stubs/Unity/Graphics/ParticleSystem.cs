@@ -78,7 +78,6 @@ namespace UnityEngine
         public EmissionModule emission => new EmissionModule(this);
         public ShapeModule shape => new ShapeModule(this);
         public bool isPlaying { get; private set; }
-        public int particleCount => m_Particles.Count;
 
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;

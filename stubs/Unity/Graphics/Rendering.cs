@@ -22,119 +22,60 @@ namespace UnityEngine
         public void WarmUp() { }
     }
 
-    /// <summary>Keeps named shader properties (floats, ints, colours, vectors, textures); draws nothing.</summary>
+    /// <summary>A shader and its name; the shader properties set on it are dropped, since nothing is drawn.</summary>
     public class Material : Object
     {
-        private Dictionary<string, object> m_Properties = new Dictionary<string, object>();
-
         private Material() { }
 
         public Material(Shader shader) { this.shader = shader; }
 
-        public Material(Material source)
-        {
-            name = source.name;
-            shader = source.shader;
-            m_Properties = new Dictionary<string, object>(source.m_Properties);
-        }
-
         public Shader shader { get; set; }
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+        public Color color { set { } }
 
-        public void SetFloat(string name, float value) => m_Properties[name] = value;
-        public void SetInteger(string name, int value) => m_Properties[name] = value;
-        public void SetColor(string name, Color value) => m_Properties[name] = value;
-        public void SetVector(string name, Vector4 value) => m_Properties[name] = value;
-        public void SetTexture(string name, Texture value) => m_Properties[name] = value;
-
-        public float GetFloat(string name) => Get<float>(name);
-        public int GetInteger(string name) => Get<int>(name);
-        public Color GetColor(string name) => Get<Color>(name);
-        public Vector4 GetVector(string name) => Get<Vector4>(name);
-        public Texture GetTexture(string name) => Get<Texture>(name);
-
-        private T Get<T>(string name) => m_Properties.TryGetValue(name, out var value) && value is T typed ? typed : default;
+        public void SetFloat(string name, float value) { }
+        public void SetInteger(string name, int value) { }
+        public void SetColor(string name, Color value) { }
+        public void SetVector(string name, Vector4 value) { }
+        public void SetTexture(string name, Texture value) { }
     }
 
+    /// <summary>Per-renderer shader values, dropped as a material's are.</summary>
     public class MaterialPropertyBlock
     {
-        internal readonly Dictionary<string, object> m_Properties = new Dictionary<string, object>();
-
-        public void SetFloat(string name, float value) => m_Properties[name] = value;
-        public float GetFloat(string name) => m_Properties.TryGetValue(name, out var value) && value is float f ? f : 0f;
+        public void SetFloat(string name, float value) { }
     }
 
-    /// <summary>
-    /// Keeps its materials. Reading <see cref="material"/>/<see cref="materials"/> first gives this
-    /// renderer its own copies of the shared ones, so setting values on them leaves the assets alone.
-    /// </summary>
+    /// <summary>Keeps its materials; since no values are kept on them, its own materials are the shared ones.</summary>
     public class Renderer : Component
     {
         [SerializeField] private Material[] m_Materials = new Material[0];
-        [NonSerialized] private bool m_OwnsMaterials;
-        private readonly Dictionary<int, MaterialPropertyBlock> m_Blocks = new Dictionary<int, MaterialPropertyBlock>();
 
         public bool enabled { get; set; } = true;
 
         public Material sharedMaterial
         {
             get => m_Materials.Length > 0 ? m_Materials[0] : null;
-            set => sharedMaterials = Replaced(value);
+            set
+            {
+                var copy = m_Materials.Length > 0 ? (Material[])m_Materials.Clone() : new Material[1];
+                copy[0] = value;
+                m_Materials = copy;
+            }
         }
 
         public Material[] sharedMaterials
         {
             get => (Material[])m_Materials.Clone();
-            set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; m_OwnsMaterials = false; }
+            set => m_Materials = value != null ? (Material[])value.Clone() : new Material[0];
         }
 
-        public Material material
-        {
-            get { var all = materials; return all.Length > 0 ? all[0] : null; }
-            set { m_Materials = Replaced(value); m_OwnsMaterials = true; }
-        }
+        public Material material { get => sharedMaterial; set => sharedMaterial = value; }
 
-        public Material[] materials
-        {
-            get
-            {
-                if (!m_OwnsMaterials)
-                    for (int i = 0; i < m_Materials.Length; i++)
-                        if (m_Materials[i] != null)
-                            m_Materials[i] = new Material(m_Materials[i]);
-                m_OwnsMaterials = true;
-                return (Material[])m_Materials.Clone();
-            }
-            set { sharedMaterials = value; m_OwnsMaterials = true; }
-        }
+        public Material[] materials { get => sharedMaterials; set => sharedMaterials = value; }
 
-        private Material[] Replaced(Material first)
-        {
-            var copy = m_Materials.Length > 0 ? (Material[])m_Materials.Clone() : new Material[1];
-            copy[0] = first;
-            return copy;
-        }
+        public void SetPropertyBlock(MaterialPropertyBlock properties) { }
 
-        /// <summary>Copies the block's values; index -1 applies to the whole renderer.</summary>
-        public void SetPropertyBlock(MaterialPropertyBlock properties) => SetPropertyBlock(properties, -1);
-
-        public void SetPropertyBlock(MaterialPropertyBlock properties, int materialIndex)
-        {
-            var copy = new MaterialPropertyBlock();
-            foreach (var pair in properties.m_Properties)
-                copy.m_Properties[pair.Key] = pair.Value;
-            m_Blocks[materialIndex] = copy;
-        }
-
-        public void GetPropertyBlock(MaterialPropertyBlock properties) => GetPropertyBlock(properties, -1);
-
-        public void GetPropertyBlock(MaterialPropertyBlock properties, int materialIndex)
-        {
-            properties.m_Properties.Clear();
-            if (m_Blocks.TryGetValue(materialIndex, out var block))
-                foreach (var pair in block.m_Properties)
-                    properties.m_Properties[pair.Key] = pair.Value;
-        }
+        public void SetPropertyBlock(MaterialPropertyBlock properties, int materialIndex) { }
     }
 
     public class MeshRenderer : Renderer { }

@@ -46,25 +46,11 @@ namespace UnityEngine
 
         public int length => m_Keys.Count;
 
-        public int AddKey(float time, float value)
-        {
-            var key = new Keyframe(time, value);
-            int index = m_Keys.FindIndex(k => k.time > time);
-            if (index < 0) index = m_Keys.Count;
-            m_Keys.Insert(index, key);
-            return index;
-        }
-
         public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
         {
             float slope = timeEnd != timeStart ? (valueEnd - valueStart) / (timeEnd - timeStart) : 0f;
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
         }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
-            new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value) => EaseInOut(timeStart, value, timeEnd, value);
 
         public float Evaluate(float time)
         {

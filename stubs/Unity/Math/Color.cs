@@ -16,7 +16,6 @@ namespace UnityEngine
         public static Color white => new Color(1f, 1f, 1f, 1f);
         public static Color black => new Color(0f, 0f, 0f, 1f);
         public static Color gray => new Color(0.5f, 0.5f, 0.5f, 1f);
-        public static Color clear => new Color(0f, 0f, 0f, 0f);
 
         /// <summary>Perceived brightness: 0.299 r + 0.587 g + 0.114 b.</summary>
         public float grayscale => 0.299f * r + 0.587f * g + 0.114f * b;

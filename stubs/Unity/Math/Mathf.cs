@@ -80,9 +80,6 @@ namespace UnityEngine
             return result;
         }
 
-        public static bool Approximately(float a, float b) =>
-            Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), float.Epsilon * 8f);
-
         // Perlin gradient noise. The permutation is a fixed shuffle, so results repeat run to run.
         private static readonly int[] Perm = MakePermutation();
 

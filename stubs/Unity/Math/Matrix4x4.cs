@@ -50,47 +50,11 @@ namespace UnityEngine
             return FromArray(c);
         }
 
-        public Vector3 MultiplyPoint(Vector3 p)
-        {
-            float w = m30 * p.x + m31 * p.y + m32 * p.z + m33;
-            return MultiplyPoint3x4(p) / w;
-        }
-
         public Vector3 MultiplyPoint3x4(Vector3 p) => MultiplyVector(p) + new Vector3(m03, m13, m23);
 
         public Vector3 MultiplyVector(Vector3 v) => new Vector3(
             m00 * v.x + m01 * v.y + m02 * v.z,
             m10 * v.x + m11 * v.y + m12 * v.z,
             m20 * v.x + m21 * v.y + m22 * v.z);
-
-        /// <summary>Gauss-Jordan inverse; the zero matrix when singular.</summary>
-        public Matrix4x4 inverse
-        {
-            get
-            {
-                float[,] a = ToArray(), inv = identity.ToArray();
-                for (int col = 0; col < 4; col++)
-                {
-                    int pivot = col;
-                    for (int r = col + 1; r < 4; r++)
-                        if (Math.Abs(a[r, col]) > Math.Abs(a[pivot, col])) pivot = r;
-                    if (Math.Abs(a[pivot, col]) < 1e-12f) return new Matrix4x4();
-                    for (int k = 0; k < 4; k++)
-                    {
-                        (a[col, k], a[pivot, k]) = (a[pivot, k], a[col, k]);
-                        (inv[col, k], inv[pivot, k]) = (inv[pivot, k], inv[col, k]);
-                    }
-                    float d = a[col, col];
-                    for (int k = 0; k < 4; k++) { a[col, k] /= d; inv[col, k] /= d; }
-                    for (int r = 0; r < 4; r++)
-                    {
-                        if (r == col) continue;
-                        float f = a[r, col];
-                        for (int k = 0; k < 4; k++) { a[r, k] -= f * a[col, k]; inv[r, k] -= f * inv[col, k]; }
-                    }
-                }
-                return FromArray(inv);
-            }
-        }
     }
 }

@@ -64,8 +64,6 @@ namespace UnityEngine
             return FromBasis(r, Vector3.Cross(f, r), f);
         }
 
-        public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
-
         /// <summary>Shortest rotation turning direction from into direction to.</summary>
         public static Quaternion FromToRotation(Vector3 from, Vector3 to)
         {

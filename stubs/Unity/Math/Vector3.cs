@@ -30,15 +30,7 @@ namespace UnityEngine
         public static Vector3 ClampMagnitude(Vector3 v, float maxLength) =>
             v.sqrMagnitude > maxLength * maxLength ? v.normalized * maxLength : v;
 
-        /// <summary>Unsigned angle in degrees, 0..180.</summary>
-        public static float Angle(Vector3 from, Vector3 to)
-        {
-            float denominator = Mathf.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-            if (denominator < 1e-15f) return 0f;
-            return (float)Math.Acos(Mathf.Clamp(Dot(from, to) / denominator, -1f, 1f)) * Mathf.Rad2Deg;
-        }
-
-        /// <summary>Per-axis critically damped spring, the vector form of Mathf.SmoothDamp.</summary>
+        /// <summary>Critically damped spring, the vector form of Mathf.SmoothDamp (its speed clamped by magnitude).</summary>
         public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
         {
             smoothTime = Mathf.Max(0.0001f, smoothTime);

@@ -18,14 +18,6 @@ namespace UnityEngine.Rendering
     {
         public List<VolumeComponent> components = new List<VolumeComponent>();
 
-        /// <summary>Adds a component of that type to the profile (host-facing set-up).</summary>
-        public T Add<T>(bool overrides = false) where T : VolumeComponent
-        {
-            var component = CreateInstance<T>();
-            components.Add(component);
-            return component;
-        }
-
         public bool TryGet<T>(out T component) where T : VolumeComponent
         {
             foreach (var c in components)
