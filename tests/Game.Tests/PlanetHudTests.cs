@@ -110,7 +110,8 @@ public class PlanetHudTests : HostTest
     [Fact]
     public void CameraMovesTurnsAndReturnsToTheSector_WithTheCameraKeys()
     {
-        StartPlanet();
+        // No meteors: an impact shakes the camera.
+        StartPlanet(meteors: false);
         Assert.Equal("camera: at (0.0, 0.0), zoom 40.0, pitch 45, yaw 45", CameraLine());
 
         // 20 units a second, right on screen is (1, -1) on the ground at yaw 45.
@@ -133,7 +134,8 @@ public class PlanetHudTests : HostTest
     [Fact]
     public void ZoomStopsAtItsBounds_PitchAt15And80_YawWraps()
     {
-        StartPlanet();
+        // No meteors: an impact shakes the camera.
+        StartPlanet(meteors: false);
         Run("key CameraControls/Zoom 100", "wait 2");
         Assert.Contains("zoom 10.0", CameraLine());
         Run("key CameraControls/Zoom -100", "wait 2");
