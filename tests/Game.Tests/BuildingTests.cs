@@ -13,10 +13,14 @@ public abstract class PlanetHostTest : HostTest
 {
     protected static PlanetSector Sector => Planet.Current.ActiveSector;
 
-    /// <summary>A player who has seen every tutorial pop-up (each would pause the world) starts the planet.</summary>
+    /// <summary>
+    /// A player who has seen every tutorial pop-up (each would pause the world) starts the planet;
+    /// the galaxy seed is fixed, so the meteors fall the same way in every run.
+    /// </summary>
     protected void StartPlanet(params string[] unlockedUpgrades)
     {
         OpenMenu();
+        Galaxy.ActiveGalaxy.Seed = 4242;
         MarkTutorialsSeen();
         Galaxy.ActiveGalaxy.UnlockedUpgrades.UnionWith(unlockedUpgrades);
         LaunchFirstPlanet();
