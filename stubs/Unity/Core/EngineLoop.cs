@@ -58,12 +58,14 @@ namespace UnityEngine
             }
             foreach (var c in scripted.ToArray())
             {
-                if (c.started && Runs(c)) Send(c, Messages.Of(c.GetType()).Update);
+                var update = Messages.Of(c.GetType()).Update;
+                if (update != null && c.started && Runs(c)) Send(c, update);
             }
             StepCoroutines(false);
             foreach (var c in scripted.ToArray())
             {
-                if (c.started && Runs(c)) Send(c, Messages.Of(c.GetType()).LateUpdate);
+                var lateUpdate = Messages.Of(c.GetType()).LateUpdate;
+                if (lateUpdate != null && c.started && Runs(c)) Send(c, lateUpdate);
             }
             foreach (var i in invocations.ToArray())
             {

@@ -116,7 +116,7 @@ namespace UnityEngine
 
         /// <summary>The first active GameObject with this name.</summary>
         public static GameObject Find(string name) =>
-            EngineLoop.objects.FirstOrDefault(g => !g.destroyed && g.activeInHierarchy && g.name == name);
+            EngineLoop.objects.FirstOrDefault(g => !g.destroyed && g.name == name && g.activeInHierarchy);
 
         /// <summary>Depth first from this object; inactive objects only with includeInactive.</summary>
         private List<T> Below<T>(bool includeInactive, bool firstOnly)

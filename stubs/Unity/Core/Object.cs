@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: not the engine.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -54,9 +55,22 @@ namespace UnityEngine
             if (t is not null) Transform.SetScene(t.go, SceneManagement.SceneManager.dontDestroyScene);
         }
 
-        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object =>
-            EngineLoop.objects.Where(g => !g.destroyed && (includeInactive || g.activeInHierarchy))
-                .SelectMany(g => g.components.Cast<Object>().Prepend(g)).OfType<T>().ToArray();
+        /// <summary>Each object, then its components; the type is tested before the walk up the parents that activity takes.</summary>
+        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
+        {
+            var found = new List<T>();
+            foreach (var g in EngineLoop.objects)
+            {
+                if (g.destroyed) continue;
+                int before = found.Count;
+                if (g is T self) found.Add(self);
+                foreach (var c in g.components)
+                    if (c is T match) found.Add(match);
+                if (found.Count > before && !includeInactive && !g.activeInHierarchy)
+                    found.RemoveRange(before, found.Count - before);
+            }
+            return found.ToArray();
+        }
 
         public static T FindObjectOfType<T>(bool includeInactive = false) where T : Object =>
             FindObjectsOfType<T>(includeInactive).FirstOrDefault();

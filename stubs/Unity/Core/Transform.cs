@@ -109,7 +109,7 @@ namespace UnityEngine
         }
 
         public int GetSiblingIndex() => parentRef is null
-            ? EngineLoop.objects.Where(g => !g.destroyed && g.transform.parentRef is null && g.sceneData == go.sceneData).ToList().IndexOf(go)
+            ? Array.IndexOf(go.scene.GetRootGameObjects(), go)
             : parentRef.children.IndexOf(this);
 
         public void SetSiblingIndex(int index)

@@ -39,9 +39,7 @@ namespace UnityEngine.InputSystem
         public static int TriggerAction(string map, string action, object value, InputDevice device = null)
         {
             device ??= Keyboard.current ?? AddDevice<Keyboard>();
-            var matches = s_EnabledActions.Where(a =>
-                string.Equals(a.actionMap?.name, map, StringComparison.OrdinalIgnoreCase) &&
-                string.Equals(a.name, action, StringComparison.OrdinalIgnoreCase)).ToList();
+            var matches = Matching(map, action);
             foreach (var a in matches)
                 if (a.enabled)
                     a.Trigger(value, device);
