@@ -70,10 +70,7 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, Object> registered = new Dictionary<string, Object>();
 
-        /// <summary>Host-facing: the asset Load returns for this path.</summary>
-        public static void Register(string path, Object asset) => registered[path] = asset;
-
-        /// <summary>A registered asset; else a TextAsset from the output's Resources folder; else a blank Sprite/Texture2D named after the path.</summary>
+        /// <summary>The asset loaded before for the path; else a TextAsset from the output's Resources folder; else a blank Sprite/Texture2D named after the path.</summary>
         public static T Load<T>(string path) where T : Object
         {
             if (registered.TryGetValue(path, out var asset) && asset is T found) return found;
@@ -97,22 +94,13 @@ namespace UnityEngine
 
     public enum KeyCode { None = 0, N = 110 }
 
-    /// <summary>Legacy input; the host presses keys (down for one frame) and sets the mouse position.</summary>
+    /// <summary>Legacy input: the host sets the mouse position and presses no keys.</summary>
     public static class Input
     {
-        internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
-
         public static Vector3 mousePosition { get; set; }
-        public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => false;
 
-        /// <summary>Host-facing: the key reads as pressed down until the end of the next frame.</summary>
-        public static void PressKey(KeyCode key) => keysDown.Add(key);
-
-        internal static void Reset()
-        {
-            keysDown.Clear();
-            mousePosition = default;
-        }
+        internal static void Reset() => mousePosition = default;
     }
 
     public enum FullScreenMode { ExclusiveFullScreen, FullScreenWindow, MaximizedWindow, Windowed }

@@ -70,14 +70,6 @@ namespace UnityEngine
             if (routine != null && ReferenceEquals(routine.owner, this)) routine.done = true;
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var c in EngineLoop.coroutines)
-            {
-                if (ReferenceEquals(c.owner, this) && c.routine == routine) c.done = true;
-            }
-        }
-
         public void StopAllCoroutines()
         {
             foreach (var c in EngineLoop.coroutines)

@@ -20,7 +20,6 @@ namespace UnityEngine
         private static readonly List<Component> scripted = new List<Component>();
         private static readonly List<Object> pendingDestroy = new List<Object>();
         private static readonly List<(Object obj, float due)> timedDestroy = new List<(Object, float)>();
-        internal static bool inFrame;
 
         /// <summary>Raised by Reset after everything is destroyed, for other stand-in parts with static state.</summary>
         internal static event Action resetting;
@@ -44,7 +43,6 @@ namespace UnityEngine
         public static void RunFrame(float deltaTime)
         {
             SceneManager.ApplyPending();
-            inFrame = true;
             Time.Advance(deltaTime);
             for (bool any = true; any;)
             {
@@ -88,8 +86,6 @@ namespace UnityEngine
             objects.RemoveAll(g => g.destroyed);
             scripted.RemoveAll(c => c.destroyed);
             coroutines.RemoveAll(c => c.done);
-            Input.keysDown.Clear();
-            inFrame = false;
             SceneManager.ApplyPending();
         }
 
@@ -106,7 +102,6 @@ namespace UnityEngine
             invocations.Clear();
             pendingDestroy.Clear();
             timedDestroy.Clear();
-            inFrame = false;
             Time.Reset();
             SceneManager.Reset();
             Input.Reset();
@@ -331,7 +326,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator routine;
         private readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
         internal float resumeAt;
@@ -341,7 +335,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            this.routine = routine;
             stack.Push(routine);
         }
 

@@ -17,15 +17,6 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, false) { }
 
-        public GameObject(string name, params Type[] components)
-            : this(name, components.Any(t => typeof(RectTransform).IsAssignableFrom(t)))
-        {
-            foreach (var type in components)
-            {
-                if (!typeof(Transform).IsAssignableFrom(type)) AddComponent(type);
-            }
-        }
-
         internal GameObject(string name, bool rect)
         {
             this.name = name;

@@ -48,13 +48,6 @@ namespace UnityEngine
 
         public static void DestroyImmediate(Object obj) => EngineLoop.DestroyNow(obj);
 
-        public static void DontDestroyOnLoad(Object target)
-        {
-            var t = (target as GameObject)?.transform ?? (target as Component)?.transform;
-            while (t?.parentRef is not null) t = t.parentRef;
-            if (t is not null) Transform.SetScene(t.go, SceneManagement.SceneManager.dontDestroyScene);
-        }
-
         /// <summary>Each object, then its components; the type is tested before the walk up the parents that activity takes.</summary>
         public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
         {

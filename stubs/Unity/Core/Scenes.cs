@@ -12,7 +12,6 @@ namespace UnityEngine.SceneManagement
         internal string name, path;
         internal int buildIndex;
         internal Action build;
-        internal bool loaded;
     }
 
     public struct Scene
@@ -22,7 +21,6 @@ namespace UnityEngine.SceneManagement
         public string name => data?.name;
         public string path => data?.path;
         public int buildIndex => data?.buildIndex ?? -1;
-        public bool isLoaded => data?.loaded == true;
 
         public GameObject[] GetRootGameObjects()
         {
@@ -35,12 +33,11 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         private static readonly List<SceneData> registered = new List<SceneData>();
-        internal static readonly SceneData dontDestroyScene = new SceneData { name = "DontDestroyOnLoad", path = "", buildIndex = -1, loaded = true };
         internal static SceneData active = Untitled();
         private static SceneData pending;
         private static bool loading;
 
-        private static SceneData Untitled() => new SceneData { name = "", path = "", buildIndex = -1, loaded = true };
+        private static SceneData Untitled() => new SceneData { name = "", path = "", buildIndex = -1 };
 
         /// <summary>Host-facing: registers a scene whose objects the build action creates.</summary>
         public static void AddScene(string name, Action build) => registered.Add(new SceneData
@@ -77,11 +74,10 @@ namespace UnityEngine.SceneManagement
                 pending = null;
                 foreach (var g in EngineLoop.objects.ToArray())
                 {
-                    if (g.transform.parentRef is null && g.sceneData != dontDestroyScene) EngineLoop.DestroyNow(g);
+                    if (g.transform.parentRef is null) EngineLoop.DestroyNow(g);
                 }
                 EngineLoop.objects.RemoveAll(g => g.destroyed);
-                active.loaded = false;
-                active = new SceneData { name = definition.name, path = definition.path, buildIndex = definition.buildIndex, loaded = true };
+                active = new SceneData { name = definition.name, path = definition.path, buildIndex = definition.buildIndex };
                 Time.LevelLoaded();
                 try
                 {

@@ -63,18 +63,10 @@ namespace UnityEngine
             return Divide(p, ls);
         }
 
-        public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-
         public void SetLocalPositionAndRotation(Vector3 localPosition, Quaternion localRotation)
         {
             lp = localPosition;
             lr = localRotation;
-        }
-
-        public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
-        {
-            this.position = position;
-            this.rotation = rotation;
         }
 
         /// <summary>Moves along the object's own axes.</summary>

@@ -40,12 +40,9 @@ namespace UnityEngine.InputSystem
             public bool canceled => m_Phase == InputActionPhase.Canceled;
 
             public TValue ReadValue<TValue>() where TValue : struct => Convert<TValue>(m_Value);
-            public bool ReadValueAsButton() => IsPressed(m_Value);
-            public object ReadValueAsObject() => m_Value;
         }
 
         private readonly List<InputBinding> m_Bindings = new List<InputBinding>();
-        private object m_Value;
         private InputControl m_PressedOn;
 
         public InputAction(string name = null, InputActionType type = InputActionType.Value, string binding = null)
@@ -85,11 +82,8 @@ namespace UnityEngine.InputSystem
                 return;
             enabled = false;
             phase = InputActionPhase.Disabled;
-            m_Value = null;
             InputSystem.s_EnabledActions.Remove(this);
         }
-
-        public TValue ReadValue<TValue>() where TValue : struct => Convert<TValue>(m_Value);
 
         public override string ToString() => actionMap != null ? actionMap.name + "/" + name : name;
 
@@ -105,27 +99,24 @@ namespace UnityEngine.InputSystem
         {
             if (value == null && type == InputActionType.Button)
                 value = 1f;
-            m_Value = value;
             m_PressedOn = control;
-            Raise(started, InputActionPhase.Started, InputActionChange.ActionStarted, control);
+            Raise(started, InputActionPhase.Started, InputActionChange.ActionStarted, control, value);
             if (enabled)
-                Raise(performed, InputActionPhase.Performed, InputActionChange.ActionPerformed, control);
+                Raise(performed, InputActionPhase.Performed, InputActionChange.ActionPerformed, control, value);
         }
 
         /// <summary>Canceled with no value, on the control it was pressed on.</summary>
         internal void Release()
         {
-            var control = m_PressedOn;
-            m_Value = null;
-            Raise(canceled, InputActionPhase.Canceled, InputActionChange.ActionCanceled, control);
+            Raise(canceled, InputActionPhase.Canceled, InputActionChange.ActionCanceled, m_PressedOn, null);
             if (enabled)
                 phase = InputActionPhase.Waiting;
         }
 
-        private void Raise(Action<CallbackContext> handlers, InputActionPhase newPhase, InputActionChange change, InputControl control)
+        private void Raise(Action<CallbackContext> handlers, InputActionPhase newPhase, InputActionChange change, InputControl control, object value)
         {
             phase = newPhase;
-            InputSystem.InvokeSafely(handlers, new CallbackContext { m_Action = this, m_Phase = newPhase, m_Value = m_Value, m_Control = control });
+            InputSystem.InvokeSafely(handlers, new CallbackContext { m_Action = this, m_Phase = newPhase, m_Value = value, m_Control = control });
             InputSystem.RaiseActionChange(this, change);
         }
 
@@ -139,8 +130,5 @@ namespace UnityEngine.InputSystem
                 return (TValue)System.Convert.ChangeType(value, typeof(TValue), CultureInfo.InvariantCulture);
             throw new InvalidOperationException($"Cannot read value of type {typeof(TValue).Name} from {value.GetType().Name}");
         }
-
-        internal static bool IsPressed(object value) =>
-            value is bool b ? b : value is IConvertible && System.Convert.ToSingle(value, CultureInfo.InvariantCulture) >= 0.5f;
     }
 }

@@ -80,8 +80,6 @@ namespace UnityEngine.InputSystem
             return device;
         }
 
-        public static void RemoveDevice(InputDevice device) => device.Remove();
-
         /// <summary>The engine's reset: no enabled actions and no listeners.</summary>
         private static void ResetState()
         {
@@ -98,12 +96,8 @@ namespace UnityEngine.InputSystem
 
     public abstract class InputControl<TValue> : InputControl where TValue : struct
     {
-        private TValue m_Value;
-
-        public TValue ReadValue() => m_Value;
-
-        /// <summary>Host-facing: the value the control reads, e.g. a stick position.</summary>
-        public void Set(TValue value) => m_Value = value;
+        /// <summary>Nothing moves a control here, so it reads its resting value.</summary>
+        public TValue ReadValue() => default;
     }
 
     public class Vector2Control : InputControl<Vector2> { }
@@ -116,7 +110,6 @@ namespace UnityEngine.InputSystem
         protected InputDevice() { device = this; }
 
         public abstract void MakeCurrent();
-        internal abstract void Remove();
     }
 
     public class Gamepad : InputDevice
@@ -135,7 +128,6 @@ namespace UnityEngine.InputSystem
         }
 
         public override void MakeCurrent() => current = this;
-        internal override void Remove() { if (current == this) current = null; }
     }
 
     public class Keyboard : InputDevice
@@ -145,17 +137,6 @@ namespace UnityEngine.InputSystem
         static Keyboard() => EngineLoop.resetting += () => current = null;
 
         public override void MakeCurrent() => current = this;
-        internal override void Remove() { if (current == this) current = null; }
-    }
-
-    public class Mouse : InputDevice
-    {
-        public static Mouse current { get; private set; }
-
-        static Mouse() => EngineLoop.resetting += () => current = null;
-
-        public override void MakeCurrent() => current = this;
-        internal override void Remove() { if (current == this) current = null; }
     }
 }
 

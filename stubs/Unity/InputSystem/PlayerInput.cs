@@ -20,7 +20,6 @@ namespace UnityEngine.InputSystem
             [SerializeField] private string m_ActionName;
 
             public ActionEvent() { }
-            public ActionEvent(InputAction action) { m_ActionName = action.ToString(); }
             public ActionEvent(string actionName) { m_ActionName = actionName; }
 
             public string actionName => m_ActionName;
@@ -32,7 +31,6 @@ namespace UnityEngine.InputSystem
         [SerializeField] private List<ActionEvent> m_ActionEvents = new List<ActionEvent>();
 
         [NonSerialized] private InputActionMap m_CurrentActionMap;
-        [NonSerialized] private bool m_InputActive;
         private readonly List<(InputAction action, Action<InputAction.CallbackContext> handler)> m_Wired =
             new List<(InputAction, Action<InputAction.CallbackContext>)>();
 
@@ -97,8 +95,6 @@ namespace UnityEngine.InputSystem
             }
         }
 
-        public bool inputIsActive => m_InputActive;
-
         public void SwitchCurrentActionMap(string mapNameOrId)
         {
             var map = m_Actions != null ? m_Actions.FindActionMap(mapNameOrId) : null;
@@ -111,7 +107,6 @@ namespace UnityEngine.InputSystem
         /// <summary>Enables the current map, or switches to the default map when there is none yet.</summary>
         public void ActivateInput()
         {
-            m_InputActive = true;
             if (m_CurrentActionMap == null && !string.IsNullOrEmpty(m_DefaultActionMap))
                 SwitchCurrentActionMap(m_DefaultActionMap);
             else
@@ -121,7 +116,6 @@ namespace UnityEngine.InputSystem
         public void DeactivateInput()
         {
             m_CurrentActionMap?.Disable();
-            m_InputActive = false;
         }
 
         private void OnEnable()

@@ -30,12 +30,6 @@ namespace TMPro
         public float fontSize { get => m_fontSize; set => m_fontSize = value; }
         public TextAlignmentOptions alignment { get => m_textAlignment; set => m_textAlignment = value; }
 
-        public float alpha
-        {
-            get => color.a;
-            set { var c = color; c.a = value; color = c; }
-        }
-
         /// <summary>Approximation: the longest line without rich-text tags, half the font size per character.</summary>
         public float preferredWidth
         {

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine: not the engine.
 using System;
-using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -37,14 +36,12 @@ namespace UnityEngine.UI
     }
 
     /// <summary>
-    /// A UI element that can be selected and navigated to. Navigation follows the explicit targets,
-    /// or (Automatic/Horizontal/Vertical) the nearest enabled, interactable Selectable in that direction.
+    /// A UI element that can be selected. The host sends no move or pointer-down events, so the
+    /// navigation targets are only kept and moving selects nothing.
     /// </summary>
     public class Selectable : UIBehaviour, IMoveHandler, IPointerDownHandler, IPointerUpHandler,
         IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
     {
-        private static readonly List<Selectable> s_Selectables = new List<Selectable>();
-
         [SerializeField] private Navigation m_Navigation = Navigation.defaultNavigation;
         [SerializeField] private ColorBlock m_Colors = ColorBlock.defaultColorBlock;
         [SerializeField] private Graphic m_TargetGraphic;
@@ -71,10 +68,6 @@ namespace UnityEngine.UI
 
         public virtual bool IsInteractable() => m_Interactable;
 
-        protected override void OnEnable() => s_Selectables.Add(this);
-
-        protected override void OnDisable() => s_Selectables.Remove(this);
-
         public virtual void Select()
         {
             var es = EventSystem.current;
@@ -83,70 +76,8 @@ namespace UnityEngine.UI
             es.SetSelectedGameObject(gameObject);
         }
 
-        public virtual void OnMove(AxisEventData eventData)
-        {
-            switch (eventData.moveDir)
-            {
-                case MoveDirection.Left: Navigate(eventData, FindSelectableOnLeft()); break;
-                case MoveDirection.Right: Navigate(eventData, FindSelectableOnRight()); break;
-                case MoveDirection.Up: Navigate(eventData, FindSelectableOnUp()); break;
-                case MoveDirection.Down: Navigate(eventData, FindSelectableOnDown()); break;
-            }
-        }
-
-        private static void Navigate(AxisEventData eventData, Selectable target)
-        {
-            if (target != null && target.IsActive())
-                eventData.selectedObject = target.gameObject;
-        }
-
-        public virtual Selectable FindSelectableOnLeft() => Find(m_Navigation.selectOnLeft, Navigation.Mode.Horizontal, -Vector3.right);
-        public virtual Selectable FindSelectableOnRight() => Find(m_Navigation.selectOnRight, Navigation.Mode.Horizontal, Vector3.right);
-        public virtual Selectable FindSelectableOnUp() => Find(m_Navigation.selectOnUp, Navigation.Mode.Vertical, Vector3.up);
-        public virtual Selectable FindSelectableOnDown() => Find(m_Navigation.selectOnDown, Navigation.Mode.Vertical, -Vector3.up);
-
-        private Selectable Find(Selectable explicitTarget, Navigation.Mode axis, Vector3 localDir)
-        {
-            if (m_Navigation.mode == Navigation.Mode.Explicit)
-                return explicitTarget;
-            return (m_Navigation.mode & axis) != 0 ? FindSelectable(transform.rotation * localDir) : null;
-        }
-
-        /// <summary>
-        /// The enabled, interactable, navigable Selectable in front along dir that scores best:
-        /// projected distance over squared distance, so near and well-aligned wins.
-        /// </summary>
-        public Selectable FindSelectable(Vector3 dir)
-        {
-            dir = dir.normalized;
-            Vector3 from = transform.position;
-            Selectable best = null;
-            float bestScore = 0f;
-            foreach (var candidate in s_Selectables)
-            {
-                if (candidate == this || !candidate.IsInteractable() || candidate.navigation.mode == Navigation.Mode.None)
-                    continue;
-                Vector3 offset = candidate.transform.position - from;
-                float dot = Vector3.Dot(dir, offset);
-                if (dot <= 0f)
-                    continue;
-                float score = dot / offset.sqrMagnitude;
-                if (score > bestScore)
-                {
-                    bestScore = score;
-                    best = candidate;
-                }
-            }
-            return best;
-        }
-
-        /// <summary>Pressing an interactable, navigable element selects it.</summary>
-        public virtual void OnPointerDown(PointerEventData eventData)
-        {
-            if (eventData.button == PointerEventData.InputButton.Left && IsInteractable() && m_Navigation.mode != Navigation.Mode.None)
-                EventSystem.current?.SetSelectedGameObject(gameObject, eventData);
-        }
-
+        public virtual void OnMove(AxisEventData eventData) { }
+        public virtual void OnPointerDown(PointerEventData eventData) { }
         public virtual void OnPointerUp(PointerEventData eventData) { }
         public virtual void OnPointerEnter(PointerEventData eventData) { }
         public virtual void OnPointerExit(PointerEventData eventData) { }
