@@ -80,8 +80,8 @@ public static class GalaxyScene
     }
 
     /// <summary>
-    /// The galaxy menu. Issue "galaxy menu" adds its tabs (NavigatorTab, LogTab, ShipTab…), the
-    /// mission plan dialogue and the settings buttons here.
+    /// The galaxy menu: its tabs (NavigatorTab, LogTab, ShipTab…), the mission plan dialogue and
+    /// the settings buttons.
     /// </summary>
     public static void BuildMenu(GameObject menu, IntroBootstrapper bootstrapper, GameObject canvas)
     {

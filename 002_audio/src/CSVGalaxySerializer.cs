@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -31,7 +30,7 @@ public class CSVGalaxySerializer : IGalaxySerializer
             Difficulty = (Difficulty)info.GetInt("Difficulty"),
             DifficultySet = info.GetBoolean("DifficultySet"),
         };
-        foreach(var resource in info.GetStringArray("CollectedResources") ?? new string[0])
+        foreach(var resource in info.GetStringArray("CollectedResources"))
         {
             // Names come from Resource.ToString in Serialize. Enum.Parse throws on a name no
             // longer in Resource.
@@ -132,12 +131,6 @@ public class CSVGalaxySerializer : IGalaxySerializer
                 // Splits at the first separator only, so a value may contain ':' but a key may
                 // not.
                 var splitString = value.Split(separator, 2);
-                // A line without a separator (blank, or cut off by an interrupted write) holds no
-                // key/value pair and is skipped.
-                if (splitString.Length < 2)
-                {
-                    continue;
-                }
                 // Dictionary.Add throws on a repeated key, so each key may appear only once per
                 // file.
                 nameValuePairs.Add(splitString[0], splitString[1]);
@@ -148,7 +141,7 @@ public class CSVGalaxySerializer : IGalaxySerializer
 
         public void SetString(string key, string value) => nameValuePairs.Add(key, value.ToString());
         public void SetInt(string key, int value) => SetString(key, value.ToString());
-        public void SetFloat(string key, float value) => SetString(key, value.ToString(CultureInfo.InvariantCulture));
+        public void SetFloat(string key, float value) => SetString(key, value.ToString());
         public void SetBoolean(string key, bool value) => SetString(key, value.ToString());
         public void SetStringArray(string key, string[] array)
         {
@@ -169,7 +162,7 @@ public class CSVGalaxySerializer : IGalaxySerializer
         /// </summary>
         public string GetString(string key) => nameValuePairs.ContainsKey(key) ? nameValuePairs[key] : null;
         public int GetInt(string key) => int.Parse(GetString(key) ?? "0");
-        public float GetFloat(string key) => float.Parse(GetString(key) ?? "0", CultureInfo.InvariantCulture);
+        public float GetFloat(string key) => float.Parse(GetString(key) ?? "0");
         public bool GetBoolean(string key) => bool.Parse(GetString(key) ?? "false");
         public string[] GetStringArray(string key)
         {

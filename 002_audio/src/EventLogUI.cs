@@ -94,8 +94,7 @@ public class EventLogUI : MonoBehaviour
             PlanetaryEventLog.JumpToEvent(planetaryEvent.eventID);            
         });
 
-        // Inactive included: while events may not be shown (tutorial) the panel is hidden (mended:
-        // the text was not found then and every event threw).
+        // Inactive included: while events may not be shown (tutorial) the panel is hidden.
         newButtonInstance.GetComponentInChildren<TranslateTextmeshPro>(true).setText(planetaryEvent.message);
         // Add throws if the ID is already present; IDs come from a rising counter.
         eventButtonInstances.Add(planetaryEvent.eventID, newButtonInstance);

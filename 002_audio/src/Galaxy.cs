@@ -183,8 +183,7 @@ public partial class Galaxy
             CollectedResources.Add(CurrentExcursion.PlanetInfo.MetaResource, 0);
         }
         // The galaxy keeps its total: a trip's share reaches it only in CompletePlanetExcursion, so
-        // a reset takes nothing off (mended: the whole stored total for the planet's meta resource
-        // was set to zero).
+        // a reset takes nothing off.
         CurrentExcursion = null;
     }
 

@@ -10,7 +10,7 @@ public class MeteorCheat : ICheatCommand
 
     public string Apply(string[] args)
     {
-        if (args.Length > 1)
+        if (args.Length != 1)
         {
 	        return this.ErrorString("invalid amount of arguments!");
         }
@@ -22,14 +22,14 @@ public class MeteorCheat : ICheatCommand
         {
             if (!meteorDisaster.enabled)
             {
-                if(args.Length != 1 || !uint.TryParse(args[0], out uint intensity))
+                if(args.Length != 1)
                 {
                     return this.ErrorString("Intensity param missing!");
                 }
                 meteorDisaster.enabled = true;
-                // The intensity is read only when the disaster is first enabled; later calls
-                // ignore any argument.
-                meteorDisaster.activate(intensity);
+                // The intensity is parsed only when the disaster is first enabled; later calls
+                // still need one argument but ignore its value.
+                meteorDisaster.activate(uint.Parse(args[0]));
             }
 
             meteorDisaster.execute();

@@ -238,8 +238,7 @@ public class Planet : MonoBehaviour, ModifyableVariable.IContext
             rocketStartAnimationPlayer.PlayRocketAnimation(FindRocketManagerWithRocket().Sector, () =>
             {
                 // A result of zero means every settler on the planet is on the rocket's sector,
-                // whose settlers return. Otherwise the reason shows their number (mended: the
-                // active sector's were counted).
+                // whose settlers return. Otherwise the reason shows their number.
                 if (this.GetSettlerCountOnPlanet() - rocketSector.Sector.AmountSettlersOnSector() == 0)
                 {
                     this.EndExcursion(true, "$UI/Excursion/GameOver/ReasonRocketExtracted");
@@ -418,8 +417,7 @@ public class Planet : MonoBehaviour, ModifyableVariable.IContext
             // Incremented only after the sector is fully generated, so the next CreateSector call
             // passes the next count to createNextSector.
             this._sectorsCreatedCounter++;
-            // Logged once Init has set the sector's index (mended: logged here, before Init, every
-            // sector was logged as sector 0 with sector 0's seed).
+            // Logged once Init has set the sector's index and seed.
             sector.OnSectorInitialized += initialized => AutarkisLogger.Log(new SectorGeneratedLogEntry(initialized.Seed, initialized.Index));
             callback.Invoke(sector);
 

@@ -26,9 +26,9 @@ public class RocketCheat : ICheatCommand
         var rocketManager = Planet.Current.FindRocketManagerWithRocket()
                             ?? Planet.Current.ActiveSector.RocketManager;
         
-        if(!rocketManager.HasRocket && !rocketManager.TryCreateRocket())
+        if(!rocketManager.HasRocket)
 		{
-			return "No rocket can be built in this sector!";
+			rocketManager.TryCreateRocket();
 		}
 
         var rocket = rocketManager.Rocket;

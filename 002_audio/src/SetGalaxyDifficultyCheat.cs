@@ -7,7 +7,7 @@ public class SetGalaxyDifficultyCheat : ICheatCommand
 {
     public string[] Aliases => new[] { "difficulty", "diff" };
 
-    public string Usage => "difficulty <difficulty (0-4)>";
+    public string Usage => "difficulty <difficulty (0-3)>";
 
     public string Apply(string[] args)
     {
@@ -21,10 +21,10 @@ public class SetGalaxyDifficultyCheat : ICheatCommand
 			return this.ErrorString("Argument is not an int!");
         }
 
-        // Only values of Difficulty (0 to 4) are cast to Difficulty.
-        if(diff < 0 || diff > (int)Difficulty.IMPOSSIBLE)
+        // Only values 0 to 3 are cast to Difficulty.
+        if(diff < 0 || diff > 3)
         {
-			return this.ErrorString("Invalid difficulty! (0-4)");
+			return this.ErrorString("Invalid difficulty! (0-3)");
         }
 
         DeleteSavefile.ResetGalaxy((Difficulty)diff);

@@ -3,8 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Starts a demo planet excursion and reloads the scene; index defaults to 0 and budget to the
-/// settlers available, at most 15.
+/// Starts a demo planet excursion and reloads the scene; index defaults to 0 and budget to 15.
 /// </summary>
 public class StartPlanetCheat : ICheatCommand
 {
@@ -16,7 +15,7 @@ public class StartPlanetCheat : ICheatCommand
     {
         if(args.Length > 2)
         {
-	        return this.ErrorString("invalid amount of arguments!");
+	        return this.ErrorString("invalid amount of arguments! Usage: "+ Usage);
         }
 
         int index = 0;
@@ -35,9 +34,7 @@ public class StartPlanetCheat : ICheatCommand
 	        }
         }
 
-        // The settlers of a running excursion come back when it is reset below.
-        int available = Galaxy.ActiveGalaxy.SettlerContingent + (Galaxy.CurrentExcursion?.SettlerBudget ?? 0);
-        int budget = Math.Min(15, available);
+        int budget = 15;
         
         if(args.Length > 1) { 
 	        
@@ -46,9 +43,9 @@ public class StartPlanetCheat : ICheatCommand
 		        return this.ErrorString("Second argument is not an int!");
 	        }
 
-	        if(budget < 0 || budget > available)
+	        if(budget < 0)
 	        {
-		        return this.ErrorString("Invalid budget! (0-"+available+")");
+		        return this.ErrorString("Invalid budget!");
 	        }
         }
 

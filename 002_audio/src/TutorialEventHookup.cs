@@ -5,8 +5,7 @@ public class TutorialEventHookup : MonoBehaviour
 {
 	/// <summary>
 	/// Subscribes each tutorial trigger to its game event. Every handler is a method group, so
-	/// OnDestroy removes each one (mended: the anonymous handlers were never removed and outlived
-	/// the scene).
+	/// OnDestroy removes each one and none outlives the scene.
 	/// </summary>
 	private void Start()
 	{

@@ -110,8 +110,7 @@ public class TutorialManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The name is memorized at once, so a second trigger inside the wait shows nothing (mended:
-	/// it was never memorized, so every trigger showed it again).
+	/// The name is memorized at once, so a second trigger inside the wait shows nothing.
 	/// </summary>
 	public static void ShowIfUnknownAndMemorize(string name, float waitTime = 2.5f)
 	{

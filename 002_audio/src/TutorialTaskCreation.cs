@@ -192,8 +192,7 @@ public static class StoryTaskFactory
                 completionTrigger: () => Galaxy.CurrentExcursion.CollectedResources >= 5,
                 ActivatedCallback: () =>
                 {
-                    // The research tiles (METARESOURCE, where the station stands) are highlighted
-                    // (mended: the Mineral tiles were, where no station can be built).
+                    // The research tiles (METARESOURCE, where the station stands) are highlighted.
                     foreach(var pair in Planet.Current.GetSectorByIndex(2).Tiles.Where(pair=>pair.Value.Config.TileTagFlags.HasFlag(TileTag.METARESOURCE)))
                     {
                         TileHighlighter.Add(pair.Value);

@@ -99,8 +99,8 @@ public static class WorldSpeedControl
     public static void clearPauseHandles()
     {
         pauseHandles.Clear();
-        // Resets the speed too, so the game resumes at normal speed (mended: the kept CurrentSpeed
-        // came back with the next ContinueGame, so a new excursion ran at the last one's speed).
+        // Resets the speed too, so the next ContinueGame, e.g. of a new excursion, resumes at
+        // normal speed.
         CurrentSpeed = 0;
         Time.timeScale = 1f;
 

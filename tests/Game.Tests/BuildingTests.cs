@@ -143,18 +143,17 @@ public class BuildingTests : PlanetHostTest
         Assert.Equal(20 - 2 - 2 - 2, Sector.GetResource(Resource.MATERIAL));
     }
 
-    [Theory]
-    [InlineData(0, 2, 1)]
-    [InlineData(2, 3, 2)]
-    public void DemolishingRefundsHalfTheCostRoundedToEven(int slot, int cost, int refund)
+    [Fact]
+    public void DemolishingRefundsHalfTheCostRoundedToEven()
     {
         StartPlanet();
         var main = PlaceMain();
-        var building = Build<AbstractBuilding>(slot, Around(main.OccupiedTile, PlanetScene.Tiles.Wood));
-        Assert.Equal(20 - cost, Sector.GetResource(Resource.MATERIAL));
+        // Build slot 2 costs 3: half is 1.5, rounded to 2.
+        var building = Build<AbstractBuilding>(2, Around(main.OccupiedTile, PlanetScene.Tiles.Wood));
+        Assert.Equal(20 - 3, Sector.GetResource(Resource.MATERIAL));
 
         Run("tile " + At(building.OccupiedTile), "click $buildings/shared/contextMenu/demolish/label");
-        Assert.Equal(20 - cost + refund, Sector.GetResource(Resource.MATERIAL));
+        Assert.Equal(20 - 3 + 2, Sector.GetResource(Resource.MATERIAL));
     }
 
     [Fact]

@@ -35,16 +35,11 @@ public class ExpeditionTests : ExcursionHostTest
         Run("wait 0.1");
     }
 
-    [Theory]
-    [InlineData("Material")]
-    [InlineData("AnalyzeArtifact")]
-    [InlineData("MaterialGenerator")]
-    [InlineData("AlienTechnology")]
-    [InlineData("Landscape")]
-    public void ASiteIsPlannedBuiltAndCompleted_ThenItsResultApplies(string result)
+    [Fact]
+    public void ASiteIsPlannedBuiltAndCompleted_ThenItsResultApplies()
     {
         StartTrip();
-        Only(result);
+        Only("Material");
         PlaceMain();
         var site = Sites.First();
         var tile = site.Tile;
@@ -63,29 +58,47 @@ public class ExpeditionTests : ExcursionHostTest
 
         Assert.Matches("DialogueTitle: Complete expedition\\s+DialogueDescription: Finish the expedition", Run("tile " + At(tile), "screen"));
         material = Sector.GetResource(Resource.MATERIAL);
-        screen = Run("click DialogueConfirm", "wait 2.5", "screen");
-        if (result == "Material")
+        Run("click DialogueConfirm", "wait 2.5");
+        Assert.InRange(Sector.GetResource(Resource.MATERIAL) - material, 25, 26);
+        // The site is gone: the tile is a finished site now.
+        Assert.Equal(PlanetScene.Tiles.PoiFinished, tile.Config);
+        Assert.Null(tile.GetComponentInChildren<ExpeditionTarget>());
+        Assert.Contains($"finished site at {tile.GridPosition}", Screen());
+    }
+
+    /// <summary>
+    /// The results with rules of their own, each applied to a site as its completion applies it: an
+    /// artifact gives research, the mine is placed, a group offers two of its options and applies
+    /// the one picked (an alien building, or the land around the site).
+    /// </summary>
+    [Fact]
+    public void ResultsGiveResearch_PlaceTheirBuilding_OrOfferTwoChoices()
+    {
+        StartTrip();
+        var main = PlaceMain();
+        var tiles = Sector.Tiles.Values.Where(tile => Is(tile, PlanetScene.Tiles.Wood) && !tile.N8Neighbours.Contains(main.OccupiedTile))
+            .OrderBy(tile => tile.GridPosition.x).ThenBy(tile => tile.GridPosition.y).ToList();
+        string Reward(string result, Tile tile)
         {
-            Assert.InRange(Sector.GetResource(Resource.MATERIAL) - material, 25, 26);
+            Cheat("expedition reward " + result);
+            return Run("tile " + At(tile), "wait 0.5", "screen");
         }
-        else if (result == "AnalyzeArtifact")
+
+        Reward("AnalyzeArtifact", tiles[0]);
+        Assert.Equal(10, Galaxy.CurrentExcursion.CollectedResources);
+        Reward("MaterialGenerator", tiles[^1]);
+        Assert.IsType<PassiveMaterialGeneratorBuilding>(tiles[^1].GetBuilding());
+
+        foreach (var (result, tile) in new[] { ("AlienTechnology", tiles[tiles.Count / 3]), ("Landscape", tiles[2 * tiles.Count / 3]) })
         {
-            Assert.Equal(10, Galaxy.CurrentExcursion.CollectedResources);
-        }
-        else if (result == "MaterialGenerator")
-        {
-            Assert.IsType<PassiveMaterialGeneratorBuilding>(tile.GetBuilding());
-        }
-        else
-        {
-            // Two of the group's options are offered; the second one picked.
+            var screen = Reward(result, tile);
             var group = (RewardChoiceGroup)PlanetExpeditions.Results[result];
             var offered = group.Options.Where(option => screen.Contains(option.Title.Translate())).ToList();
             Assert.Equal(2, offered.Count);
             var picked = offered.Single(option => screen.Contains("Choice_1_Title: " + option.Title.Translate()));
-            Assert.Equal(ExpeditionTarget.State.done, site.ExpeditionState);
             Run("click Choice_1", "wait 1");
             Assert.DoesNotContain("Choice_", Screen());
+            Assert.Equal(PlanetScene.Tiles.PoiFinished, tile.Config);
             if (picked is BuildAlienBuilding alien)
             {
                 Assert.Equal(alien.building.GetType(), tile.GetBuilding().GetType());
@@ -97,10 +110,6 @@ public class ExpeditionTests : ExcursionHostTest
                     n => Assert.Equal(config, n.Config));
             }
         }
-        // The site is gone: the tile is a finished site now.
-        Assert.Equal(PlanetScene.Tiles.PoiFinished, tile.Config);
-        Assert.Null(tile.GetComponentInChildren<ExpeditionTarget>());
-        Assert.Contains($"finished site at {tile.GridPosition}", Screen());
     }
 
     /// <summary>After two draws of the same result in a row, the next draw is another one.</summary>

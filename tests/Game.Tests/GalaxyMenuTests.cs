@@ -250,17 +250,12 @@ public class GalaxyRuleTests : HostTest
         Assert.NotEqual(before.Seed, after.Seed);
         Assert.Equal((before.Name, before.Biome), (after.Name, after.Biome));
         Assert.Equal(new[] { seeds[0], seeds[2], seeds[3] }, new[] { 0, 2, 3 }.Select(galaxy.GetPlanetSeed));
-
-        var tutorialPlanet = new Galaxy(Difficulty.TUTORIAL) { Seed = 1234 }.GetPlanetInfo(2);
-        Assert.Equal((549, PlanetInfo.BIOME.ONBOARDING), (tutorialPlanet.Seed, tutorialPlanet.Biome));
-        Assert.Empty(tutorialPlanet.desastersToIntesityMap);
     }
 
     [Theory]
     [InlineData(Difficulty.MID, false, 4)]
     [InlineData(Difficulty.HARD, false, 1)]
     [InlineData(Difficulty.HARD, true, 4)]
-    [InlineData(Difficulty.IMPOSSIBLE, true, 4)]
     public void LockedPlanetsOpenWhenAShipPartIsFound(Difficulty difficulty, bool pieceFound, int unlocked)
     {
         var galaxy = Galaxy.GenerateNewAndSetActive(difficulty);

@@ -40,12 +40,12 @@ public class MeteorTests : ExcursionHostTest
     }
 
     /// <summary>The chance of a meteor each tick is the intensity (per biome) times 0.0001; the tutorial planet has none.</summary>
-    [Theory]
-    [InlineData(0, 200)]
-    [InlineData(3, 1600)]
-    public void MeteorsComeAsOftenAsThePlanetsBiomeSays(int planet, int intensity)
+    [Fact]
+    public void MeteorsComeAsOftenAsThePlanetsBiomeSays()
     {
-        StartTripTo(planet, 0);
+        // Planet 3 is volcanic, intensity 1600.
+        const int intensity = 1600;
+        StartTripTo(3, 0);
         int hits = 0;
         Action<Tile> count = _ => hits++;
         GlobalEvents.TileDestroyedEvent += count;

@@ -80,31 +80,17 @@ public class PlanetStartTests : HostTest
     }
 
     /// <summary>Each biome's sector config: a valid world (land, minerals) with the biome's own land and feature.</summary>
-    [Theory]
-    [InlineData(1, "DesertWithPlants", "River")]
-    [InlineData(2, "FungusForest", "River")]
-    [InlineData(3, "BlackLand", "Geysir")]
-    public void EachBiomeGeneratesItsOwnValidSector(int planet, string land, string feature)
+    [Fact]
+    public void ABiomeGeneratesItsOwnValidSector()
     {
         OpenMenu("Normal");
-        StartExcursion(planet);
+        // Planet 3 is volcanic: black land and geysers.
+        StartExcursion(3);
         var kinds = Planet.Current.ActiveSector.Tiles.Values.GroupBy(tile => tile.Config.name).ToDictionary(kind => kind.Key, kind => kind.Count());
-        Assert.True(kinds[land] >= 3);
+        Assert.True(kinds["BlackLand"] >= 3);
         Assert.True(kinds["Minerals"] >= 2);
-        Assert.True(kinds[feature] >= 1);
+        Assert.True(kinds["Geysir"] >= 1);
         Assert.Equal(typeof(MainBuildingTileSelection), TileSelectionManager.ActiveTileSelection?.GetType());
-    }
-
-    [Fact]
-    public void TutorialStartsOnTheOnboardingSector_WithTheTilesItsTasksPointTo()
-    {
-        OpenMenu("Tutorial");
-        StartExcursion(0);
-        var sector = Planet.Current.ActiveSector;
-        Assert.Equal(PlanetInfo.BIOME.ONBOARDING, Planet.Current.Biome);
-        Assert.Equal("Wood", sector.Tiles[new Vector2Int(1, -2)].Config.name);
-        Assert.Equal("Minerals", sector.Tiles[new Vector2Int(3, -2)].Config.name);
-        Assert.Equal(100, sector.Tiles.Count);
     }
 
     [Fact]

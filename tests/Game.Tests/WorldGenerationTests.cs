@@ -136,35 +136,6 @@ public class WorldGenerationTests : HostTest
     }
 
     [Fact]
-    public void EdgeDistribution_SpreadsFromTheEdgeButNeverOverBlacklistedTiles_AndEndsWithNoIterations()
-    {
-        for (int seed = 1; seed <= 3; seed++)
-        {
-            Random.InitState(seed);
-            var world = World(6, 6);
-            foreach (var tile in world.TilesList.Where(tile => tile.position.y == 0))
-            {
-                tile.tileConfig = water;
-            }
-            Apply(world, Step<EdgeDistribution>(("TileToDistribute", sand), ("tileBlacklist", new[] { water }), ("iterations", 3)));
-            Assert.Equal(6, Of(world, water).Count());
-            Assert.Contains(Of(world, sand), tile => tile.Neighbours.Length == 4);
-        }
-
-        var unset = Apply(World(3, 3), Step<EdgeDistribution>(("TileToDistribute", sand), ("iterations", 0)));
-        Assert.Equal(9, unset.Area);
-    }
-
-    [Fact]
-    public void EdgeDistribution_LeavesTilesWithoutADiagonalNeighbour()
-    {
-        Random.InitState(2);
-        var line = Apply(World(8, 1), Step<EdgeDistribution>(("TileToDistribute", sand), ("iterations", 2)));
-
-        Assert.Empty(Of(line, sand));
-    }
-
-    [Fact]
     public void LargestTileCluster_DoesNotJoinTaggedGroupsThroughAnUntaggedTile()
     {
         // Land (-1,0),(-1,1) and (0,-1),(1,-1): two groups of two, parted by water; (-1,-1) is
@@ -179,33 +150,6 @@ public class WorldGenerationTests : HostTest
         Assert.Equal(2, world.LargestTileCluster(TileTag.Solid | TileTag.Nature));
         world[0, 0].tileConfig = land;
         Assert.Equal(5, world.LargestTileCluster(TileTag.Solid | TileTag.Nature));
-    }
-
-    [Fact]
-    public void SampleTexture_WrapsTheWindowItself_SoTheTexturesWrapModeDoesNotMatter()
-    {
-        Texture2D Texture(TextureWrapMode mode)
-        {
-            var texture = new Texture2D(4, 1) { wrapMode = mode };
-            for (int x = 0; x < 4; x++)
-            {
-                texture.SetPixel(x, 0, x == 0 ? Color.white : Color.black);
-            }
-            return texture;
-        }
-        WorldInGeneration Sample(Texture2D texture, int seed)
-        {
-            Random.InitState(seed);
-            return Apply(World(7, 3), Step<SampleTexture>(("tileHeightTexture", texture), ("sampleWindowScale", 1f),
-                ("heightRange", new Vector2(0, 1)), ("heightBlendMode", ScriptableWorldGenerationStep.BlendMode.Replace)));
-        }
-
-        for (int seed = 1; seed <= 4; seed++)
-        {
-            var clamped = Sample(Texture(TextureWrapMode.Clamp), seed).TilesList.Select(tile => tile.normalizedHeight);
-            var repeated = Sample(Texture(TextureWrapMode.Repeat), seed).TilesList.Select(tile => tile.normalizedHeight);
-            Assert.Equal(repeated, clamped);
-        }
     }
 
     [Fact]

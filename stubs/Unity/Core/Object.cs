@@ -24,8 +24,6 @@ namespace UnityEngine
             }
         }
 
-        public int GetInstanceID() => id;
-
         public override string ToString() => $"{name} ({GetType().FullName})";
 
         public override bool Equals(object other) => other is Object o ? this == o : other is null && destroyed;

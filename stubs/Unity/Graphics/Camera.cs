@@ -9,7 +9,6 @@ namespace UnityEngine
     {
         [SerializeField] private float m_FieldOfView = 60f;
         [SerializeField] private float m_NearClipPlane = 0.3f;
-        [SerializeField] private float m_FarClipPlane = 1000f;
 
         /// <summary>The first enabled camera tagged MainCamera.</summary>
         public static Camera main
@@ -23,9 +22,7 @@ namespace UnityEngine
             }
         }
 
-        public float fieldOfView { get => m_FieldOfView; set => m_FieldOfView = value; }
         public float nearClipPlane { get => m_NearClipPlane; set => m_NearClipPlane = value; }
-        public float farClipPlane { get => m_FarClipPlane; set => m_FarClipPlane = value; }
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
         public float aspect => (float)pixelWidth / pixelHeight;

@@ -15,8 +15,7 @@ namespace UnityEngine.InputSystem
     public struct InputBinding
     {
         public string path { get; set; }
-        public string overridePath { get; set; }
-        public string effectivePath => overridePath ?? path;
+        public string effectivePath => path;
     }
 
     /// <summary>

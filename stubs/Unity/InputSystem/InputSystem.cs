@@ -119,12 +119,10 @@ namespace UnityEngine.InputSystem
         static Gamepad() => EngineLoop.resetting += () => current = null;
 
         public StickControl leftStick { get; }
-        public StickControl rightStick { get; }
 
         public Gamepad()
         {
             leftStick = new StickControl { device = this };
-            rightStick = new StickControl { device = this };
         }
 
         public override void MakeCurrent() => current = this;

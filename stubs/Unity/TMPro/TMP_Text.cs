@@ -27,7 +27,6 @@ namespace TMPro
 
         public virtual string text { get => m_text; set => m_text = value; }
         public TMP_FontAsset font { get => m_fontAsset; set => m_fontAsset = value; }
-        public float fontSize { get => m_fontSize; set => m_fontSize = value; }
         public TextAlignmentOptions alignment { get => m_textAlignment; set => m_textAlignment = value; }
 
         /// <summary>Approximation: the longest line without rich-text tags, half the font size per character.</summary>

@@ -36,11 +36,10 @@ namespace UnityEngine.UI
     }
 
     /// <summary>
-    /// A UI element that can be selected. The host sends no move or pointer-down events, so the
-    /// navigation targets are only kept and moving selects nothing.
+    /// A UI element that can be selected. The host sends no move events, so the navigation targets
+    /// are only kept and moving selects nothing.
     /// </summary>
-    public class Selectable : UIBehaviour, IMoveHandler, IPointerDownHandler, IPointerUpHandler,
-        IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
+    public class Selectable : UIBehaviour, IMoveHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
     {
         [SerializeField] private Navigation m_Navigation = Navigation.defaultNavigation;
         [SerializeField] private ColorBlock m_Colors = ColorBlock.defaultColorBlock;
@@ -77,8 +76,6 @@ namespace UnityEngine.UI
         }
 
         public virtual void OnMove(AxisEventData eventData) { }
-        public virtual void OnPointerDown(PointerEventData eventData) { }
-        public virtual void OnPointerUp(PointerEventData eventData) { }
         public virtual void OnPointerEnter(PointerEventData eventData) { }
         public virtual void OnPointerExit(PointerEventData eventData) { }
         public virtual void OnSelect(BaseEventData eventData) { }
