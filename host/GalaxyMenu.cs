@@ -116,6 +116,7 @@ public static class GalaxyMenu
         var go = SceneBuild.Create("PlanetButton", templates);
         SceneBuild.Add<RectTransform>(go);
         var button = SceneBuild.Add<Button>(go);
+        SceneBuild.Add<UIButtonDefaultEvents>(go);
         var planetButton = SceneBuild.Add<PlanetUIButton>(go);
         button.onClick.AddPersistentListener(planetButton.OnClickButtonCallback);
         SceneBuild.Set(planetButton, "button", button);
@@ -189,6 +190,7 @@ public static class GalaxyMenu
         var entry = SceneBuild.Create("UpgradeEntry", templates);
         var entryController = SceneBuild.Add<UpgradeMenuEntryUIController>(entry);
         var button = SceneBuild.Add<Button>(entry);
+        SceneBuild.Add<UIButtonDefaultEvents>(entry);
         button.targetGraphic = SceneBuild.Add<Image>(entry);
         SceneBuild.Set(entryController, "button", button);
         SceneBuild.Set(entryController, "nameText", SceneBuild.Text(entry, "UpgradeName", "$PermUpgrades/UntitledGroupName").GetComponent<TranslateTextmeshPro>());

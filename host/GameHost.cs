@@ -204,14 +204,14 @@ public class GameHost
         }
     }
 
-    /// <summary>Prints every active text with its GameObject name, then the selected object.</summary>
+    /// <summary>Prints every active and enabled text with its GameObject name, then the selected object.</summary>
     public void Screen()
     {
-        foreach (var text in UnityEngine.Object.FindObjectsOfType<TMP_Text>().Where(t => t.gameObject.activeInHierarchy))
+        foreach (var text in UnityEngine.Object.FindObjectsOfType<TMP_Text>().Where(t => t.isActiveAndEnabled))
         {
             output.WriteLine($"{text.gameObject.name}: {text.text}");
         }
-        foreach (var text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Where(t => t.gameObject.activeInHierarchy))
+        foreach (var text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>().Where(t => t.isActiveAndEnabled))
         {
             output.WriteLine($"{text.gameObject.name}: {text.text}");
         }

@@ -438,7 +438,8 @@ public static class PlanetBuildings
 
     /// <summary>
     /// GameWorldStatsController: one panel per sector with its settlers and material stock;
-    /// TileStatsMainPanelController: the hovered tile's attributes in percent.
+    /// TileStatsMainPanelController: the hovered tile's attributes in percent; the research
+    /// collected on this trip.
     /// </summary>
     private static void BuildStats(GameObject canvas, GameObject prefabs)
     {
@@ -470,5 +471,8 @@ public static class PlanetBuildings
                 row.percentage = SceneBuild.Text(tileStats, "Tile" + attribute, "");
                 return row;
             }).ToList());
+
+        var research = SceneBuild.Rect("ExcursionResearch", canvas);
+        SceneBuild.Set(SceneBuild.Add<PlanetExcursionCollectedMetaResourceDisplay>(research), "numberText", SceneBuild.Text(research, "ExcursionResearchCount", ""));
     }
 }

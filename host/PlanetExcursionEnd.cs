@@ -169,8 +169,8 @@ public static class PlanetExcursionEnd
         var menuObject = SceneBuild.Create("RocketConfirmation", ui);
         var menu = SceneBuild.Add<DefaultConfirmationMenuController>(menuObject);
         SceneBuild.Set(menu, "promptText", SceneBuild.Translated(menuObject, "RocketLaunchPrompt"));
-        SceneBuild.Button(menuObject, "RocketLaunchConfirm", "$UI/confirm", menu.Confirm);
-        SceneBuild.Set(menu, "cancelButtonGO", SceneBuild.Button(menuObject, "RocketLaunchCancel", "$UI/cancel", menu.Cancel).gameObject);
+        SceneBuild.Button(menuObject, "RocketLaunchConfirm", "$UI/confirm", menu.Confirm, uiSounds: false);
+        SceneBuild.Set(menu, "cancelButtonGO", SceneBuild.Button(menuObject, "RocketLaunchCancel", "$UI/cancel", menu.Cancel, uiSounds: false).gameObject);
         var controller = SceneBuild.Add<StartRocketConfirmationUIController>(ui);
         SceneBuild.Set(controller, "defaultConfirmationMenuPrefab", menu);
         SceneBuild.Set(controller, "menuManager", menus);
@@ -218,8 +218,8 @@ public static class PlanetExcursionEnd
         var dialogue = SceneBuild.Add<GenericConfirmDialogue>(go);
         SceneBuild.Set(dialogue, "TitleText", SceneBuild.Translated(go, "DialogueTitle"));
         SceneBuild.Set(dialogue, "DescriptionText", SceneBuild.Translated(go, "DialogueDescription"));
-        var confirm = SceneBuild.Button(go, "DialogueConfirm", "$UI/confirm", dialogue.Confirm);
-        var cancel = SceneBuild.Button(go, "DialogueCancel", "$UI/cancel", dialogue.Hide);
+        var confirm = SceneBuild.Button(go, "DialogueConfirm", "$UI/confirm", dialogue.Confirm, uiSounds: false);
+        var cancel = SceneBuild.Button(go, "DialogueCancel", "$UI/cancel", dialogue.Hide, uiSounds: false);
         SceneBuild.Set(dialogue, "confirmationButtonGO", confirm.gameObject);
         SceneBuild.Set(dialogue, "cancelButtonGO", cancel.gameObject);
         SceneBuild.Set(dialogue, "ConfirmText", confirm.GetComponentInChildren<TranslateTextmeshPro>(true));

@@ -91,6 +91,7 @@ public static class PlanetExpeditions
         var entryObject = SceneBuild.Rect("ChoiceEntry", prefabs);
         var entry = SceneBuild.Add<ChoiceMenuEntry>(entryObject);
         entry.button = SceneBuild.Add<Button>(entryObject);
+        SceneBuild.Add<UIButtonDefaultEvents>(entryObject);
         entry.title = SceneBuild.Translated(entryObject, "ChoiceTitle");
         entry.description = SceneBuild.Translated(entryObject, "ChoiceDescription");
         entry.Icon = SceneBuild.Add<Image>(SceneBuild.Rect("ChoiceIcon", entryObject));

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -11,8 +10,6 @@ using UnityEngine.UI;
 public static class SettingsAndMusic
 {
     private const int Frequency = 44100;
-
-    private static readonly FullScreenMode[] FullScreenModes = { FullScreenMode.ExclusiveFullScreen, FullScreenMode.FullScreenWindow, FullScreenMode.Windowed };
 
     /// <summary>
     /// The settings bar on the galaxy canvas (language, music, resolution, full screen, quality,
@@ -35,23 +32,13 @@ public static class SettingsAndMusic
         SceneBuild.Set(mute, "unmuted", Placeholder("MusicOn"));
         muteButton.onClick.AddListener(mute.Cycle);
 
-        // The options a settings menu offers for each setting, in the order the button cycles them.
-        var resolutions = GameSettings.AvailableResolutions;
-        var resolutionButton = CycleButton(settings, "ResolutionButton", resolutions.Select(r => $"{r.x} x {r.y}").ToArray(),
-            Array.IndexOf(resolutions, GameSettings.ClosestAvailableResolution(GameSettings.Resolution.Value)));
-        resolutionButton.OnSelectionChanged += i => GameSettings.Resolution.Value = resolutions[i];
-
-        var fullScreenButton = CycleButton(settings, "FullScreenButton", new[] { "$UI/mainMenu/ExclusiveFullscreen", "$UI/mainMenu/WindowedFullscreen", "$UI/mainMenu/Windowed" },
-            Array.IndexOf(FullScreenModes, GameSettings.FullScreenMode.Value));
-        fullScreenButton.OnSelectionChanged += i => GameSettings.FullScreenMode.Value = FullScreenModes[i];
-
-        var qualityButton = CycleButton(settings, "QualityButton", new[] { "$UI/mainMenu/QualityLow", "$UI/mainMenu/QualityMid", "$UI/mainMenu/QualityHigh" },
-            GameSettings.QualityLevel.Value);
-        qualityButton.OnSelectionChanged += i => GameSettings.QualityLevel.Value = i;
-
-        var vSyncButton = CycleButton(settings, "VSyncButton", new[] { "$UI/mainMenu/Vsync/Off", "$UI/mainMenu/Vsync/On" },
-            GameSettings.VSyncEnabled.Value ? 1 : 0);
-        vSyncButton.OnSelectionChanged += i => GameSettings.VSyncEnabled.Value = i == 1;
+        // The settings menu and the options of its cycle buttons, in the order it reads them.
+        var menu = SceneBuild.Add<SettingsMenu>(settings);
+        SceneBuild.Set(menu, "resolutionButton", CycleButton(settings, "ResolutionButton"));
+        SceneBuild.Set(menu, "resolutionOptionTemplate", SceneBuild.Text(SceneBuild.Inactive("ResolutionOptionTemplate", settings), "ResolutionButton_Label", ""));
+        SceneBuild.Set(menu, "fullScreenButton", CycleButton(settings, "FullScreenButton", "$UI/mainMenu/ExclusiveFullscreen", "$UI/mainMenu/WindowedFullscreen", "$UI/mainMenu/Windowed"));
+        SceneBuild.Set(menu, "qualityButton", CycleButton(settings, "QualityButton", "$UI/mainMenu/QualityLow", "$UI/mainMenu/QualityMid", "$UI/mainMenu/QualityHigh"));
+        SceneBuild.Set(menu, "vSyncButton", CycleButton(settings, "VSyncButton", "$UI/mainMenu/Vsync/Off", "$UI/mainMenu/Vsync/On"));
 
         var music = SceneBuild.Create("Music", root);
         var menuMusic = SceneBuild.Create("MenuMusic", music);
@@ -118,13 +105,12 @@ public static class SettingsAndMusic
         return button;
     }
 
-    /// <summary>A CycleOptionsButton with one text child per option, showing the option at <paramref name="index"/>.</summary>
-    private static CycleOptionsButton CycleButton(GameObject parent, string name, string[] options, int index)
+    /// <summary>A CycleOptionsButton with one text child per option.</summary>
+    private static CycleOptionsButton CycleButton(GameObject parent, string name, params string[] options)
     {
         var go = SettingsButton(parent, name).gameObject;
         var cycle = SceneBuild.Add<CycleOptionsButton>(go);
-        cycle.SetOptions(options.Select(text => SceneBuild.Text(go, name + "_Label", text).gameObject).ToArray());
-        cycle.SetIndexNoNotify(Math.Max(0, index));
+        SceneBuild.Set(cycle, "optionContents", options.Select(text => SceneBuild.Text(go, name + "_Label", text).gameObject).ToArray());
         return cycle;
     }
 

@@ -10,11 +10,12 @@ public class GalaxyGameplayController : MonoBehaviour
 
     /// <summary>
     /// Checked once the scene has started, after the listeners subscribed in their Awake; the
-    /// collected parts only change on a planet, which reloads this scene.
+    /// collected parts only change on a planet, which reloads this scene. Loss wins over victory,
+    /// as the start screen routes it.
     /// </summary>
     private void Start()
     {
-        if (Galaxy.ActiveGalaxy.IsWinConditionMet)
+        if (Galaxy.ActiveGalaxy.IsWinConditionMet && !Galaxy.ActiveGalaxy.IsLoseConditionMet)
         {
             OnWinConditionMet?.Invoke();
         }

@@ -173,6 +173,7 @@ public class ExpeditionTests : ExcursionHostTest
         WaitFor(() => Galaxy.CurrentExcursion.CollectedResources >= 3, 60);
         // Each research point refined is taken from the deposit.
         int research = Galaxy.CurrentExcursion.CollectedResources;
+        Assert.Contains($"ExcursionResearchCount: {research}", Run("wait 0.1", "screen"));
         Assert.Equal(full - research, deposit.RemainingResources);
         Assert.Equal((full - research, full), station.StoredResources[Resource.RESEARCH]);
         Assert.Contains($"MetaResourceCount: {deposit.RemainingResources}", Run("hover " + At(Sector.MainTower.OccupiedTile), "hover " + At(station.OccupiedTile), "screen"));

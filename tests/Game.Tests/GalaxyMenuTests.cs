@@ -44,6 +44,10 @@ public class GalaxyMenuTests : HostTest
         }
         Assert.DoesNotContain("WinText", screen);
 
+        screen = Run("point Planet_1", "screen");
+        Assert.Contains("UnlockCost: <color=red><mspace=.6em>-40</mspace></color>", screen);
+        Assert.Contains("ui_hover", screen);
+        Assert.DoesNotContain("UnlockCost", Run("point Planet_0", "screen"));
         Run("click Planet_1");
         Assert.DoesNotContain(1, Galaxy.ActiveGalaxy.UnlockedPlanets);
         Assert.DoesNotContain("MissionPlanTitle", Screen());

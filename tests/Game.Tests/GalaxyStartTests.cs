@@ -49,15 +49,22 @@ public class GalaxyStartTests : HostTest
         Assert.True(Galaxy.ActiveGalaxy.SeenIntro);
     }
 
+    /// <summary>Loss wins over victory: with every part recovered too, no win screen shows.</summary>
     [Fact]
-    public void GalaxyWithoutSettlersOpensOnGameOver_WhichWipesTheSave()
+    public void GalaxyWithoutSettlersOpensOnGameOver_EvenWithAllParts_AndItWipesTheSave()
     {
         OpenMenu();
         Galaxy.ActiveGalaxy.SettlerContingent = 0;
+        for (int planet = 0; planet < 4; planet++)
+        {
+            Galaxy.ActiveGalaxy.ExploredPlanets[planet] = new System.Collections.Generic.List<PlanetExcursion> { new PlanetExcursion { TargetPlanetIndex = planet, PieceCollected = true } };
+        }
         Galaxy.SaveActiveToFile(Galaxy.GalaxySaveFileTestPath);
 
         Restart();
-        Assert.Contains("GameOver", Screen());
+        var screen = Screen();
+        Assert.Contains("GameOverText", screen);
+        Assert.DoesNotContain("WinText", screen);
         Run("key Intro/Skip", "key Intro/Skip", "wait 1");
         Assert.Contains("Difficulty_Easy", Screen());
         Assert.False(Galaxy.ActiveGalaxy.DifficultySet);
