@@ -52,8 +52,9 @@ public class SingleArgumentCallback<T>
 
     public void clearCallbacks()
     {
-        // Clears only the callbacks; indices queued for removal are kept.
+        // Indices queued for removal are dropped too, as they no longer point at any entry.
         callbacks.Clear();
+        callbacksToRemove.Clear();
     }
 
     public void notify(T arg)

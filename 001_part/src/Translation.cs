@@ -166,8 +166,8 @@ public static class Translation
             // skip comments
             if (value.StartsWith('$'))
             {
-                // split by ;
-                var splitValue = value.Split(";");
+                // split by ; into key, language and text; the text may hold ';' itself
+                var splitValue = value.Split(";", 3);
 
                 if (splitValue.Length == 3)
                 {
@@ -220,7 +220,7 @@ public static class Translation
 
         if (!localizedStrings.TryGetValue(_activeLanguage, out var value))
         {
-            return $"NO VALUE FOR LANGUAGE {_activeLanguage} and KEY {key} found";
+            return $"NO VALUE FOR LANGUAGE {_activeLanguage} and KEY {key.Replace("$", "")} found";
         }
 
         return value;

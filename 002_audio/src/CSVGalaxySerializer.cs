@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -141,7 +142,7 @@ public class CSVGalaxySerializer : IGalaxySerializer
 
         public void SetString(string key, string value) => nameValuePairs.Add(key, value.ToString());
         public void SetInt(string key, int value) => SetString(key, value.ToString());
-        public void SetFloat(string key, float value) => SetString(key, value.ToString());
+        public void SetFloat(string key, float value) => SetString(key, value.ToString(CultureInfo.InvariantCulture));
         public void SetBoolean(string key, bool value) => SetString(key, value.ToString());
         public void SetStringArray(string key, string[] array)
         {
@@ -154,7 +155,7 @@ public class CSVGalaxySerializer : IGalaxySerializer
             }
         }
         public void SetIntArray(string key, int[] array) => SetStringArray(key, array.Select(item => item.ToString()).ToArray());
-        public void SetFloatArray(string key, float[] array) => SetStringArray(key, array.Select(item => item.ToString()).ToArray());
+        public void SetFloatArray(string key, float[] array) => SetStringArray(key, array.Select(item => item.ToString(CultureInfo.InvariantCulture)).ToArray());
         public void SetBoolArray(string key, bool[] array) => SetStringArray(key, array.Select(item => item.ToString()).ToArray());
 
         /// <summary>
@@ -162,7 +163,7 @@ public class CSVGalaxySerializer : IGalaxySerializer
         /// </summary>
         public string GetString(string key) => nameValuePairs.ContainsKey(key) ? nameValuePairs[key] : null;
         public int GetInt(string key) => int.Parse(GetString(key) ?? "0");
-        public float GetFloat(string key) => float.Parse(GetString(key) ?? "0");
+        public float GetFloat(string key) => float.Parse(GetString(key) ?? "0", CultureInfo.InvariantCulture);
         public bool GetBoolean(string key) => bool.Parse(GetString(key) ?? "false");
         public string[] GetStringArray(string key)
         {
@@ -184,7 +185,7 @@ public class CSVGalaxySerializer : IGalaxySerializer
             return arr;
         }
         public int[] GetIntArray(string key) => GetStringArray(key)?.Select(item => int.Parse(item ?? "")).ToArray();
-        public float[] GetFloatArray(string key) => GetStringArray(key)?.Select(item => float.Parse(item ?? "")).ToArray();
+        public float[] GetFloatArray(string key) => GetStringArray(key)?.Select(item => float.Parse(item ?? "", CultureInfo.InvariantCulture)).ToArray();
         public bool[] GetBoolArray(string key) => GetStringArray(key)?.Select(item => bool.Parse(item ?? "")).ToArray();
 
         /// <summary>

@@ -21,6 +21,11 @@ public class HelpCheat : ICheatCommand
             commands = commands.Where(c => c.Aliases.Any(alias => alias.ToLower().Equals(args[0].ToLower())));
         }
 
+        if(!commands.Any())
+        {
+            return this.ErrorString("unknown command '"+args[0]+"'!");
+        }
+
         // Pads the first alias so the usage column lines up, e.g. "help" and "difficulty" are both
         // padded to 10 characters.
         int longestAlias = commands.Max(command => command.Aliases[0].Length);

@@ -10,7 +10,7 @@ public class MeteorCheat : ICheatCommand
 
     public string Apply(string[] args)
     {
-        if (args.Length != 1)
+        if (args.Length > 1)
         {
 	        return this.ErrorString("invalid amount of arguments!");
         }
@@ -28,7 +28,7 @@ public class MeteorCheat : ICheatCommand
                 }
                 meteorDisaster.enabled = true;
                 // The intensity is parsed only when the disaster is first enabled; later calls
-                // still need one argument but ignore its value.
+                // may leave it out and ignore any value given.
                 meteorDisaster.activate(uint.Parse(args[0]));
             }
 

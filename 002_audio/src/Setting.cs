@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Parses with bool.Parse, so a saved value must be "True" or "False" in any case.
@@ -24,14 +25,14 @@ public class FloatSetting : Setting<float>
 
     public override float FromString(string s)
     {
-        // Parse and ToString follow the current culture, so a file saved under one decimal
-        // separator can fail to load under another.
-        return float.Parse(s);
+        // Parse and ToString use the invariant culture, so a file saved under one locale loads
+        // the same under another.
+        return float.Parse(s, CultureInfo.InvariantCulture);
     }
 
     public override string ToString(float value)
     {
-        return value.ToString();
+        return value.ToString(CultureInfo.InvariantCulture);
     }
 }
 public class IntSetting : Setting<int>

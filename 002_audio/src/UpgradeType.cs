@@ -21,10 +21,18 @@ public class ChangeModifyableIntUpgrade : IPermUpgrade
             case Operation.Incr: modifyableInt.Add(amount, planet); break;
             case Operation.Decr: modifyableInt.Add(-amount, planet); break;
             case Operation.Mul: modifyableInt.Multiply(amount, planet); break;
-            // Integer division: 1 / amount gives 1 when amount is 1, -1 when it is -1, and 0 for
-            // any other value. A zero amount does nothing.
-            case Operation.Div: if(amount != 0) modifyableInt.Multiply(1 / amount, planet); break;
+            // Integer division of the value by amount, rounded toward zero. A zero amount does
+            // nothing.
+            case Operation.Div: if(amount != 0) modifyableInt.AddModifier(new DivisiveModifier(amount), planet); break;
         }
+    }
+
+    private class DivisiveModifier : ModifyableVariable<int>.IModifier
+    {
+        readonly int amount;
+        public DivisiveModifier(int amount) => this.amount = amount;
+        public int Priority => 1;
+        public System.Func<int, int> Function => x => x / amount;
     }
 
     public enum Operation { Incr, Decr, Mul, Div }

@@ -62,7 +62,7 @@ public class CheatConsoleTests : HostTest
     }
 
     [Fact]
-    public void HelpListsEachCommandOnce_OrOneByAnyAlias()
+    public void HelpListsEachCommandOnce_OrOneByAnyAlias_OrSaysItIsUnknown()
     {
         OpenMenu();
 
@@ -77,6 +77,7 @@ public class CheatConsoleTests : HostTest
         Assert.Equal("placemeteor - usage: placemeteor", Cheat("help pm"));
         Assert.Equal("difficulty - difficulty <difficulty (0-3)>", Cheat("help diff"));
         Assert.StartsWith("invalid amount of arguments!", Cheat("help a b"));
+        Assert.Equal("unknown command 'bogus'!\nUsage: usage: help [command]", Cheat("help bogus"));
     }
 
     [Fact]
