@@ -155,8 +155,7 @@ public static class PlanetBuildings
         SceneBuild.Set(turn, "target", sprinkler.transform);
         SceneBuild.Set(turn, "axis", BuildingMovementController.MovementConfig.AxisType.Y);
         SceneBuild.Set(turn, "multiplier", 90f);
-        var smooth = new SmoothFloatMovement(0.5f, 0f, false);
-        SceneBuild.Set(smooth, "maxSpeed", SceneBuild.Constant(1000f));
+        var smooth = new SmoothFloatMovement(0.5f, 1000f, false);
         SceneBuild.Set(turn, "_smoothMovement", smooth);
         var movement = SceneBuild.Add<BuildingMovementController>(farm.gameObject);
         SceneBuild.Set(movement, "_rotations", new List<BuildingMovementController.MovementConfig> { turn });

@@ -82,15 +82,13 @@ public static class PlanetHud
         SceneBuild.Set(shake, "shakeDuration", 1f);
         SceneBuild.Set(shake, "shakeSpeed", 0.25f);
         SceneBuild.Set(shake, "shakeDistanceMultiplierOverTime", AnimationCurve.Linear(0, 1, 1, 0));
-        var smooth = new SmoothVector3Movement(0.05f, 0);
-        SceneBuild.Set(smooth, "maxSpeed", SceneBuild.Constant(1000));
+        var smooth = new SmoothVector3Movement(0.05f, 1000);
         SceneBuild.Set(shake, "smooth", smooth);
 
         var movement = SceneBuild.Add<PlayerMovement>(rig);
         SceneBuild.Set(movement, "movementSpeed", SceneBuild.Constant(20));
         SceneBuild.Set(movement, "movementSpeedMappingCurve", AnimationCurve.Linear(0, 0, 1, 1));
-        var zoom = new SmoothFloatMovement(0.2f, 0, true);
-        SceneBuild.Set(zoom, "maxSpeed", SceneBuild.Constant(1000));
+        var zoom = new SmoothFloatMovement(0.2f, 1000, true);
         SceneBuild.Set(movement, "zoomMovement", zoom);
         SceneBuild.Set(movement, "minZoomValue", SceneBuild.Constant(MinZoom));
         SceneBuild.Set(movement, "maxZoomValue", SceneBuild.Constant(MaxZoom));

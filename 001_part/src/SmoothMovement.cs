@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Shared settings for the smoothing types; maxSpeed comes only from the serialized field.
+/// Shared settings for the smoothing types; maxSpeed comes from the constructor or the serialized
+/// field.
 /// </summary>
 public abstract class SmoothMovement
 {
@@ -13,6 +14,7 @@ public abstract class SmoothMovement
     public SmoothMovement(float smoothTime, float maxSpeed)
     {
         this.smoothTime = smoothTime;
+        this.maxSpeed = new FloatVariableReference(maxSpeed);
         // Objects built in code start active.
         this.isActive = true;
     }

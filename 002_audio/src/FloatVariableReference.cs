@@ -12,6 +12,10 @@ public class FloatVariableReference
     [SerializeField] private float constantValue;
     [SerializeField] private FloatVariable variable;
 
+    public FloatVariableReference() { }
+
+    public FloatVariableReference(float constantValue) => this.constantValue = constantValue;
+
     public float Value => useConstant ? constantValue : variable.Value;
 
     /// <summary>
