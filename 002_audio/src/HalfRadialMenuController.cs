@@ -30,6 +30,7 @@ public class HalfRadialMenuController : MonoBehaviour, IPointerMoveHandler, IPoi
         foreach(var button in buttonInstances)
             Destroy(button.gameObject);
         buttonInstances.Clear();
+        highlight = -1;
     }
     private HalfRadialMenuItem[] items;
     public void SetItems(HalfRadialMenuItem[] items) {

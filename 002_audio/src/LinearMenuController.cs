@@ -50,7 +50,7 @@ public class LinearMenuController : MonoBehaviour {
     private void selectPreviousCallback(FloatValueGameEvent.GameEventPayload arg0) {
         if(!isActiveAndEnabled)
             return;
-        if(entries.Count == 0) {
+        if(!entries.Exists(entry => entry.isActiveAndEnabled)) {
             return;
         }
         entries[_selectedIdx].deselect();
@@ -58,17 +58,17 @@ public class LinearMenuController : MonoBehaviour {
         if(_selectedIdx < 0) {
             _selectedIdx = entries.Count - 1;
         }
-        // Recursion skips inactive entries. If every entry is inactive this never ends, and each
-        // skipped entry still gets select called as the recursion unwinds.
+        // Recursion skips inactive entries; only the entry it ends on gets select called.
         if(!entries[_selectedIdx].isActiveAndEnabled) {
             selectPreviousCallback(arg0);
+            return;
         }
         entries[_selectedIdx].select();
     }
     private void selectNextCallback(FloatValueGameEvent.GameEventPayload arg0) {
         if(!isActiveAndEnabled)
             return;
-        if(entries.Count == 0) {
+        if(!entries.Exists(entry => entry.isActiveAndEnabled)) {
             return;
         }
         entries[_selectedIdx].deselect();
@@ -78,6 +78,7 @@ public class LinearMenuController : MonoBehaviour {
         }
         if(!entries[_selectedIdx].isActiveAndEnabled) {
             selectNextCallback(arg0);
+            return;
         }
         entries[_selectedIdx].select();
     }

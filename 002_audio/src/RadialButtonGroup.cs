@@ -97,8 +97,10 @@ public class RadialButtonGroup : MonoBehaviour
 
             {
 
-                // Old buttons are destroyed before new ones are built, so the group only ever
-                // holds the latest set.
+                // Old buttons are deactivated, so the forced layout skips them, and destroyed
+                // before new ones are built, so the group only ever holds the latest set.
+                button.button.gameObject.SetActive(false);
+
                 Destroy(button.button.gameObject);
 
             }

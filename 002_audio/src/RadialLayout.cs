@@ -55,7 +55,7 @@ public class RadialLayout : LayoutGroup {
   /// exception.
   /// </summary>
   public int AngleToIndex(float angle, int count) {
-    return Mathf.FloorToInt(((angle / Mathf.Max(1, AngleRange) - offset)) * count + offset) % count;
+    return Mathf.RoundToInt(((angle / Mathf.Max(1, AngleRange) - offset)) * count + offset) % count;
   }
 
   public override void SetLayoutVertical() {

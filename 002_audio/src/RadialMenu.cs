@@ -170,10 +170,12 @@ public class RadialMenu : Graphic, ILayoutElement, ILayoutGroup, ICanvasRaycastF
         if (value.magnitude < .2f) return;
         var angle = -Vector2.SignedAngle(Vector2.up, value) + 180f/SegmentCount;
         while (angle < 0) angle += 360;
-        HighlightIndex = AngleToIndex(angle, SegmentCount);
-        // This assumes Contents is set and has at least SegmentCount entries; it is not
-        // null-checked here.
-        Contents[HighlightIndex].HighlightCallback?.Invoke();
+        var highlightIndex = AngleToIndex(angle, SegmentCount);
+        // As with the pointer, a slot with no Contents entry is ignored, and the callback runs
+        // only when the highlight changes.
+        if (highlightIndex >= (Contents?.Length ?? 0) || highlightIndex == HighlightIndex) return;
+        HighlightIndex = highlightIndex;
+        Contents[highlightIndex].HighlightCallback?.Invoke();
     }
 
     private void OnValidate()
@@ -274,11 +276,12 @@ public class RadialMenu : Graphic, ILayoutElement, ILayoutGroup, ICanvasRaycastF
         {
             m_Contents = value;
             
-            // Old icon instances are destroyed before new ones are made, so repeated assignments
-            // never stack icons.
+            // Old icon instances are deactivated, so the layout skips them, and destroyed before
+            // new ones are made, so repeated assignments never stack icons.
             for (int i = 0; i < ContentInstances?.Length; i++)
             {
-                Destroy(ContentInstances![i].gameObject);
+                ContentInstances![i].gameObject.SetActive(false);
+                Destroy(ContentInstances[i].gameObject);
             }
             ContentInstances = null;
             

@@ -167,6 +167,9 @@ public class BuildingTests : PlanetHostTest
         // Seven entries clockwise from the top: pointing right is the third, left the sixth.
         Run("key Menus/OpenBuildMenu", "key Menus/CircleMenuDirection 1,0");
         Assert.Contains("BuildMenuName: Wind turbine", Screen());
+        // Entries given again while the menu shows take the old ones' place on the ring at once.
+        var ring = UnityEngine.Object.FindObjectOfType<RadialMenu>();
+        ring.Contents = ring.Contents;
         Run("key Menus/CircleMenuDirection -1,0");
         Assert.Contains("BuildMenuName: Portal", Screen());
         Run("key Menus/Build6");

@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>Job 16 (the portal: a new sector, its cards, sending through it) and the rules of sending.</summary>
@@ -93,7 +94,15 @@ public class PortalTests : ExcursionHostTest
         Assert.True(PortalEnergy(portal) >= 200);
         int received = second.GetResource(Resource.MATERIAL);
 
-        Menu(portal, "$buildings/portal/contextMenu/Material/autoSendStart");
+        // The pointer rests on the fifth of six slots while the option is chosen; the menu that
+        // opens again focuses the slot under the pointer as soon as it moves.
+        Run("tile " + At(portal.OccupiedTile));
+        var menu = Object.FindObjectOfType<HalfRadialMenuController>();
+        var pointer = new PointerEventData(EventSystem.current) { position = menu.transform.TransformPoint(new Vector3(200f, 200f, 0f)) };
+        menu.OnPointerMove(pointer);
+        Run("click $buildings/portal/contextMenu/Material/autoSendStart");
+        menu.OnPointerMove(pointer);
+        Assert.Contains("selected: $buildings/portal/contextMenu/Material/autoSend", Screen());
         Run("wait 2");
         // Ten at once, then one a tick while the energy lasts (20 a unit, about 4 gained a tick).
         Assert.InRange(second.GetResource(Resource.MATERIAL) - received, bought ? 11 : 0, bought ? 21 : 1);
