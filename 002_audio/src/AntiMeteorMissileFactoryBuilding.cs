@@ -16,6 +16,7 @@ public class AntiMeteorMissileFactoryBuilding : AbstractBuilding
     public Image ProgressImage;
 
     private float progress;
+    private bool covering;
 
     public override TileTag[] TileTagWhitelistFlags => new[] { TileTag.Solid };
 
@@ -67,6 +68,7 @@ public class AntiMeteorMissileFactoryBuilding : AbstractBuilding
 
     private void addTiles()
     {
+        covering = true;
         // The per-sector dictionary is made on first use.
         if (!CoveredTiles.TryGetValue(Sector, out var dict))
         {
@@ -83,11 +85,15 @@ public class AntiMeteorMissileFactoryBuilding : AbstractBuilding
     public override void OnBuildingDestroyed()
     {
         base.OnBuildingDestroyed();
-        removeTiles();
+        if (covering)
+        {
+            removeTiles();
+        }
     }
 
     void removeTiles()
     {
+        covering = false;
         if (!CoveredTiles.TryGetValue(Sector, out var dict))
         {
             dict = CoveredTiles[Sector] = new Dictionary<Tile, int>();
@@ -122,16 +128,16 @@ public class AntiMeteorMissileFactoryBuilding : AbstractBuilding
     }
 
     /// <summary>
-    /// Hovering this building adds its coverage again and hovering anything else removes it, which
-    /// changes the shared counts on every hover event.
+    /// Hovering this building shows its coverage and hovering anything else hides it; each
+    /// factory counts its tiles at most once, so the shared counts of other factories stay.
     /// </summary>
     private void TileHovered(Tile tile)
     {
-        if (tile == OccupiedTile)
+        if (tile == OccupiedTile && !covering)
         {
             addTiles();
         }
-        else
+        else if (tile != OccupiedTile && covering)
         {
             removeTiles();
         }

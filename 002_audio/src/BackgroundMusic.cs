@@ -102,7 +102,7 @@ public class BackgroundMusic : MonoBehaviour
 
     {
 
-        mainBackgroundMusicController.Pause();
+        mainBackgroundMusicController?.Pause();
 
     }
 

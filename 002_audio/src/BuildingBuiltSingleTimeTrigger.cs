@@ -94,9 +94,9 @@ public class BuildingBuiltSingleTimeTrigger : SingleTimeTrigger
         else
         {
             // Neighbours mode keeps tiles having all inclusive tags and not every exclusive one;
-            // with the None defaults, exclusive HasFlag is always true, so nothing is returned.
+            // an exclusive filter of None excludes nothing.
             return _building.OccupiedTile.N8Neighbours.ToList().FindAll(tile => tile.Config.TileTagFlags.HasFlag(_tileTagFilterInclusive) &&
-            !tile.Config.TileTagFlags.HasFlag(_tileTagFilterExclusive));
+            (_tileTagFilterExclusive == TileTag.None || !tile.Config.TileTagFlags.HasFlag(_tileTagFilterExclusive)));
         }
     }
 }

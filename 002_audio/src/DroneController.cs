@@ -222,6 +222,8 @@ public class DroneController : MonoBehaviour
             m_Particles[i] = p;
 
         }
+        // Written back to the system, since Update reads the particles from it.
+        particleSys.SetParticles(m_Particles);
     }
 
     private void init()

@@ -225,6 +225,9 @@ public class ExpeditionTarget : MonoBehaviour, IQuickDisableTarget, ILongProduct
         // Only results that are applicable and pass the optional global filter are eligible; a
         // missing filter lets every result through.
         var results = (from result in config.possibleResults where result.Applicable && (ResultFilter?.Invoke(result)??true) select result).ToArray();
+        // With no eligible result nothing is applied, and the site can be completed again later.
+        if(results.Length == 0)
+            return;
         int resultIndex = UnityEngine.Random.Range(0, results.Length);
         // After more than two consecutive picks of the same index, the next pick is forced to a
         // different index. This is done only when there is more than one option, because with a
@@ -245,7 +248,6 @@ public class ExpeditionTarget : MonoBehaviour, IQuickDisableTarget, ILongProduct
                 chainLength = 1;
             }
         }
-        // If no result is eligible, the array is empty and this index lookup throws.
         ApplyResult(results[resultIndex]);
     }
 

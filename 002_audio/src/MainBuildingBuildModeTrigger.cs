@@ -10,8 +10,8 @@ public class MainBuildingBuildModeTrigger : SingleTimeTrigger
     private void started(PlanetSector sector)
     {
         this.sector = sector;
-        // A destroyed sector is cleared, so check stops once it is gone.
-        this.sector.OnDestroyed += () => this.sector = null;
+        // A destroyed sector is cleared, so check stops once it is gone; a later sector stays.
+        sector.OnDestroyed += () => { if (this.sector == sector) this.sector = null; };
     }
 
     public override bool check(out TriggerDataModelVO result)

@@ -36,6 +36,7 @@ public class MusicController : MonoBehaviour {
             initialVolume = audioSource.volume;
         }
         if(fadeIn) {
+            initialVolume = audioSource.volume;
             audioSource.volume = 0f;
         }
     }
@@ -61,7 +62,9 @@ public class MusicController : MonoBehaviour {
         this.MixerGroup = mixerGroup;
         audioSource.time = startFromSecond;
         audioSource.Play();
-        this.initialVolume = audioSource.volume;
+        // A pending fade-in keeps the volume Start read, since Start may have zeroed it already.
+        if(!fadeIn)
+            this.initialVolume = audioSource.volume;
     }
 
     public float Volume {

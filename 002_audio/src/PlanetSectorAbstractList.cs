@@ -65,14 +65,15 @@ public abstract class PlanetSectorAbstractList<T> : ScriptableObjectBaseClass
     }
 
     /// <summary>
-    /// Returns the live list, creating an empty one for an unknown sector; unlike add, that
-    /// creation registers no destroy cleanup.
+    /// Returns the live list, creating an empty one for an unknown sector; as in add, the entry
+    /// is dropped when the sector's GameObject is destroyed.
     /// </summary>
     public List<T> getAll(PlanetSector gameworld)
     {
         if (!_objects.ContainsKey(gameworld))
         {
             _objects.Add(gameworld, new List<T>());
+            TriggerOnDestroy.createFor(gameworld.gameObject).onDestroyCallback.registerCallback(o => _objects.Remove(o.GetComponent<PlanetSector>()));
         }
 
         return _objects[gameworld];

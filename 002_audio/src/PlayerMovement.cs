@@ -210,7 +210,7 @@ public class PlayerMovement : MonoBehaviour, ICameraControlsActions
                         foreach (var sector in Planet.Current.PlanetSectors)
                         {
 
-                                var dist = Vector3.Distance(sector.transform.position, targetPosition);
+                                var dist = Vector2.Distance(sector.transform.position._xz(), targetPosition);
                                 if (dist < closestDist)
                                 {
                                         closestDist = dist;
@@ -303,7 +303,7 @@ public class PlayerMovement : MonoBehaviour, ICameraControlsActions
         {
                 if (!context.performed) return;
                 targetRotation = new Vector2(45, 45);
-                // Sets the target to the origin when there is no current planet.
-                targetPosition = Planet.Current?.ActiveSector.transform.position._xz() ?? default;
+                // Sets the target to the origin when there is no current planet or active sector.
+                targetPosition = Planet.Current?.ActiveSector?.transform.position._xz() ?? default;
         }
 }

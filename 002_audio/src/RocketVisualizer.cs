@@ -113,9 +113,7 @@ public class RocketVisualizer : MonoBehaviour
         //remove references to eventsubscribers
         this.RocketManager.OnRocketReceived -= showAllBuiltRocketParts;
         this.RocketManager.OnRocketBuiltNextPart -= showNextRocketPart;
-        // Removes unsubscribeEvents, not the OnDestroy handler Awake added, so that handler stays
-        // on the event.
-        this.RocketManager.OnRocketMovedToNextSector -= unsubscribeEvents;
+        this.RocketManager.OnRocketMovedToNextSector -= OnDestroy;
         GlobalEvents.RocketStarted -= removeRocketWithAllReferences;
         // Planet may already be destroyed during scene teardown.
         if (Planet.Current) {

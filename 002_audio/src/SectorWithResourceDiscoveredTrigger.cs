@@ -26,7 +26,8 @@ public class SectorWithResourceDiscoveredTrigger : SingleTimeTrigger
     private void started(PlanetSector sector)
     {
         this.sector = sector;
-        this.sector.OnDestroyed += () => this.sector = null;
+        // Only this sector's own destruction clears it, so a newer discovered sector stays.
+        sector.OnDestroyed += () => { if (this.sector == sector) this.sector = null; };
     }
 
     public override bool check(out TriggerDataModelVO result)

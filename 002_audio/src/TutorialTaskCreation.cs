@@ -119,6 +119,9 @@ public static class StoryTaskFactory
 {
     public static List<StoryTask> CreateStoryTasks()
     {
+        // The listeners the event triggers add, kept so that they remove the same delegates.
+        Action<PlanetSector, Planet> sectorDestroyed = null;
+        Action<ExpeditionTarget> expeditionDone = null;
         // Empty root task with no triggers, used as the head of the chain; it hides the demolish
         // option and grants 25 material to sector 0 on activation.
         return new StoryTask("", null, null, false)
@@ -209,7 +212,7 @@ public static class StoryTaskFactory
 
             .Chain(new StoryTask("$HUD/storyTask/BuildAnotherPortalAndAdvanceToTheNextIsland", completionTrigger: new GameplayTrigger(() => BuildingTileSelection.TriedToBuildPortal) + new GameplayTrigger(() => !(TileSelectionManager.ActiveTileSelection is BuildingTileSelection))))
             .Chain(new StoryTask("$HUD/storyTask/YouCannotBuildANewPortalWhileYouHaveThreeActiveColonies",
-                completionTrigger: new GameplayEventTrigger(action => GlobalEvents.SectorDestroyed += (_, _) => action(), action => GlobalEvents.SectorDestroyed -= (_, _) => action()),
+                completionTrigger: new GameplayEventTrigger(action => GlobalEvents.SectorDestroyed += sectorDestroyed = (_, _) => action(), action => GlobalEvents.SectorDestroyed -= sectorDestroyed),
                 ActivatedCallback: () =>
                 {
                     // Only demolishing the main building of sector 0 is offered, so destroying
@@ -223,7 +226,7 @@ public static class StoryTaskFactory
             .Chain(BuildSpecificBuildingStoryTask<PortalBuilding>("$HUD/storyTask/NowBuildAnotherPortalToAdvanceToTheNextIsland", 1, blockOtherBuildings: false))
             .Chain(new StoryTask("$HUD/storyTask/ClickOnAnyExpeditionTarget", 
                 activationTrigger: () => Planet.Current.GetSectorByIndex(3) != null && !(TileSelectionManager.ActiveTileSelection is MainBuildingTileSelection),
-                new GameplayEventTrigger(action => GlobalEvents.ExpeditionDone += _ => action(), action => GlobalEvents.ExpeditionDone -= _ => action()),
+                new GameplayEventTrigger(action => GlobalEvents.ExpeditionDone += expeditionDone = _ => action(), action => GlobalEvents.ExpeditionDone -= expeditionDone),
                 false,
                 ActivatedCallback: () =>
                 {

@@ -242,11 +242,15 @@ public class ExpeditionTests : ExcursionHostTest
     public void TheShipPartIsFoundFromTheThirdSectorOn_OnceATrip_AndStopsTheWorldForItsMessage()
     {
         StartTrip();
-        Only("ShipPiece", "Material");
+        Only("ShipPiece");
         var (_, _, main2) = OpenSecondSector();
         var site = Sites.First();
         Plan(site);
         WaitFor(() => site.ExpeditionState == ExpeditionTarget.State.droneTravelling, 10);
+        // With no result to draw nothing comes, and the site can be completed again.
+        Complete(site);
+        Assert.Equal(ExpeditionTarget.State.droneTravelling, site.ExpeditionState);
+        Only("ShipPiece", "Material");
         int material = Sector.GetResource(Resource.MATERIAL);
         Complete(site);
         Assert.InRange(Sector.GetResource(Resource.MATERIAL) - material, 25, 26);

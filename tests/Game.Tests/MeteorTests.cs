@@ -99,6 +99,12 @@ public class MeteorTests : ExcursionHostTest
             Assert.Equal(0, Sector.InterceptableObjects.Count);
             Assert.Equal(2, hits);
             Assert.True(factory != null);
+
+            // Hovering a factory shows its whole range, though a second factory's range overlaps it.
+            Sector.AddResource(Resource.MATERIAL, 5);
+            Build<AntiMeteorMissileFactoryBuilding>(6, Around(factory.OccupiedTile, PlanetScene.Tiles.Wood));
+            Run("hover " + At(main.OccupiedTile), "hover " + At(factory.OccupiedTile));
+            Assert.Equal(Sector.Tiles.Values.Where(tile => Distance(tile) <= 2f).ToHashSet(), AntiMeteorMissileFactoryBuilding.CoveredTiles[Sector].Keys.ToHashSet());
         }
         finally
         {

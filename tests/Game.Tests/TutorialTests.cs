@@ -122,6 +122,10 @@ public class TutorialTests : HostTest
     [Fact]
     public void TheTasksLeadFromTheFirstMainBuildingToTheRocket_EachOnScreen_PopupsOnce()
     {
+        // Trigger rules on this play: the first mining rig gives its neighbours; the last sector
+        // discovered with research tiles stays when an earlier sector is destroyed.
+        var rigBuilt = new BuildingBuiltSingleTimeTrigger(typeof(MiningRigBuilding), BuildingBuiltSingleTimeTrigger.TilesToRetrieve.Neighbors);
+        var researchFound = new SectorWithResourceDiscoveredTrigger(TileTag.METARESOURCE, SectorWithResourceDiscoveredTrigger.TilesToRetrieve.All);
         StartTutorial();
         Expect("$HUD/storyTask/BuildMainBuilding");
         // Only the tile the task points to is taken, and it is highlighted.
@@ -136,6 +140,8 @@ public class TutorialTests : HostTest
         // The menu offers the mining rig alone, in its first slot.
         Assert.Equal(0, Slot<MiningRigBuilding>());
         Build<MiningRigBuilding>(3, -2, 2);
+        Assert.True(rigBuilt.check(out var rig));
+        Assert.Equal(Sector.Tiles[new Vector2Int(3, -2)].N8Neighbours, rig.Tiles);
         Expect("$HUD/storyTask/PlaceHouseToSupplyMineWithWorkers");
         Build<HouseBuilding>(2, -2, 2);
         Expect("$HUD/storyTask/PlaceFarmToSupplyHouseWithFood");
@@ -203,6 +209,9 @@ public class TutorialTests : HostTest
         Menu(1, -2, "$buildings/shared/contextMenu/demolish/label");
         Run("click DialogueConfirm");
         WaitFor(() => Planet.Current.GetSectorByIndex(0) == null, 10);
+        Assert.True(researchFound.check(out var found));
+        Assert.Same(Planet.Current.GetSectorByIndex(2), found.Sector);
+        researchFound.reset();
         Expect("$HUD/storyTask/NowBuildAnotherPortalToAdvanceToTheNextIsland");
         GoTo(2);
         Build<PortalBuilding>(0, 0, GlobalValues.PortalBuildingConstructionCost);
