@@ -72,7 +72,7 @@ public class AnimatedTextMeshPro : MonoBehaviour
 			yield return UseUnscaledTime ? new WaitForSecondsRealtime(timePerLetter) : new WaitForSeconds(timePerLetter);
 		}
 		textMesh.text = String.Format(format, text);
-		OnFinished?.Invoke(); 
 		animateTextRoutine = null;
+		OnFinished?.Invoke(); 
 	}
 }

@@ -62,8 +62,8 @@ public class GameOverScreen : MonoBehaviour
     /// </summary>
     public void ContinueToMenu(object action, InputActionChange actionChange)
     {
-        // Check that interaction with an UI button was done. Other actions are filtered out.
-        if (((InputAction)action).type != InputActionType.Button)
+        // Check that interaction with an UI button was done. Other actions and action maps are filtered out.
+        if ((action as InputAction)?.type != InputActionType.Button)
         {
             return;
         }

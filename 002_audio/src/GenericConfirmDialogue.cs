@@ -115,7 +115,7 @@ public class GenericConfirmDialogue : AbstractMenu
         GlobalEvents.UISubmit?.Invoke();
         // The callback runs before the menu closes, so it still sees the dialogue as open.
         currentData.OnConfirm?.Invoke();
-        Hide();
+        ExitMenuFinished();
     }
 
     public void OnEnterPointerOnButton()

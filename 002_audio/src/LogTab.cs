@@ -13,7 +13,7 @@ public class LogTab : Tab
 
     private void Start()
     {
-        // A language change rebuilds every entry so the labels use the new language.
+        // A language change rebuilds the shown entries so the labels use the new language.
         Translation.languageChangedCallback.registerCallback(restart);
     }
 
@@ -32,7 +32,10 @@ public class LogTab : Tab
     private void restart()
     {
         cleanUp();
-        activate();
+        if (isActiveAndEnabled)
+        {
+            activate();
+        }
     }
     
     private void activate()

@@ -38,6 +38,7 @@ public class MissionPlanDialogue : MonoBehaviour
     private int budget = 100;
 
     private PlanetUIButton planetButton;
+    private bool selectionPushed;
 
     public UnityEvent<PlanetInfo, int> OnStartExcursion;
     // Start is called before the first frame update
@@ -75,7 +76,8 @@ public class MissionPlanDialogue : MonoBehaviour
         
         // Launch gets focus only when the dialogue was opened from the selected planet button, as
         // with keyboard or gamepad; a mouse click leaves the selection alone.
-        if (EventSystem.current.currentSelectedGameObject == planetButton.gameObject)
+        selectionPushed = EventSystem.current.currentSelectedGameObject == planetButton.gameObject;
+        if (selectionPushed)
         { UISelectionStack.Select(LaunchButton.gameObject); }
         
         AutarkisLogger.Log(new MenuToggledLogEntry(true, GetType().Name));
@@ -120,9 +122,9 @@ public class MissionPlanDialogue : MonoBehaviour
 
     public void Hide()
     {
-        // Pops the selection pushed when Launch was selected. If Show never pushed, this still
-        // pops an entry.
-        UISelectionStack.Pop();
+        // Pops the selection pushed when Launch was selected, only if Show pushed it.
+        if (selectionPushed)
+        { UISelectionStack.Pop(); }
         Translation.languageChangedCallback.unregisterCallback(Translate);
         base.gameObject.SetActive(false);
         AutarkisLogger.Log(new MenuToggledLogEntry(false, GetType().Name));

@@ -154,9 +154,9 @@ public class NavigatorTab : Tab
                 }
 
                 var deltaC = point - Vector2.one * .5f;
-                // Dividing by the larger axis offset projects the point onto the unit square's
-                // border along its ray from the centre. A point exactly at the centre gives 0/0
-                // here.
+                // Dividing by the larger axis offset projects the point onto the border of the square
+                // of side two around the centre, along its ray from the centre. A point exactly at the
+                // centre gives 0/0 here.
                 var clampedPos = deltaC / Mathf.Max(Mathf.Abs(deltaC.x), Mathf.Abs(deltaC.y));
                 var boundingPos = clampedPos + Vector2.one * .5f;
                 

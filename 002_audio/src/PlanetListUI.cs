@@ -35,6 +35,8 @@ public class PlanetListUI : MonoBehaviour
             instance.Title.text = planet.Name;
             instance.Biome.text = planet.Biome.ToString();
             instance.Resource.text = planet.MetaResource.ToString();
+            instance.Planet = planet;
+            instance.EventButton.OnClick += () => excursionStartInterface.StartPlanetExcursion(instance.Planet, Mathf.Min(Galaxy.ActiveGalaxy.SettlerContingent, GlobalValues.Galaxy_MaxSettlersPerExcursion));
             buttonInstances.Add(instance);
         }
         // Selects the first entry so controller or keyboard navigation has a starting point.

@@ -62,9 +62,9 @@ public class SingleTileProductionUI : MonoBehaviour
         // null and empty input.
         tileHighlight.gameObject.SetActive(outputResources?.Count > 0);
         ClearAndDelete(outputFloorImages);
-        // Returning here leaves the previous floor texture assigned to the material; the highlight
-        // is hidden instead.
-        if (outputResources == null) { return; }
+        // Returning here for null or empty input leaves the previous floor texture assigned to the
+        // material; the highlight is hidden instead.
+        if (!(outputResources?.Count > 0)) { return; }
 
         foreach (var resourceType in outputResources)
         {
@@ -142,7 +142,7 @@ public class SingleTileProductionUI : MonoBehaviour
     }
     /// <summary>
     /// Destroying the objects and emptying the list, then recomputing canvas visibility from the
-    /// remaining input, output and production entries.
+    /// remaining input, output, production and stored level entries.
     /// </summary>
     void ClearAndDelete<T>(List<T> l) where T : MonoBehaviour
     {
@@ -152,6 +152,6 @@ public class SingleTileProductionUI : MonoBehaviour
             Destroy(l[0].gameObject);
             l.RemoveAt(0);
         }
-        canvas.enabled = (inputTexts.Count + outputTexts.Count + productionStatusInstances.Count) > 0;
+        canvas.enabled = (inputTexts.Count + outputTexts.Count + productionStatusInstances.Count + storedResourceLevelTexts.Count) > 0;
     }
 }

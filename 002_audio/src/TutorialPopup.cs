@@ -103,9 +103,12 @@ public class TutorialPopup : AbstractMenu
 	{
 		LeftArrow.SetActive(LeftArrowVisible);
 		RightArrow.SetActive(RightArrowVisible);
-		PageRenderer.SetPage(CurrentPage);
-		// For a one-page tutorial the first page is also the last, so Done is usable at once.
-		DoneButton.interactable = CurrentPageIndex == CurrentTutorial.pages.Count - 1;
+		if (CurrentPage != null)
+		{
+			PageRenderer.SetPage(CurrentPage);
+		}
+		// Done is usable once no page follows: for a one-page tutorial, or one without pages, at once.
+		DoneButton.interactable = !RightArrowVisible;
 	}
 
 	public override void OnOpened()

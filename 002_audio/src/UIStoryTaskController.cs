@@ -76,7 +76,8 @@ public class StoryTaskUIController : MonoBehaviour
         if(!_activeEntries.ContainsKey(task)) return;
         
 
-        // The entry object is destroyed before the refresh so the layout no longer counts it.
+        // The entry object is hidden and destroyed before the refresh so the layout no longer counts it.
+        _activeEntries[task].gameObject.SetActive(false);
         Destroy(_activeEntries[task].gameObject);
         _activeEntries.Remove(task);
         StoryTasksUIRefresh.Instance.RefreshUI();

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using TMPro;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -211,6 +212,26 @@ public class GalaxyMenuTests : HostTest
         Assert.Matches("Settlers sent +: 3", screen);
         Assert.Matches("Settlers returned +: 0", screen);
         Assert.Matches("Research +: 25", screen);
+
+        // A language change while the log is hidden builds nothing; showing it builds each entry once.
+        Run("click Tab_Starmap", "click LanguageButton", "click Tab_Log", "wait 6");
+        screen = Screen();
+        GameSettings.LanguageKey.Value = "en";
+        Assert.Single(screen.Split('\n'), line => line.StartsWith("MissionLogEntry(Clone): "));
+        Assert.Matches("Forschung +: 25", screen);
+    }
+
+    [Fact]
+    public void ATextAnimationStartedWhenTheLastEnds_IsStoppedByTheNextText()
+    {
+        OpenMenu();
+        var go = SceneBuild.Create("AnimatedText");
+        var animated = SceneBuild.Add<AnimatedTextMeshPro>(go);
+        SceneBuild.Set(animated, "textMesh", SceneBuild.Add<TextMeshProUGUI>(go));
+        animated.SetText("ab", OnFinished: () => animated.SetText("second text"));
+        Run("wait 0.3");
+        animated.SetText("third");
+        Assert.Contains("AnimatedText: third", Run("wait 1", "screen"));
     }
 
     [Fact]

@@ -263,6 +263,12 @@ public class TutorialTests : HostTest
         var screen = Screen();
         Assert.Contains("StoryTaskText: " + "$HUD/storyTask/BuildMainBuilding".Translate(), screen);
         Assert.DoesNotContain("TutorialTitle", screen);
+
+        // A name without content opens the pop-up with no page, and Done closes it.
+        TutorialManager.ShowIfUnknownAndMemorize("NoSuchTutorial");
+        Assert.Contains("PausedIcon", Run("wait 3", "screen"));
+        Run("click TutorialDone");
+        Assert.DoesNotContain("PausedIcon", Screen());
     }
 
     /// <summary>Ticks the task list as Planet.Update does.</summary>
