@@ -26,7 +26,7 @@ public class ColonyDetailGenerator
                 if(t.NormalizedHeight < tile.NormalizedHeight && t.Sector.GetBuilding(t) != null)
                 {
                     buildDetails(t, tile);
-                }else if(t.NormalizedHeight > tile.NormalizedHeight && t.Sector.GetBuilding(t) != null)
+                }else if(t.NormalizedHeight > tile.NormalizedHeight && tile.Sector.GetBuilding(tile) != null)
                 {
                     buildDetails(tile, t);
                 }

@@ -13,11 +13,11 @@ public class EdgeDistribution : ScriptableWorldGenerationStep
 
     /// <summary>
     /// Each pass grows from the whole done list, including earlier picks. Positions can be added
-    /// more than once, and the recursion stops when iteration reaches iterations.
+    /// more than once, and the recursion stops once iteration reaches iterations (0 acts as 1).
     /// </summary>
     void iterate(WorldInGeneration world, List<Vector2Int> done, int iteration)
     {
-        if(iteration == iterations)
+        if(iteration >= iterations)
         {
             return;
         }
@@ -35,7 +35,7 @@ public class EdgeDistribution : ScriptableWorldGenerationStep
                     }
 
                     Vector2Int tilePosition = new Vector2Int(pos.x + x, pos.y + y);
-                    if (world.PositionHasTile(tilePosition) && !tileBlacklist.Contains(world[pos].tileConfig) && UnityEngine.Random.value <= 0.4f)
+                    if (world.PositionHasTile(tilePosition) && !tileBlacklist.Contains(world[tilePosition].tileConfig) && UnityEngine.Random.value <= 0.4f)
                     {
                         n.Add(tilePosition);
                     }
@@ -73,9 +73,8 @@ public class EdgeDistribution : ScriptableWorldGenerationStep
             {
                 for (int y = -1; y <= 1; y++)
                 {
-                    // A position is kept whenever a tile exists there. The diagonal offsets alone
-                    // do not change the result.
-                    if ((x != 0 || y != 0) && Mathf.Abs(x) == Mathf.Abs(y) && world.PositionHasTile(position))
+                    // A position is kept only when at least one of its diagonal neighbours has a tile.
+                    if ((x != 0 || y != 0) && Mathf.Abs(x) == Mathf.Abs(y) && world.PositionHasTile(position + new Vector2Int(x, y)))
                     {
                         valid = true;
                     }

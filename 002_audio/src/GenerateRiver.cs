@@ -69,7 +69,7 @@ public class GenerateRiver : ScriptableWorldGenerationStep
     private float RiverEntranceSuitability(Vector2Int position, WorldInGeneration world)
     {
         WorldInGeneration.TileInfo tile = world[position.x, position.y];
-        return Mathf.Abs(0.75f - tile.normalizedHeight);
+        return 1 - Mathf.Abs(0.75f - tile.normalizedHeight);
     }
 
     private float RiverExitSuitability(Vector2Int position, Vector2Int currentRiverTile, Vector2Int riverStartPosition, WorldInGeneration world)

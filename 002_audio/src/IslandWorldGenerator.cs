@@ -38,33 +38,32 @@ public static class IslandWorldGenerator
     private static void fillCheck(WorldInGeneration world)
     {
         var islands = new List<List<Vector2Int>>();
-        // Every tile is queued as a possible start, so an already-visited tile also starts a
-        // search. That search adds an empty or near-empty island.
+        // Every tile is queued as a possible start; a tile already in an island is skipped.
         Queue<Vector2Int> queue = new (world.Tiles.Keys);
         HashSet<Vector2Int> done = new();
         
         while (queue.Count > 0)
         {
             var pos = queue.Dequeue();
-            List<Vector2Int> island = new();
+            if (!done.Add(pos))
+                continue;
+            List<Vector2Int> island = new() { pos };
             Queue<Vector2Int> visit = new(new[] {pos});
             while (visit.Count > 0)
             {
                 var current = visit.Dequeue();
                 foreach (var offset in n4offsets)
                 {
-                    // Marks neighbours as done whether or not they hold a tile. Empty neighbouring
-                    // positions are also added to the island and count toward its size.
+                    // Only neighbours that hold a tile join the island and count toward its size.
                     if (done.Contains(current + offset))
                         continue;
 
                     if (world.PositionHasTile(current + offset))
                     {
                         visit.Enqueue(current + offset);
+                        done.Add(current + offset);
+                        island.Add(current + offset);
                     }
-
-                    done.Add(current + offset);
-                    island.Add(current + offset);
                 }
             }
             islands.Add(island);

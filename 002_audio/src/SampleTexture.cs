@@ -71,13 +71,13 @@ public class SampleTexture : ScriptableWorldGenerationStep
 		int x = Mathf.RoundToInt(Mathf.Lerp(sampleXMin, sampleXMax, normalX));
 		int y = Mathf.RoundToInt(Mathf.Lerp(sampleYMin, sampleYMax, normalY));
         
-		// The wrap happens only when x is strictly greater than the width, so x equal to the width
-		// is passed to GetPixel unchanged. The same applies to y.
-		if (x > textureWidth)
+		// Any x from the width on wraps back by one texture width, so the texture's own wrap mode
+		// never decides the pixel. The same applies to y.
+		if (x >= textureWidth)
 			x -= textureWidth;
 		if (x < 0)
 			x += textureWidth;
-		if (y > textureHeight)
+		if (y >= textureHeight)
 			y -= textureHeight;
 		if (y < 0)
 			y += textureHeight;

@@ -40,9 +40,8 @@ public class TileHighlighter : MonoBehaviour
 
     private void OnSectorAdded(PlanetSector sector)
     {
-        // Add throws if the sector is already present, including when Add(Tile) created the entry
-        // first for a tile of a not-yet-added sector.
-        HighlightedTiles.Add(sector, new HashSet<Vector2Int>());
+        // Keeps the set Add(Tile) may have created first for a tile of a not-yet-added sector.
+        HighlightedTiles.TryAdd(sector, new HashSet<Vector2Int>());
         HighlightInstances.Add(sector, new Dictionary<Vector2Int, GameObject>());
         // The lambda captures the sector so each tick only reconciles that sector's markers.
         sector.OnTick += () => TickSector(sector);

@@ -72,6 +72,7 @@ public class TileOutline : MonoBehaviour
     /// </summary>
     void SetResources(IReadOnlyList<Resource> resources)
     {
+        this.resources = resources;
         //Destroy current texture
         if(OutlineTex != null)
             Destroy(OutlineTex);
@@ -309,9 +310,9 @@ public class TileOutline : MonoBehaviour
             {
                 //If one of them is pointing down, reverse them (because we only care about them being upwards components, we dont need the direction)
                 if(previous2Current.y < 0)
-                    previous2Current = new Vector2(previous2Current.x,-previous2Current.y);
+                    previous2Current = new Vector3(previous2Current.x,-previous2Current.y,previous2Current.z);
                 if(current2Next.y < 0)
-                    current2Next = new Vector2(current2Next.x,-current2Next.y);
+                    current2Next = new Vector3(current2Next.x,-current2Next.y,current2Next.z);
                 
                 //if the direction is up (the corner is pointing up)
                 if (previous2Current.y > 0)
@@ -362,8 +363,8 @@ public class TileOutline : MonoBehaviour
         public Tile[] quadTiles;
         public Tile[] quadTilesOutline;
         /// <summary>
-        /// Missing tiles fall back to 1 for the minimum and 0 for the maximum so they never decide
-        /// the result; with no outlined tiles Min gives 1 and Max gives 0.
+        /// The lowest and highest of the node's tiles; every node is made from one of its corner
+        /// tiles, so the set is never empty.
         /// </summary>
         public float MinHeight => quadTilesOutline.Min(t => t?.NormalizedHeight ?? 1);
         public float MaxHeight => quadTilesOutline.Max(t => t?.NormalizedHeight ?? 0);

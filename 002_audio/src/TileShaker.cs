@@ -11,6 +11,7 @@ public class TileShaker : MonoBehaviour
     private Transform originalGameObject;
     private float randomShift;
     private float randomSpeed;
+    private static readonly System.Random random = new System.Random();
 
     /// <summary>
     /// Wraps the object in a new parent and shakes that, so the object's own local position is
@@ -37,8 +38,8 @@ public class TileShaker : MonoBehaviour
         this.originalParent = originalParent;
         this.originalGameObject = originalGameObject;
         // Random offsets keep tiles shaking at the same moment out of step.
-        randomShift = MathHelper.nextDoubleRandom(new System.Random(), 0, 1);
-        randomSpeed = MathHelper.nextDoubleRandom(new System.Random(), 0.9f, 1.1f);
+        randomShift = MathHelper.nextDoubleRandom(random, 0, 1);
+        randomSpeed = MathHelper.nextDoubleRandom(random, 0.9f, 1.1f);
         initDone = true;
     }
 

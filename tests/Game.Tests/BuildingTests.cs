@@ -136,11 +136,38 @@ public class BuildingTests : PlanetHostTest
         Assert.False(far.HasBuilding);
         Assert.False(mineral.HasBuilding);
         Assert.IsType<BuildingTileSelection>(TileSelectionManager.ActiveTileSelection);
+        // The preview outlines the tiles the house shares its workers with, wherever it hovers.
+        var outline = UnityEngine.Object.FindObjectsOfType<TileOutline>().Single();
+        Assert.Equal(new[] { Resource.WORKERS }, outline.Resources);
+        foreach (var tile in Sector.Tiles.Values)
+        {
+            Run("hover " + At(tile));
+            AssertStripSidesSquare(outline.GetComponent<MeshFilter>().mesh.vertices);
+        }
 
         Run("tile " + At(Offset(main.OccupiedTile, 2, 0)));
         Build<HouseBuilding>(0, far);
         Build<MiningRigBuilding>(3, mineral);
         Assert.Equal(20 - 2 - 2 - 2, Sector.GetResource(Resource.MATERIAL));
+    }
+
+    /// <summary>
+    /// The outline strip has an outer and an inner vertex per point. Where it climbs or drops, the
+    /// line between them stands square to the strip's way in and way out, each turned upward.
+    /// </summary>
+    private static void AssertStripSidesSquare(Vector3[] vertices)
+    {
+        int count = vertices.Length / 2 - 1;
+        Vector3 Point(int i) => (vertices[(i + count) % count * 2] + vertices[(i + count) % count * 2 + 1]) / 2;
+        Vector3 Upward(Vector3 way) => new Vector3(way.x, Mathf.Abs(way.y), way.z).normalized;
+        for (int i = 0; i < count; i++)
+        {
+            var wayIn = Upward(Point(i) - Point(i - 1));
+            var wayOut = Upward(Point(i + 1) - Point(i));
+            var side = (vertices[i * 2] - vertices[i * 2 + 1]).normalized;
+            Assert.True(wayIn.y == 0 && wayOut.y == 0 || Mathf.Abs(Vector3.Dot(side, wayIn)) < 1e-3f && Mathf.Abs(Vector3.Dot(side, wayOut)) < 1e-3f,
+                $"strip side {side} at {Point(i)}");
+        }
     }
 
     [Fact]

@@ -182,17 +182,17 @@ public class TutorialTests : HostTest
         WaitFor(() => Sector.Index == 2 && TileSelectionManager.ActiveTileSelection is MainBuildingTileSelection);
         Run("tile -1 0");
         // The research tiles are highlighted, and the portal is not offered until research is in.
-        Assert.Contains("highlighted tiles: S3 (-2, -1), S3 (3, -4)", Screen());
+        Assert.Contains("highlighted tiles: S3 (-2, -1), S3 (-1, 4)", Screen());
         Assert.Equal(-1, Slot<PortalBuilding>());
         Build<LocalMetaResourceExtractorBuilding>(-2, -1, GlobalValues.MetaResourceExtractorConstructionCost);
-        // The station needs energy and two workers: two settlers through the portal, two houses
-        // the main building feeds, and a turbine.
+        // The station needs energy and two workers: two settlers through the portal and two houses
+        // the main building feeds. No turbine fits beside it, so the main building's energy runs it
+        // at 0.4.
         GoTo(1);
         SendSettlers(1, 0, 2);
         GoTo(2);
         Build<HouseBuilding>(-2, 0, 2);
         Build<HouseBuilding>(-1, -1, 2);
-        Build<WindTurbineBuilding>(-3, -1, 3);
 
         Expect("$HUD/storyTask/BuildAnotherPortalAndAdvanceToTheNextIsland");
         // Three colonies: trying the portal opens no placement, it points to the cap.
@@ -210,8 +210,8 @@ public class TutorialTests : HostTest
         Expect("$HUD/storyTask/ClickOnAnyExpeditionTarget");
         WaitFor(() => Sector.Index == 3 && TileSelectionManager.ActiveTileSelection is MainBuildingTileSelection);
         Run("tile -2 0");
-        Assert.Contains("highlighted tiles: S4 (-3, 0), S4 (2, -1)", Screen());
-        Expedition(-3, 0);
+        Assert.Contains("highlighted tiles: S4 (-4, -1), S4 (2, -1)", Screen());
+        Expedition(-4, -1);
         Assert.False(Galaxy.CurrentExcursion.PieceCollected);
         Expect("$HUD/storyTask/DoMoreExpeditions");
         Expedition(2, -1);
@@ -263,6 +263,22 @@ public class TutorialTests : HostTest
         var screen = Screen();
         Assert.Contains("StoryTaskText: " + "$HUD/storyTask/BuildMainBuilding".Translate(), screen);
         Assert.DoesNotContain("TutorialTitle", screen);
+    }
+
+    [Fact]
+    public void AHighlightAskedForBeforeItsSectorIsAdded_IsKeptWhenTheSectorIsAdded()
+    {
+        StartTutorial();
+        // A tile of a sector not added yet: TileHighlighter.Add takes it and makes the sector's set.
+        var sector = SceneBuild.Create("Sector").AddComponent<PlanetSector>();
+        var tile = SceneBuild.Create("Tile").AddComponent<Tile>();
+        SceneBuild.Set(tile, "_gameWorld", sector);
+        TileHighlighter.Add(tile);
+        Planet.Current.RegisterSector(sector);
+
+        var asked = (Dictionary<PlanetSector, HashSet<Vector2Int>>)typeof(TileHighlighter)
+            .GetField("HighlightedTiles", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+        Assert.Contains(tile.GridPosition, asked[sector]);
     }
 
     /// <summary>Ticks the task list as Planet.Update does.</summary>

@@ -103,6 +103,8 @@ public class WorldGenerationTests : HostTest
     [Fact]
     public void IslandShapeSteps_ShrinkTakesARingPerPass_ExpandAddsOne_ErodeTakesTheMostExposedTiles()
     {
+        // A lone tile is an island of its own and stays.
+        Assert.Equal(new[] { Vector2Int.zero }, World(1, 1).Tiles.Keys);
         var shrunk = Apply(World(5, 5), Step<ShrinkIsland>(("amount", 2)));
         Assert.Equal(new[] { Vector2Int.zero }, shrunk.Tiles.Keys);
 
@@ -184,6 +186,34 @@ public class WorldGenerationTests : HostTest
 
         Assert.All(Of(world, water), tile => Assert.True(tile.normalizedHeight <= 0.3f, $"water at {tile.position}"));
         Assert.Contains(Of(world, water), tile => tile.position.x == 2);
+    }
+
+    [Fact]
+    public void GenerateRiver_StartsOnTheEdgeTileNearestThreeQuartersHigh()
+    {
+        // Edge tiles at 0.5, one at 0.75 and one at 0 across the island; the inside at 0.5.
+        var world = Apply(World(7, 7, (x, y) => x == -3 && y == 0 ? 0.75f : x == 3 && y == 0 ? 0f : 0.5f),
+            Step<GenerateRiver>(("waterTile", water), ("minEndpointDistance", 4)));
+
+        Assert.Equal(water, world[-3, 0].tileConfig);
+    }
+
+    [Fact]
+    public void EdgeDistribution_SpreadsFromTheEdgeAroundBlacklistedTiles_OnlyToTilesWithADiagonalNeighbour()
+    {
+        Random.InitState(5);
+        var world = World(6, 6);
+        foreach (var tile in world.TilesList.Where(tile => tile.position.x == 0))
+        {
+            tile.tileConfig = water;
+        }
+        Apply(world, Step<EdgeDistribution>(("TileToDistribute", sand), ("tileBlacklist", new[] { water }), ("iterations", 4)));
+        Assert.Equal(6, Of(world, water).Count());
+        Assert.NotEmpty(Of(world, sand));
+
+        // No passes at 0; a line of tiles has no diagonal neighbours.
+        var line = Apply(World(1, 5), Step<EdgeDistribution>(("TileToDistribute", sand), ("tileBlacklist", new TileConfig[0]), ("iterations", 0)));
+        Assert.Empty(Of(line, sand));
     }
 
     [Fact]
