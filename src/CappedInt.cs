@@ -6,22 +6,22 @@ using UnityEngine;
 public class CappedInt
 {
     private int m_current = 0;
-    private int m_in = 0;
-    private int m_ax = 0;
+    private int m_min = 0;
+    private int m_max = 0;
 
     public CappedInt(int current, int min, int max)
     {
-        m_ax = Mathf.Max(max, min);
-        m_in = Mathf.Min(max, min);
-        m_current = Mathf.Clamp(current, m_in, m_ax);
+        m_max = Mathf.Max(max, min);
+        m_min = Mathf.Min(max, min);
+        m_current = Mathf.Clamp(current, m_min, m_max);
     }
 
     public int Current { get => m_current; set => m_current = Mathf.Clamp(value, Min, Max); }
     /// <summary>
     /// Min cannot rise above Max, but changing a bound does not re-clamp Current.
     /// </summary>
-    public int Min { get => m_in; set => m_in = Mathf.Min(m_ax, value); }
-    public int Max { get => m_ax; set => m_ax = Mathf.Max(m_in, value); }
+    public int Min { get => m_min; set => m_min = Mathf.Min(m_max, value); }
+    public int Max { get => m_max; set => m_max = Mathf.Max(m_min, value); }
     /// <summary>
     /// Never negative, because Current is always clamped to at most Max.
     /// </summary>
