@@ -26,12 +26,12 @@ public static class DictUtil
 
     public static Dictionary<K, V> ToDict<K, V>(IList<V> list, Func<V, K> keySelector)
     {
-        var creatureTracker = new Dictionary<K, V>();
+        var resultDict = new Dictionary<K, V>();
         foreach (V item in list)
         {
             // Throws on a duplicate key, so every selected key must be unique.
-            creatureTracker.Add(keySelector(item), item);
+            resultDict.Add(keySelector(item), item);
         }
-        return creatureTracker;
+        return resultDict;
     }
 }
