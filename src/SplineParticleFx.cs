@@ -61,12 +61,12 @@ public class SplineParticleFx : MonoBehaviour
 
             // The control point is the start position plus offset, so the path bulges in the
             // offset direction.
-            Vector3 controlPoint = CalculateBezierPoint(lifeRatio, startPoint.position, startOffset, targetPoint.position);
+            Vector3 curvePoint = CalculateBezierPoint(lifeRatio, startPoint.position, startOffset, targetPoint.position);
 
             // Sampling noise at a point that drifts over time makes the jitter change from frame
             // to frame.
-            Vector3 additionalNoise = this.CalculateNoiseOffset(controlPoint + (this.noiseMovement * (float)Time.timeSinceLevelLoadAsDouble)) * this.noiseScale;
-            particles[i].position = controlPoint + additionalNoise + new Vector3(0, offsetStrengthCurveY.Evaluate(lifeRatio), 0) * offsetStrength;
+            Vector3 additionalNoise = this.CalculateNoiseOffset(curvePoint + (this.noiseMovement * (float)Time.timeSinceLevelLoadAsDouble)) * this.noiseScale;
+            particles[i].position = curvePoint + additionalNoise + new Vector3(0, offsetStrengthCurveY.Evaluate(lifeRatio), 0) * offsetStrength;
         }
 
         particleSystem.SetParticles(particles, particleCount);
