@@ -125,14 +125,14 @@ public static class Translation
     /// <summary>
     /// Language codes not in the list are ignored and no notification is sent.
     /// </summary>
-    public static void setActiveLanguage(string key)
+    public static void setActiveLanguage(string language)
     {
-        if (!languages.Contains(key))
+        if (!languages.Contains(language))
         {
             return;
         }
 
-        _activeLanguage = key;
+        _activeLanguage = language;
         try
         {
             // A throwing listener is logged instead of passed on, but the listeners after it in
