@@ -189,9 +189,9 @@ public abstract class AbstractBuilding : MonoBehaviour, TileContextMenu.IOptionP
             }
 
             // One floating text per refined resource, parented to the building so it follows it.
-            ResourceText temp = Instantiate<ResourceText>(ResourceRefinedVFX, transform);
-            temp.Resource = refinedResource.Key;
-            temp.Current = refinedResource.Value.ToString();
+            ResourceText refinedText = Instantiate<ResourceText>(ResourceRefinedVFX, transform);
+            refinedText.Resource = refinedResource.Key;
+            refinedText.Current = refinedResource.Value.ToString();
         }
     }
 

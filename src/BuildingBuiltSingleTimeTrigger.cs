@@ -59,14 +59,14 @@ public class BuildingBuiltSingleTimeTrigger : SingleTimeTrigger
 
         // Conditions are checked on every poll while the building exists, so it can fire later
         // once they hold.
-        TriggerDataModelVO res = new(0.0f, _building.Sector, retrieveTiles());
-        if (!ConditionsMet(res))
+        TriggerDataModelVO data = new(0.0f, _building.Sector, retrieveTiles());
+        if (!ConditionsMet(data))
         {
             return false;
         }
         // Unsubscribing after toggling makes this fire once.
         toggle();
-        result = res;
+        result = data;
         GlobalEvents.BuildingBuilt -= buildingBuilt;
 
         return true;

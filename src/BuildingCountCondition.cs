@@ -35,8 +35,8 @@ public class BuildingCountCondition : IGameplayTriggerCondition
         {
             // Matching uses the exact runtime type, so subclasses of the building type are not
             // counted.
-            var result = Planet.Current.GetBuildings().FindAll(b => b.GetType() == _buildingType);
-            return result.Count >= _count;
+            var matchingBuildings = Planet.Current.GetBuildings().FindAll(b => b.GetType() == _buildingType);
+            return matchingBuildings.Count >= _count;
         }
 
         var sector = data.Sector;

@@ -71,14 +71,14 @@ public class BuildingMovementController : MonoBehaviour
             // toward multiplier times activity.
             config.LastValue = config.SmoothMovement.nextValue(config.LastValue, config.Multiplier * _building.NormalizedActivityValue);
             Transform target = config.Target;
-            var axisvec = config.Axis switch
+            var scale = config.Axis switch
             {
                 MovementConfig.AxisType.X => new Vector3(config.LastValue, config.Target.localScale.y, config.Target.localScale.z),
                 MovementConfig.AxisType.Y => new Vector3(config.Target.localScale.x, config.LastValue, config.Target.localScale.z),
                 MovementConfig.AxisType.Z => new Vector3(config.Target.localScale.x, config.Target.localScale.y, config.LastValue),
                 _ => throw new ArgumentOutOfRangeException()
             };
-            target.localScale = axisvec;
+            target.localScale = scale;
         }
     }
 

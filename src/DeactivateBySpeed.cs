@@ -24,9 +24,9 @@ public class DeactivateBySpeed : MonoBehaviour
         }
     }
 
-    private void OnSpeedChanged(float obj)
+    private void OnSpeedChanged(float speed)
     {
-        if (obj > 0f)
+        if (speed > 0f)
         {
             foreach (var comp in componentsToDeactivate)
             {

@@ -20,21 +20,21 @@ public class DepositWaterDroplets : ScriptableWorldGenerationStep
 
         for (int _ = 0; _ < MaxSimulationSteps; _++)
         {
-            bool allEnded = false;
+            bool anyActive = false;
             
             for (int i = 0; i < droplets.Length; i++)
             {
                 if(!droplets[i].inactive)
                 {
                     StepDroplet(ref droplets[i], world);
-                    // This is true if any droplet is still active after this step. Despite its
-                    // name, the loop ends once no droplet remains active.
-                    allEnded |= !droplets[i].inactive;
+                    // This is true if any droplet is still active after this step, so the loop
+                    // ends once no droplet remains active.
+                    anyActive |= !droplets[i].inactive;
 
                 }
             }
 
-            if(!allEnded)
+            if(!anyActive)
             {
                 break;
             }
