@@ -28,7 +28,7 @@ public class AnimatedImageLayoutElement : MonoBehaviour, ILayoutElement
     public void CalculateLayoutInputVertical()
     {
         // With no clip the ratio is 0, so the preferred height collapses to 0.
-        var ratio = Image.Clip != null ? (float)Image.Clip.height / (float)Image.Clip.width : 0;
+        var ratio = Image.Clip != null ? (float)Image.Clip.height / Image.Clip.width : 0;
         // Height follows the width so the clip keeps its aspect: width 200 and a 1080x1920 clip
         // give 112.5.
         preferredHeight = RectTransform.rect.width * ratio;

@@ -40,10 +40,9 @@ public class BuildingBuiltTrigger<T> : AbstractTrigger where T : AbstractBuildin
 
         foreach (var building in _buildings)
         {
-            float calcValue = value;
             PlanetSector sector = building.Sector;
             List<Tile> tiles = new List<Tile> { building.OccupiedTile };
-            TriggerDataModelVO data = new TriggerDataModelVO(calcValue, sector, tiles);
+            TriggerDataModelVO data = new TriggerDataModelVO(value, sector, tiles);
             if (ConditionsMet(data))
             {
                 result = data;

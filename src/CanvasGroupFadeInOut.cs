@@ -13,7 +13,7 @@ public class CanvasGroupFadeInOut : MonoBehaviour
 
     private CanvasGroup canvasGroup;
 
-    private CanvasGroupFadeInOut.FadeCallback callback;
+    private FadeCallback callback;
 
     private enum State
     {
@@ -54,9 +54,7 @@ public class CanvasGroupFadeInOut : MonoBehaviour
 
         if (state != State.done)
         {
-            var ease = fadePosition;
-
-            if (ease <= 0 || ease >= 1)
+            if (fadePosition <= 0 || fadePosition >= 1)
             {
                 state = State.done;
                 // Done is set before the call, so a fade started inside the callback survives.

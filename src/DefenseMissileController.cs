@@ -42,8 +42,7 @@ public class DefenseMissileController : MonoBehaviour
         // per second.
         tPerSecond = 1f / flightDuration;
 
-        var transform1 = transform;
-        startPoint = transform1.position;
+        startPoint = transform.position;
 
         targetReachedState = false;
         
@@ -55,7 +54,7 @@ public class DefenseMissileController : MonoBehaviour
 
     void Update()
     {
-        if(targetReachedState == true)
+        if(targetReachedState)
         {
             return;
         }

@@ -127,10 +127,9 @@ public class DroneController : MonoBehaviour
                     pin.positionVariance.x,
                     heightCurve[Mathf.Clamp(Mathf.FloorToInt(newProgress * heightCurve.Length), 0, heightCurve.Length - 1)] * heightCurveMultiplier + pin.positionVariance.y,
                     pin.positionVariance.z);
-                float time = smoothTime;
                 // The stored velocity carries the smoothing state from frame to frame and is
                 // zeroed whenever a drone pauses or hides.
-                p.position = Vector3.SmoothDamp(p.position, target, ref v, time, maxSpeed, deltaTime);
+                p.position = Vector3.SmoothDamp(p.position, target, ref v, smoothTime, maxSpeed, deltaTime);
                 
                 pout.velocity = v;
                 Vector3 moveDirection = (p.position - prevPos);
