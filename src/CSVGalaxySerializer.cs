@@ -15,7 +15,7 @@ public class CSVGalaxySerializer : IGalaxySerializer
     /// <returns>deserialized representation of a galaxy, or null if the version does not match</returns>
     public Galaxy Deserialize(byte[] bytes)
     {
-        CSVGalaxySerializer.SerializationInfo info = new CSVGalaxySerializer.SerializationInfo(Encoding.UTF8.GetString(bytes));
+        SerializationInfo info = new SerializationInfo(Encoding.UTF8.GetString(bytes));
         // A file without a version line parses as 0 and passes this check while version is 0.
         if(info.GetInt("version") != version)
         {
@@ -69,7 +69,7 @@ public class CSVGalaxySerializer : IGalaxySerializer
     /// <returns>UTF-8 encoded key/value lines</returns>
     public byte[] Serialize(Galaxy galaxy)
     {
-        CSVGalaxySerializer.SerializationInfo info = new CSVGalaxySerializer.SerializationInfo();
+        SerializationInfo info = new SerializationInfo();
         info.SetInt("version", version);
         info.SetBoolean("SeenIntro", galaxy.SeenIntro);
         info.SetInt("Seed", galaxy.Seed);
@@ -127,11 +127,11 @@ public class CSVGalaxySerializer : IGalaxySerializer
 
         public SerializationInfo(string content)
         {
-            foreach (var value in content.Split('\n'))
+            foreach (var line in content.Split('\n'))
             {
                 // Splits at the first separator only, so a value may contain ':' but a key may
                 // not.
-                var splitString = value.Split(separator, 2);
+                var splitString = line.Split(separator, 2);
                 // Dictionary.Add throws on a repeated key, so each key may appear only once per
                 // file.
                 nameValuePairs.Add(splitString[0], splitString[1]);

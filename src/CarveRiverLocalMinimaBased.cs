@@ -179,13 +179,13 @@ public class CarveRiverLocalMinimaBased : ScriptableWorldGenerationStep
     public static Vector2Int[] GridLine(Vector2Int from, Vector2Int to)
     {        
         List<Vector2Int> positionsOnLine = new();
-        Vector2Int buffer = from;
+        Vector2Int position = from;
 
         do
         {
-            positionsOnLine.Add(buffer);
+            positionsOnLine.Add(position);
 
-            Vector2 normalizedDelta = ((Vector2)to - (Vector2)buffer).normalized;
+            Vector2 normalizedDelta = ((Vector2)to - (Vector2)position).normalized;
 
             // On an exact diagonal tie the step is taken along y, so the step is never diagonal.
             float deltaX = Mathf.Abs(normalizedDelta.x) > Mathf.Abs(normalizedDelta.y)
@@ -195,10 +195,10 @@ public class CarveRiverLocalMinimaBased : ScriptableWorldGenerationStep
                 ? Mathf.Sign(normalizedDelta.y)
                 : 0;
 
-            buffer += Vector2Int.RoundToInt(new Vector2(deltaX, deltaY));
+            position += Vector2Int.RoundToInt(new Vector2(deltaX, deltaY));
 
         }
-        while (buffer != to);
+        while (position != to);
 
         positionsOnLine.Add(to);
 
@@ -312,8 +312,7 @@ public class CarveRiverLocalMinimaBased : ScriptableWorldGenerationStep
 
                 // This divides by the end-to-end slope, which is zero when both ends share a
                 // height.
-                float score = Mathf.Abs(totalHeightDiff) * totalDistance * nodes.Count / totalSlope;
-                return score;
+                return Mathf.Abs(totalHeightDiff) * totalDistance * nodes.Count / totalSlope;
             }
         }
 

@@ -15,20 +15,20 @@ public class ColonyDetailGenerator
     public void generateDetails(Tile tile)
     {
         // wir nehmen n4tile neigbours für die visuellen Details, damit es reduzierte Komplexität bringt
-        var N4 = tile.N4Neighbours;
+        var neighbours = tile.N4Neighbours;
 
-        foreach(var t in N4)
+        foreach(var neighbour in neighbours)
         {
-            if(t != null)
+            if(neighbour != null)
             {
                 // The detail is parented to the lower tile's building, so that tile must hold a
                 // building; neighbours of equal height are skipped.
-                if(t.NormalizedHeight < tile.NormalizedHeight && t.Sector.GetBuilding(t) != null)
+                if(neighbour.NormalizedHeight < tile.NormalizedHeight && neighbour.Sector.GetBuilding(neighbour) != null)
                 {
-                    buildDetails(t, tile);
-                }else if(t.NormalizedHeight > tile.NormalizedHeight && tile.Sector.GetBuilding(tile) != null)
+                    buildDetails(neighbour, tile);
+                }else if(neighbour.NormalizedHeight > tile.NormalizedHeight && tile.Sector.GetBuilding(tile) != null)
                 {
-                    buildDetails(tile, t);
+                    buildDetails(tile, neighbour);
                 }
             }
         }
@@ -36,8 +36,7 @@ public class ColonyDetailGenerator
 
     private void buildDetails(Tile source, Tile destination)
     {
-        var transform1 = source.transform;
-        var sourcePosition = transform1.position;
+        var sourcePosition = source.transform.position;
         var destinationPosition = destination.transform.position;
         
         // The destination is flattened to the source height, so the midpoint lies at the lower
