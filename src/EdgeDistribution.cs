@@ -22,7 +22,7 @@ public class EdgeDistribution : ScriptableWorldGenerationStep
             return;
         }
 
-        List<Vector2Int> n = new List<Vector2Int>();
+        List<Vector2Int> spreadPositions = new List<Vector2Int>();
         foreach (var pos in done)
         {
             for (int x = -1; x <= 1; x++)
@@ -37,13 +37,13 @@ public class EdgeDistribution : ScriptableWorldGenerationStep
                     Vector2Int tilePosition = new Vector2Int(pos.x + x, pos.y + y);
                     if (world.PositionHasTile(tilePosition) && !tileBlacklist.Contains(world[tilePosition].tileConfig) && UnityEngine.Random.value <= 0.4f)
                     {
-                        n.Add(tilePosition);
+                        spreadPositions.Add(tilePosition);
                     }
                 }
             }
             
         }
-        done.AddRange(n);
+        done.AddRange(spreadPositions);
         
         iterate(world, done, iteration + 1);
     }

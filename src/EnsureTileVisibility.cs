@@ -33,15 +33,15 @@ public class EnsureTileVisibility : ScriptableWorldGenerationStep
     }
     private void ModifyTile(WorldInGeneration.TileInfo tile, ICollection<WorldInGeneration.TileInfo> previousTiles)
     {
-        float fallOff = 0;
+        float highestPreviousHeight = 0;
         
         foreach(var previousTile in previousTiles)
         {
-            fallOff = Mathf.Max(previousTile.normalizedHeight,fallOff);
+            highestPreviousHeight = Mathf.Max(previousTile.normalizedHeight,highestPreviousHeight);
         }
 
         // This raises the tile to at most maxNormalizedTileHeightFalloff below its highest
         // previous neighbour, and it never lowers a tile.
-        tile.normalizedHeight = Mathf.Max(fallOff - maxNormalizedTileHeightFalloff, tile.normalizedHeight); 
+        tile.normalizedHeight = Mathf.Max(highestPreviousHeight - maxNormalizedTileHeightFalloff, tile.normalizedHeight); 
     }
 }

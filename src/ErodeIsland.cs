@@ -21,8 +21,7 @@ public class ErodeIsland : ScriptableWorldGenerationStep
             {
                 // Tiles with fewer neighbours are removed first, and temperature adds random
                 // jitter to that order.
-                float x = PositionTilePair.Value.Neighbours.Length - (Random.value * temperature);
-                return x;
+                return PositionTilePair.Value.Neighbours.Length - (Random.value * temperature);
             });
             world.Tiles.Remove(closeToEdgeTileQuery.First().Key);
         }
