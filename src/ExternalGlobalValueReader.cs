@@ -139,7 +139,6 @@ public static class ExternalGlobalValueReader
                 Debug.LogWarning($"Failed to parse value for key {key}");
         }
 
-        Type modifyableVariableType = typeof(GlobalValues);
         var setIntMethod = typeof(ModifyableInt).GetMethod(nameof(ModifyableInt.SetBaseValue));
         var setFloatMethod = typeof(ModifyableFloat).GetMethod(nameof(ModifyableFloat.SetBaseValue));
 
@@ -147,7 +146,7 @@ public static class ExternalGlobalValueReader
         // skipped.
         foreach (var (fieldName, value) in floatValues)
         {
-            var fieldInfo = modifyableVariableType.GetField(fieldName, BindingFlags.Public | BindingFlags.Static);
+            var fieldInfo = GlobalValuesType.GetField(fieldName, BindingFlags.Public | BindingFlags.Static);
             if(fieldInfo == null)
             {
                 Debug.LogWarning($"No such GlobalVariable:'{fieldName}'");
@@ -158,7 +157,7 @@ public static class ExternalGlobalValueReader
 
         foreach (var (fieldName, value) in intValues)
         {
-            var fieldInfo = modifyableVariableType.GetField(fieldName, BindingFlags.Public | BindingFlags.Static);
+            var fieldInfo = GlobalValuesType.GetField(fieldName, BindingFlags.Public | BindingFlags.Static);
             if(fieldInfo == null)
             {
                 Debug.LogWarning($"No such GlobalVariable:'{fieldName}'");
