@@ -10,29 +10,29 @@ public class GameOver : MonoBehaviour
     /// <summary>
     /// Referenced via RequireComponent, so GetComponent in Awake finds it.
     /// </summary>
-    Planet _universe;
+    Planet _planet;
 
     [Space, Header("Out")]
     [SerializeField] FloatValueGameEvent gameOverEvent;
 
     private void Awake()
     {
-        _universe = GetComponent<Planet>();
+        _planet = GetComponent<Planet>();
     }
 
     private void Start()
     {
-        StartCoroutine(checkUniverseState());
+        StartCoroutine(checkPlanetState());
     }
 
-    IEnumerator checkUniverseState()
+    IEnumerator checkPlanetState()
     {
         // Waits at least one second before the first check and then rechecks every second; the
         // event fires once when no settlers remain.
         do
         {
             yield return new WaitForSeconds(1.0f);
-        } while(_universe.GetSettlerCountOnPlanet() > 0 );
+        } while(_planet.GetSettlerCountOnPlanet() > 0 );
         gameOverEvent.raise(0.0f, this);
     }
 }
