@@ -159,9 +159,9 @@ class ExpeditionCheatSpawnPOITileSelection : ITileSelection
 {
 	private TileConfig POITile;
 
-	public ExpeditionCheatSpawnPOITileSelection(TileConfig pOITile)
+	public ExpeditionCheatSpawnPOITileSelection(TileConfig poiTile)
 	{
-		POITile = pOITile;
+		POITile = poiTile;
 	}
 
 	public bool IsIndicatorVisible(Tile tile)

@@ -18,8 +18,8 @@ public class FindShipPiece : ScriptableExpeditionResult
     {
         get
         {
-            var sectorMultiplier = Galaxy.ActiveGalaxy.Difficulty.AsInt() * 2;
-            return !Galaxy.CurrentExcursion.PieceCollected && Galaxy.CurrentExcursion.PlanetInfo.HasUncollectedPiece && Planet.Current.PlanetSectors.Max(p=>p.Index) >= sectorMultiplier;
+            var requiredSectorIndex = Galaxy.ActiveGalaxy.Difficulty.AsInt() * 2;
+            return !Galaxy.CurrentExcursion.PieceCollected && Galaxy.CurrentExcursion.PlanetInfo.HasUncollectedPiece && Planet.Current.PlanetSectors.Max(p=>p.Index) >= requiredSectorIndex;
         }
     }
 

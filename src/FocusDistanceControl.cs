@@ -68,8 +68,8 @@ public class FocusDistanceControl : MonoBehaviour
         }
 
         // Focus distance is the straight-line camera to target distance, eased over frames.
-        var value = (Camera.position - Focus.position).magnitude;
+        var targetDistance = (Camera.position - Focus.position).magnitude;
         _dofComponent.focusDistance.value =
-            smoothChanges.nextValue(_dofComponent.focusDistance.value, value);
+            smoothChanges.nextValue(_dofComponent.focusDistance.value, targetDistance);
     }
 }

@@ -58,7 +58,7 @@ public class GameWorldStatPanelController : MonoBehaviour {
         sectorNumberText.text = "S" + (sector.Index + 1).ToString();
     }
 
-    public void init(PlanetSector gameworld) {
-        this.sector = gameworld;
+    public void init(PlanetSector sector) {
+        this.sector = sector;
     }
 }

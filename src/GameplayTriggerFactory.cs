@@ -32,8 +32,8 @@ public static class GameplayTriggerFactory
     /// </summary>
     public static GameplayTrigger StorytasksCompletedTrigger(List<StoryTask> tasks)
     {
-        var completedBefore = tasks.ToList();
-        return new GameplayTrigger(() => completedBefore.All(task => task.State == StoryTask.TaskState.done));
+        var tasksSoFar = tasks.ToList();
+        return new GameplayTrigger(() => tasksSoFar.All(task => task.State == StoryTask.TaskState.done));
     }
 
     /// <summary>
