@@ -41,9 +41,9 @@ public class PipelinedScriptableWorldGenerator : ScriptableWorldGenerator
         {
             // This reads as TUTORIAL's int value minus one (-1), capped at 2, so both dimensions
             // grow by one rather than by the inverse value (four) of the branch below.
-            int chillyStack = Galaxy.ActiveGalaxy.Difficulty.AsInt() - 1;
-            chillyStack = Mathf.Min(2, chillyStack);
-            return (Width - chillyStack, Length - chillyStack);
+            int sizeReduction = Galaxy.ActiveGalaxy.Difficulty.AsInt() - 1;
+            sizeReduction = Mathf.Min(2, sizeReduction);
+            return (Width - sizeReduction, Length - sizeReduction);
         }
         else
         {
@@ -86,14 +86,14 @@ public class PipelinedScriptableWorldGenerator : ScriptableWorldGenerator
 
     public WorldInGeneration Apply(WorldInGeneration world, List<SectorGenerationModifier> mods)
     {
-        int support = 0;
+        int passStartIndex = 0;
         // The four pass counts slice worldGenerationPipelineSteps into consecutive runs, so their
         // sum must not exceed the list length or indexing throws.
         for (int pass = 0; pass < PassStepCounts.Length; pass++)
         {
             for (int i = 0; i < PassStepCounts[pass]; i++)
             {
-                var step = worldGenerationPipelineSteps[i + support];
+                var step = worldGenerationPipelineSteps[i + passStartIndex];
                 if (step.Conditions.All(c => c.Evaluate(world)))
                 {
                     step.ModifyWorld(world);
@@ -113,9 +113,9 @@ public class PipelinedScriptableWorldGenerator : ScriptableWorldGenerator
                 }
             }
             
-            // support is the index of the first step of the next pass, e.g. counts 2,3 put
+            // passStartIndex is the index of the first step of the next pass, e.g. counts 2,3 put
             // TerrainHeight at indices 2..4.
-            support += PassStepCounts[pass];
+            passStartIndex += PassStepCounts[pass];
         }
 
         return world;
