@@ -90,22 +90,22 @@ public class LogTab : Tab
 
         // Width of the longest translated label, used to pad all labels so the colons line up; for
         // labels of 6 and 9 characters, both pad to 9.
-        int warp = new[]
+        int labelWidth = new[]
         {
             Translation.Translate("$UI/GalaxyView/MissionLog/Entry/Target"),
             Translation.Translate("$UI/GalaxyView/MissionLog/Entry/Part"),
             Translation.Translate("$UI/GalaxyView/MissionLog/Entry/Research"),
             Translation.Translate("$UI/GalaxyView/MissionLog/Entry/Returned"),
             Translation.Translate("$UI/GalaxyView/MissionLog/Entry/Sent")
-        }.Max(key => key.Length);
+        }.Max(label => label.Length);
 
         StringBuilder builder = new();
         builder.AppendLine("- " + string.Format(Translation.Translate("$UI/GalaxyView/MissionLog/Title"), excursion.RunID) + " -");
-        builder.AppendLine(BuildEntry("$UI/GalaxyView/MissionLog/Entry/Target", warp, excursion.PlanetInfo.Name));
-        builder.AppendLine(BuildEntry("$UI/GalaxyView/MissionLog/Entry/Part", warp, Translation.Translate(excursion.PieceCollected ? "$UI/Generic/yes" : "$UI/Generic/no")));
-        builder.AppendLine(BuildEntry("$UI/GalaxyView/MissionLog/Entry/Sent", warp, excursion.SettlerBudget.ToString()));
-        builder.AppendLine(BuildEntry("$UI/GalaxyView/MissionLog/Entry/Returned", warp, excursion.ReturnedSettlers.ToString()));
-        builder.AppendLine(BuildEntry("$UI/GalaxyView/MissionLog/Entry/Research", warp, excursion.CollectedResources.ToString()));
+        builder.AppendLine(BuildEntry("$UI/GalaxyView/MissionLog/Entry/Target", labelWidth, excursion.PlanetInfo.Name));
+        builder.AppendLine(BuildEntry("$UI/GalaxyView/MissionLog/Entry/Part", labelWidth, Translation.Translate(excursion.PieceCollected ? "$UI/Generic/yes" : "$UI/Generic/no")));
+        builder.AppendLine(BuildEntry("$UI/GalaxyView/MissionLog/Entry/Sent", labelWidth, excursion.SettlerBudget.ToString()));
+        builder.AppendLine(BuildEntry("$UI/GalaxyView/MissionLog/Entry/Returned", labelWidth, excursion.ReturnedSettlers.ToString()));
+        builder.AppendLine(BuildEntry("$UI/GalaxyView/MissionLog/Entry/Research", labelWidth, excursion.CollectedResources.ToString()));
 
         instance.SetText($"{builder}", OnFinished: OnFinished);
     }

@@ -144,13 +144,13 @@ public class NavigatorTab : Tab
             {
                 var point = points[index];
                 Vector2 repulsion = default;
-                var attractionMagnitude = .005f / points.Length;
+                var repulsionMagnitude = .005f / points.Length;
                 for (var tIndex = 0; tIndex < points.Length; tIndex++)
                 {
                     if(tIndex == index) continue;
                     var target = points[tIndex];
                     var delta = point - target;
-                    repulsion += (delta.normalized / delta.magnitude / delta.magnitude) * attractionMagnitude;
+                    repulsion += (delta.normalized / delta.magnitude / delta.magnitude) * repulsionMagnitude;
                 }
 
                 var deltaC = point - Vector2.one * .5f;
@@ -163,7 +163,7 @@ public class NavigatorTab : Tab
                 var deltaB = points[index] - boundingPos;
                 
                 repulsion += (deltaB.normalized / deltaB.magnitude / deltaB.magnitude) 
-                             * attractionMagnitude
+                             * repulsionMagnitude
                              * points.Length;
                 result[index] = point + repulsion;
                 // Results are kept within 0.005..0.995, so no point lands exactly on the border,
