@@ -91,11 +91,11 @@ public interface IProductionMember
 	public Dictionary<Resource, int> EffectiveOutput(Dictionary<Resource, int> providedInput)
 	{
 		Dictionary<Resource, int> res = new Dictionary<Resource, int>();
-		float CE = CalcEfficiency(providedInput);
+		float efficiency = CalcEfficiency(providedInput);
 		foreach (var baseOutput in BaseOutput)
 		{
 			// Rounded up, so a small nonzero efficiency still yields one unit of each output.
-			res[baseOutput.Key] =Mathf.CeilToInt(CE * baseOutput.Value);
+			res[baseOutput.Key] =Mathf.CeilToInt(efficiency * baseOutput.Value);
 		}
 
 		return res;

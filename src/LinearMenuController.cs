@@ -47,7 +47,7 @@ public class LinearMenuController : MonoBehaviour {
         selectPrevious.unregister(selectPreviousCallback);
     }
 
-    private void selectPreviousCallback(FloatValueGameEvent.GameEventPayload arg0) {
+    private void selectPreviousCallback(FloatValueGameEvent.GameEventPayload payload) {
         if(!isActiveAndEnabled)
             return;
         if(!entries.Exists(entry => entry.isActiveAndEnabled)) {
@@ -60,12 +60,12 @@ public class LinearMenuController : MonoBehaviour {
         }
         // Recursion skips inactive entries; only the entry it ends on gets select called.
         if(!entries[_selectedIdx].isActiveAndEnabled) {
-            selectPreviousCallback(arg0);
+            selectPreviousCallback(payload);
             return;
         }
         entries[_selectedIdx].select();
     }
-    private void selectNextCallback(FloatValueGameEvent.GameEventPayload arg0) {
+    private void selectNextCallback(FloatValueGameEvent.GameEventPayload payload) {
         if(!isActiveAndEnabled)
             return;
         if(!entries.Exists(entry => entry.isActiveAndEnabled)) {
@@ -77,7 +77,7 @@ public class LinearMenuController : MonoBehaviour {
             _selectedIdx = 0;
         }
         if(!entries[_selectedIdx].isActiveAndEnabled) {
-            selectNextCallback(arg0);
+            selectNextCallback(payload);
             return;
         }
         entries[_selectedIdx].select();

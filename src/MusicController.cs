@@ -105,7 +105,7 @@ public class MusicController : MonoBehaviour {
         audioSource.Pause();
     }
 
-    public void FromTime(float f) {
-        audioSource.time = f;
+    public void FromTime(float seconds) {
+        audioSource.time = seconds;
     }
 }
