@@ -48,7 +48,7 @@ public class HouseBuilding : AbstractBuilding
     {
         base.OnCalculateEfficiency(ref EfficiencyOut);
         // With 2 of 4 settlers housed, efficiency is halved.
-        EfficiencyOut = EfficiencyOut * ((float)HousedSettlers.Current / (float)HousedSettlers.Max);
+        EfficiencyOut = EfficiencyOut * ((float)HousedSettlers.Current / HousedSettlers.Max);
     }
 
     public override void OnBuildingTick()

@@ -67,7 +67,7 @@ public class MissionPlanDialogue : MonoBehaviour
         // since the last mission.
         SetBudget(budget);
 
-        base.gameObject.SetActive(true);
+        gameObject.SetActive(true);
         
         foreach(GameObject disabled in deactivateOnTutorialMode)
         {
@@ -126,7 +126,7 @@ public class MissionPlanDialogue : MonoBehaviour
         if (selectionPushed)
         { UISelectionStack.Pop(); }
         Translation.languageChangedCallback.unregisterCallback(Translate);
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
         AutarkisLogger.Log(new MenuToggledLogEntry(false, GetType().Name));
     }
 
