@@ -383,10 +383,10 @@ public class Planet : MonoBehaviour, ModifyableVariable.IContext
 
         if (targetGate == null)
         {
-            this.CreateSector(abstractBuilding.Sector, delegate (PlanetSector gw)
+            this.CreateSector(abstractBuilding.Sector, delegate (PlanetSector newSector)
             {
-                this.gates.Add(new PortalGate(abstractBuilding, abstractBuilding.Sector, gw));
-                gw.OnPortalBuilt += this.PortalAdded;
+                this.gates.Add(new PortalGate(abstractBuilding, abstractBuilding.Sector, newSector));
+                newSector.OnPortalBuilt += this.PortalAdded;
             }, (int) Planet.NewSectorChoiceCount);
         }
     }

@@ -31,12 +31,12 @@ public class PlanetGenerationConfig : ScriptableObject, ISerializationCallbackRe
     public void OnAfterDeserialize()
     {
         configsByBiome = new();
-        PlanetInfo.BIOME[] elementList = (PlanetInfo.BIOME[])PlanetInfo.BIOME.GetValues(typeof(PlanetInfo.BIOME));
-        for (var i = 0; i < elementList.Length; i++)
+        PlanetInfo.BIOME[] biomes = (PlanetInfo.BIOME[])PlanetInfo.BIOME.GetValues(typeof(PlanetInfo.BIOME));
+        for (var i = 0; i < biomes.Length; i++)
         {
             // Entries line up with biome enum order; biomes beyond the stored array get null
             // variant lists.
-            configsByBiome.Add(elementList[i], values.Length > i ? values[i].BiomeVariants : null);
+            configsByBiome.Add(biomes[i], values.Length > i ? values[i].BiomeVariants : null);
         }
     }
 
@@ -45,11 +45,11 @@ public class PlanetGenerationConfig : ScriptableObject, ISerializationCallbackRe
         // Relies on the dictionary giving values in insertion order, which matches the enum order
         // set on deserialize.
         values = configsByBiome.Values.Select(v => new SerializedSectorGenerationConfigList(v)).ToArray();
-        PlanetInfo.BIOME[] elementList = (PlanetInfo.BIOME[])PlanetInfo.BIOME.GetValues(typeof(PlanetInfo.BIOME));
+        PlanetInfo.BIOME[] biomes = (PlanetInfo.BIOME[])PlanetInfo.BIOME.GetValues(typeof(PlanetInfo.BIOME));
         // Assumes no more entries than biome values, or the name lookup goes out of range.
         for (var i = 0; i < values.Length; i++)
         {
-            values[i].name = elementList[i].ToString();
+            values[i].name = biomes[i].ToString();
         }
     }
 }

@@ -22,15 +22,15 @@ public abstract class PlanetSectorAbstractList<T> : ScriptableObjectBaseClass
         elementRemovedCallback.clearCallbacks();
     }
 
-    protected void add(PlanetSector g, T b)
+    protected void add(PlanetSector sector, T element)
     {
-        if (!_objects.ContainsKey(g))
+        if (!_objects.ContainsKey(sector))
         {
-            _objects.Add(g, new List<T>());
+            _objects.Add(sector, new List<T>());
 
             // The sector's entry is dropped when its GameObject is destroyed, so lists never
             // outlive their sector.
-            TriggerOnDestroy.createFor(g.gameObject).onDestroyCallback.registerCallback(
+            TriggerOnDestroy.createFor(sector.gameObject).onDestroyCallback.registerCallback(
                 o =>
                 {
                     _objects.Remove(o.GetComponent<PlanetSector>());
@@ -39,43 +39,43 @@ public abstract class PlanetSectorAbstractList<T> : ScriptableObjectBaseClass
         }
 
         // Duplicates are ignored and raise no added notification.
-        if (_objects[g].Contains(b))
+        if (_objects[sector].Contains(element))
         {
             return;
         }
 
-        _objects[g].Add(b);
-        elementAddedCallback.notify(b);
+        _objects[sector].Add(element);
+        elementAddedCallback.notify(element);
     }
 
-    protected void remove(PlanetSector g, T b)
+    protected void remove(PlanetSector sector, T element)
     {
-        if (!_objects.ContainsKey(g))
+        if (!_objects.ContainsKey(sector))
         {
             return;
         }
 
-        if (!_objects[g].Contains(b))
+        if (!_objects[sector].Contains(element))
         {
             return;
         }
 
-        _objects[g].Remove(b);
-        elementRemovedCallback.notify(b);
+        _objects[sector].Remove(element);
+        elementRemovedCallback.notify(element);
     }
 
     /// <summary>
     /// Returns the live list, creating an empty one for an unknown sector; as in add, the entry
     /// is dropped when the sector's GameObject is destroyed.
     /// </summary>
-    public List<T> getAll(PlanetSector gameworld)
+    public List<T> getAll(PlanetSector sector)
     {
-        if (!_objects.ContainsKey(gameworld))
+        if (!_objects.ContainsKey(sector))
         {
-            _objects.Add(gameworld, new List<T>());
-            TriggerOnDestroy.createFor(gameworld.gameObject).onDestroyCallback.registerCallback(o => _objects.Remove(o.GetComponent<PlanetSector>()));
+            _objects.Add(sector, new List<T>());
+            TriggerOnDestroy.createFor(sector.gameObject).onDestroyCallback.registerCallback(o => _objects.Remove(o.GetComponent<PlanetSector>()));
         }
 
-        return _objects[gameworld];
+        return _objects[sector];
     }
 }
