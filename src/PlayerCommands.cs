@@ -30,8 +30,8 @@ public class PlayerCommands : MonoBehaviour
     /// </summary>
     public void CircleMenuDirection(InputAction.CallbackContext context)
     {
-        Vector2 macChosenController = context.ReadValue<Vector2>();
-        Vector2 normalizedInput = macChosenController.normalized;
+        Vector2 rawInput = context.ReadValue<Vector2>();
+        Vector2 normalizedInput = rawInput.normalized;
         // A zero vector normalises to zero, so this catches released sticks; small non-zero input
         // still normalises to length 1 and passes.
         if (normalizedInput.magnitude < 0.1f)
@@ -42,7 +42,7 @@ public class PlayerCommands : MonoBehaviour
 
         // SignedAngle is counter-clockwise positive in -180..180, so it is negated; for example
         // input (1, 0) gives 90 and input (-1, 0) gives -90, raised as 270.
-        var angle = -Vector2.SignedAngle(Vector2.up, macChosenController.normalized);
+        var angle = -Vector2.SignedAngle(Vector2.up, rawInput.normalized);
         circleMenuDirection.raise(angle < 0 ? angle + 360f : angle, this);
     }
 

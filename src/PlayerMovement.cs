@@ -129,12 +129,12 @@ public class PlayerMovement : MonoBehaviour, ICameraControlsActions
         {
                 // Falls back to the active sector when there is no previous one, which recentres
                 // on the current sector.
-                var nextSector = Planet.Current.PreviousSector() ?? Planet.Current.ActiveSector;
-                if (nextSector == null) return;
+                var previousSector = Planet.Current.PreviousSector() ?? Planet.Current.ActiveSector;
+                if (previousSector == null) return;
                 if (Planet.Current.ActiveSector == null) return;
 
-                publishMoveToPreviousGameworldGameEvent.raise(0, nextSector);
-                MoveToSector(nextSector);
+                publishMoveToPreviousGameworldGameEvent.raise(0, previousSector);
+                MoveToSector(previousSector);
         }
 
         public void MoveToSector(PlanetSector s)
@@ -284,10 +284,10 @@ public class PlayerMovement : MonoBehaviour, ICameraControlsActions
 
         public void OnRotate(InputAction.CallbackContext context)
         {
-                var yAxisRotation = context.ReadValue<Vector2>() * 0.1f;
+                var rotationDelta = context.ReadValue<Vector2>() * 0.1f;
 
-                targetRotation.x -= yAxisRotation.y;
-                targetRotation.y += yAxisRotation.x;
+                targetRotation.x -= rotationDelta.y;
+                targetRotation.y += rotationDelta.x;
                 targetRotation.y %= 360f;
   
         }
