@@ -203,17 +203,12 @@ public class PortalBuilding : AbstractBuilding
         bool hasAlreadyPlacedPortal = tile.Sector.Portal != null;
         // True while the planet is still below its sector limit; also at most one portal per
         // sector.
-        bool maximumSectorsReached = tile.Sector.Planet.PlanetSectors.Count < Planet.MaxSectorCount.GlobalValue;
-        return !hasAlreadyPlacedPortal && maximumSectorsReached && base.IsValidTile(tile);
+        bool belowMaxSectorCount = tile.Sector.Planet.PlanetSectors.Count < Planet.MaxSectorCount.GlobalValue;
+        return !hasAlreadyPlacedPortal && belowMaxSectorCount && base.IsValidTile(tile);
     }
 
     private void Update()
     {
-        int current = Energy;
-        int next = Energy + EnergyGainPerTick;
-
-        float lerped = Mathf.Lerp(current, next, Planet.TickDelta);
-
         ProgressImage.fillAmount = NormalizedActivityValue;
     }
 }
