@@ -33,11 +33,11 @@ public class PortalParticleFxController : MonoBehaviour {
 		fx.enabled = false;
 	}
 
-	private void OnBuildingBuilt(AbstractBuilding obj)
+	private void OnBuildingBuilt(AbstractBuilding building)
 	{
 		// Only a main building in the sector following the portal's sector starts the stream
 		// toward it.
-		if (obj is MainBuilding && obj.Sector == portal.Sector.NextSector)
+		if (building is MainBuilding && building.Sector == portal.Sector.NextSector)
 		{
 			fx.init(transform, portal.Sector.NextSector.MainTower.transform);
 			fx.enabled = true;
