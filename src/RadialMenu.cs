@@ -216,8 +216,8 @@ public class RadialMenu : Graphic, ILayoutElement, ILayoutGroup, ICanvasRaycastF
     {
         // Only points on the ring receive pointer events, so clicks in the centre and corners pass
         // through to what is underneath.
-        if (!RectTransformUtility.ScreenPointToLocalPointInRectangle(rectTransform, sp, eventCamera, out var screenPos)) return false;
-        var uv = new Vector2(screenPos.x/rectTransform.rect.width + .5f, screenPos.y/rectTransform.rect.height + .5f);
+        if (!RectTransformUtility.ScreenPointToLocalPointInRectangle(rectTransform, sp, eventCamera, out var localPoint)) return false;
+        var uv = new Vector2(localPoint.x/rectTransform.rect.width + .5f, localPoint.y/rectTransform.rect.height + .5f);
         return IsOnOuterRing(uv);
     }
 
@@ -245,13 +245,12 @@ public class RadialMenu : Graphic, ILayoutElement, ILayoutGroup, ICanvasRaycastF
 
     private int CalcHighlightIndex(Vector2 localPoint)
     {
-        var num = Mathf.Atan2(localPoint.y, -localPoint.x) / 2f / Mathf.PI;
+        var turns = Mathf.Atan2(localPoint.y, -localPoint.x) / 2f / Mathf.PI;
         var offset = 0.5f / SegmentCount + 0.25f;
         // The angle is measured from -x, then shifted by a quarter turn plus half a segment so
         // that index 0 is centred at the top. The result is scaled by the layout child count, not
         // the content count.
-        var highlightIndex = Mathf.FloorToInt((num + (offset + 0.5f)) % 1f * LayoutChildCount);
-        return highlightIndex;
+        return Mathf.FloorToInt((turns + (offset + 0.5f)) % 1f * LayoutChildCount);
     }
 
     public void OnPointerExit(PointerEventData eventData)
@@ -305,12 +304,12 @@ public class RadialMenu : Graphic, ILayoutElement, ILayoutGroup, ICanvasRaycastF
         }
     }
 
-    private RadialMenuIconButton InstantiateContent(Content Content)
+    private RadialMenuIconButton InstantiateContent(Content content)
     {
         var instance = Instantiate(Template, transform);
-        instance.Icon = Content.Icon;
-        instance.Tooltip = Content.Tooltip;
-        instance.Active = Content.Interactable;
+        instance.Icon = content.Icon;
+        instance.Tooltip = content.Tooltip;
+        instance.Active = content.Interactable;
         return instance;
     }
 
@@ -420,11 +419,11 @@ public class RadialMenu : Graphic, ILayoutElement, ILayoutGroup, ICanvasRaycastF
     {
         CalculateLayoutInputHorizontal();
         
-        var content = rectChildren;
-        for (var index = 0; index < content.Count; index++)
+        var children = rectChildren;
+        for (var index = 0; index < children.Count; index++)
         {
-            var child = content[index];
-            var angle = AngleTowards(index, content.Count);
+            var child = children[index];
+            var angle = AngleTowards(index, children.Count);
             // Index 0 sits at the top and the rest go clockwise (sin for x, cos for y). For
             // example, 4 children fall at 0, 90, 180 and 270 degrees.
             var position = new Vector2(Mathf.Sin(angle * Mathf.PI / 180), Mathf.Cos(angle * Mathf.PI / 180));
@@ -436,9 +435,8 @@ public class RadialMenu : Graphic, ILayoutElement, ILayoutGroup, ICanvasRaycastF
     public float AngleTowards(int index, int count)
     {
         // The count is clamped to 1 to avoid dividing by zero when there are no children.
-        var c = Mathf.Max(1, count);
-        var i = index;
-        return (float)i/ (float)c * 360;
+        var clampedCount = Mathf.Max(1, count);
+        return (float)index / clampedCount * 360;
     }
 
     public int AngleToIndex(float angle, int count)
