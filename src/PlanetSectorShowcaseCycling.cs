@@ -26,13 +26,13 @@ public class PlanetSectorShowcaseCycling : MonoBehaviour
 	/// </summary>
 	private void CleanUpBigObjects()
 	{
-		List<GameObject> list = (from go in base.gameObject.scene.GetRootGameObjects()
+		List<GameObject> laterRoots = (from go in base.gameObject.scene.GetRootGameObjects()
 			where go.transform.GetSiblingIndex() > base.transform.GetSiblingIndex()
 			select go).ToList();
-		while (list.Count > 0)
+		while (laterRoots.Count > 0)
 		{
-			Object.Destroy(list[0]);
-			list.RemoveAt(0);
+			Object.Destroy(laterRoots[0]);
+			laterRoots.RemoveAt(0);
 		}
 	}
 

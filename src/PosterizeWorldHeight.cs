@@ -13,7 +13,7 @@ public class PosterizeWorldHeight : ScriptableWorldGenerationStep
 		{
 			// Rounds each height down to a multiple of 1/steps. With steps = 4, a height of 0.6
 			// becomes floor(2.4)/4 = 0.5.
-			tileInfo.normalizedHeight = (float)Mathf.FloorToInt(tileInfo.normalizedHeight*steps) / (float)steps;
+			tileInfo.normalizedHeight = (float)Mathf.FloorToInt(tileInfo.normalizedHeight*steps) / steps;
 		}
 	}
 }

@@ -13,7 +13,7 @@ public class PublishFramerate : MonoBehaviour
     /// One reused realtime wait, so the timing ignores timeScale and no wait is allocated each
     /// loop.
     /// </summary>
-    WaitForSecondsRealtime w = new WaitForSecondsRealtime(1f);
+    WaitForSecondsRealtime oneSecondWait = new WaitForSecondsRealtime(1f);
 
     void Start()
     {
@@ -27,7 +27,7 @@ public class PublishFramerate : MonoBehaviour
         {
             // This is a single frame's rate, not an average: a 0.02 s frame reports 50.
             publishFramerate.Invoke(Mathf.RoundToInt(1f / Time.unscaledDeltaTime).ToString());
-            yield return w;
+            yield return oneSecondWait;
             i++;
             if(i % 5 == 0)
             {
