@@ -18,18 +18,17 @@ public class RotateDownstream : MonoBehaviour, ITileEffect
 	public void Init(Tile tile)
 	{
 		Vector2 direction = Vector2.zero;
-		Vector2Int[] neighbourOffsets = NeighbourOffsets;
-		foreach (Vector2Int vector2Int in neighbourOffsets)
+		foreach (Vector2Int offset in NeighbourOffsets)
 		{
-			Tile valueOrDefault = tile.Sector.Tiles.GetValueOrDefault(tile.GridPosition + vector2Int);
-			if (!(valueOrDefault == null) && !(valueOrDefault.Config != tile.Config))
+			Tile neighbour = tile.Sector.Tiles.GetValueOrDefault(tile.GridPosition + offset);
+			if (neighbour != null && neighbour.Config == tile.Config)
 			{
-				float num = valueOrDefault.NormalizedHeight - tile.NormalizedHeight;
-				if (!(num >= 0f))
+				float heightDifference = neighbour.NormalizedHeight - tile.NormalizedHeight;
+				if (!(heightDifference >= 0f))
 				{
-					// num is negative here, so subtracting offset*num adds the offset scaled by
-					// the drop. For example, a right neighbour 0.2 lower adds (0.2, 0).
-					direction -= (Vector2)vector2Int * num;
+					// heightDifference is negative here, so subtracting offset*heightDifference adds the
+					// offset scaled by the drop. For example, a right neighbour 0.2 lower adds (0.2, 0).
+					direction -= (Vector2)offset * heightDifference;
 				}
 			}
 		}
