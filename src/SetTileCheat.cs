@@ -40,13 +40,13 @@ public class SetTileCheat : MonoBehaviourConsoleCheat
 					return "no tile provided. available tiles are:\n"
 					       +string.Join(
 						       "\n",
-						       Tiles.Select(result => " - "+result.name.ToLower()));
+						       Tiles.Select(tile => " - "+tile.name.ToLower()));
 				}
 
 				// Config names are matched in lower case, like the lists shown on failure.
 				var tileConfig =
 					Tiles.FirstOrDefault(
-						reward => reward.name.ToLower()
+						tile => tile.name.ToLower()
 						          .Equals(args[1].ToLower()));
 			
 				if(tileConfig == null)
@@ -54,7 +54,7 @@ public class SetTileCheat : MonoBehaviourConsoleCheat
 					return "tile '"+args[1]+"' not found. available tiles are:\n"
 					       +string.Join(
 						       "\n",
-						       Tiles.Select(result => " - "+result.name.ToLower()));
+						       Tiles.Select(tile => " - "+tile.name.ToLower()));
 				}
 			
 				var tileConfigSelection =

@@ -23,8 +23,8 @@ public class StartStopBuildingToggleController : MonoBehaviour {
     _building = null;
   }
 
-  private void tileHovered(Tile obj) {
-    _building = obj.Sector.GetBuilding(obj);
+  private void tileHovered(Tile tile) {
+    _building = tile.Sector.GetBuilding(tile);
   }
 
   private void toggleBuilding(FloatValueGameEvent.GameEventPayload payload) {
