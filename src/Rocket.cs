@@ -28,13 +28,11 @@ public class Rocket : ILongProduction
     {
         get
         {
+            if (CompletedParts >= PartConfigs.Count)
             {
-                if (CompletedParts >= PartConfigs.Count)
-                {
-                    return null;
-                }
-                return PartConfigs[CompletedParts];
+                return null;
             }
+            return PartConfigs[CompletedParts];
         }
     }
 
