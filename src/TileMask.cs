@@ -54,22 +54,22 @@ public class TileMask
 		Masks = computeTileMasks(maskEntryTypeMatrix);
 	}
 
-	private List<List<MaskEntry>> computeTileMasks(TileMaskEntryType[] mandatoryMask)
+	private List<List<MaskEntry>> computeTileMasks(TileMaskEntryType[] maskEntryTypeMatrix)
 	{
-		List<List<MaskEntry>> list = new List<List<MaskEntry>>();
+		List<List<MaskEntry>> masks = new List<List<MaskEntry>>();
 		for (int i = 0; i < 4; i++)
 		{
-			List<MaskEntry> list2 = new List<MaskEntry>();
+			List<MaskEntry> mask = new List<MaskEntry>();
 			for (int j = 0; j < 9; j++)
 			{
-				Vector2 vector = MathHelper.rotate(baseVectors[j], (float)i * 90f);
+				Vector2 rotatedOffset = MathHelper.rotate(baseVectors[j], i * 90f);
 				// The cast to int truncates, so any rounding error from the rotation could move an
 				// offset. This relies on rotate returning exact whole values.
-				list2.Add(new MaskEntry(mandatoryMask[j], new Vector2Int((int)vector.x, (int)vector.y)));
+				mask.Add(new MaskEntry(maskEntryTypeMatrix[j], new Vector2Int((int)rotatedOffset.x, (int)rotatedOffset.y)));
 			}
-			list.Add(list2);
+			masks.Add(mask);
 		}
-		return list;
+		return masks;
 	}
 
 	/// <summary>

@@ -26,23 +26,23 @@ public class TileWaveConfig : ScriptableObject
 	{
 		// This is the distance to a corner of the square. With range 2 it is about 2.83, so a
 		// corner tile maps to 1 and the centre maps to 0.
-		float num = new Vector2(range, range).magnitude;
+		float cornerDistance = new Vector2(range, range).magnitude;
 		for (int i = -range; i <= range; i++)
 		{
 			for (int j = -range; j <= range; j++)
 			{
-				Tile tileOrDefault = tile.Sector.GetTileOrDefault(new Vector2Int(tile.GridPosition.x + i, tile.GridPosition.y + j));
-				if (!(tileOrDefault == null))
+				Tile neighbour = tile.Sector.GetTileOrDefault(new Vector2Int(tile.GridPosition.x + i, tile.GridPosition.y + j));
+				if (neighbour != null)
 				{
-					float x = MathHelper.mapValue(0f, num, new Vector2(i, j).magnitude, 0f, 1f);
+					float normalizedDistance = MathHelper.mapValue(0f, cornerDistance, new Vector2(i, j).magnitude, 0f, 1f);
 					// The random factors differ per tile, so neighbours never move in lockstep. A
 					// tile and its building get the same drawn values, so they move together.
-					float num2 = rangeMultiplierCurve.Evaluate(x) * Random.Range(0.8f, 1.2f);
-					float num3 = animationDistanceTimingShift.Evaluate(x) * Random.Range(0.9f, 1.1f);
-					TileWave.createFor(tileOrDefault.gameObject, num2, duration, yCurve, num3);
-					if (tileOrDefault.HasBuilding)
+					float waveStrength = rangeMultiplierCurve.Evaluate(normalizedDistance) * Random.Range(0.8f, 1.2f);
+					float waveDelay = animationDistanceTimingShift.Evaluate(normalizedDistance) * Random.Range(0.9f, 1.1f);
+					TileWave.createFor(neighbour.gameObject, waveStrength, duration, yCurve, waveDelay);
+					if (neighbour.HasBuilding)
 					{
-						TileWave.createFor(tile.Sector.GetBuilding(tileOrDefault).gameObject, num2, duration, yCurve, num3);
+						TileWave.createFor(tile.Sector.GetBuilding(neighbour).gameObject, waveStrength, duration, yCurve, waveDelay);
 					}
 				}
 			}

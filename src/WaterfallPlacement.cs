@@ -20,20 +20,19 @@ public class WaterfallPlacement : MonoBehaviour, ITileEffect
 	/// </summary>
 	public void Init(Tile tile)
 	{
-		Vector2Int[] neighbourOffsets = NeighbourOffsets;
-		foreach (Vector2Int vector2Int in neighbourOffsets)
+		foreach (Vector2Int offset in NeighbourOffsets)
 		{
-			Tile valueOrDefault = tile.Sector.Tiles.GetValueOrDefault(tile.GridPosition + vector2Int);
-			if (!(valueOrDefault == null) && !(valueOrDefault.Config != tile.Config))
+			Tile neighbour = tile.Sector.Tiles.GetValueOrDefault(tile.GridPosition + offset);
+			if (neighbour != null && neighbour.Config == tile.Config)
 			{
-				float num = valueOrDefault.NormalizedHeight - tile.NormalizedHeight;
-				if (!(num < 0.05f))
+				float heightDifference = neighbour.NormalizedHeight - tile.NormalizedHeight;
+				if (!(heightDifference < 0.05f))
 				{
-					GameObject gameObject = Object.Instantiate(WaterfallPrefab, base.transform);
-					gameObject.transform.forward = new Vector3(vector2Int.x, 0f, vector2Int.y);
+					GameObject waterfall = Object.Instantiate(WaterfallPrefab, base.transform);
+					waterfall.transform.forward = new Vector3(offset.x, 0f, offset.y);
 					// The waterfall height scales with the height difference. For example, a
 					// difference of 0.3 gives a y scale of 3.
-					gameObject.transform.localScale = new Vector3(1f, 10f * num, 1f);
+					waterfall.transform.localScale = new Vector3(1f, 10f * heightDifference, 1f);
 				}
 			}
 		}
