@@ -11,17 +11,17 @@ public class TileHoveredTrigger : SingleTimeTrigger
         TileSelectionManager.OnTileHovered += tileHovered;
     }
 
-    private void tileHovered(Tile obj)
+    private void tileHovered(Tile tile)
     {
-        if (obj == null)
+        if (tile == null)
         {
             return;
         }
 
         // Tiles without the full filter tag are ignored and the previous hovered tile stays.
-        if (obj.Config.TileTagFlags.HasFlag(_filter))
+        if (tile.Config.TileTagFlags.HasFlag(_filter))
         {
-            _tile = obj;
+            _tile = tile;
         }
     }
 

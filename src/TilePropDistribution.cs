@@ -51,9 +51,9 @@ public class TilePropDistribution : MonoBehaviour, ITileEffect
         {
             // Each loop picks one child group of the collection at random and places every mesh in
             // that group.
-            var propsToPlace = Random.Range(0, propCollectionPrefab.transform.childCount);
+            var groupIndex = Random.Range(0, propCollectionPrefab.transform.childCount);
             
-            foreach (var propToPlace in propCollectionPrefab.transform.GetChild(propsToPlace).gameObject.GetComponentsInChildren<MeshFilter>())
+            foreach (var propToPlace in propCollectionPrefab.transform.GetChild(groupIndex).gameObject.GetComponentsInChildren<MeshFilter>())
             {
                 var meshRenderer = propToPlace.GetComponent<MeshRenderer>();
                 if (meshRenderer)
@@ -69,7 +69,7 @@ public class TilePropDistribution : MonoBehaviour, ITileEffect
                     var scale = new Vector3(scaleFactor.Value * additionalScaleVariance,
                         scaleFactor.Value * additionalScaleVarianceY, scaleFactor.Value * additionalScaleVariance);
 							
-                    var rotation = Quaternion.Euler(new Vector3(0f, (float) Random.Range(0, 360), 0f));
+                    var rotation = Quaternion.Euler(new Vector3(0f, Random.Range(0, 360), 0f));
 
                     var localToWorld = propToPlace.transform.localToWorldMatrix;
                     // The prop's own transform in the prefab applies first, then the random

@@ -21,8 +21,8 @@ public class TileRandomRotation : MonoBehaviour, ITileEffect
         {
             // Modulo 13 gives 0–12, or a negative result for a negative product, so turns run past
             // four quarter steps; any multiple of 90 still lines up with the grid.
-            var between0To3 = (tile.Seed * Planet.Current.Seed) % 13;
-            gameObject.transform.Rotate(Vector3.forward, between0To3 * 90, Space.Self);
+            var quarterTurns = (tile.Seed * Planet.Current.Seed) % 13;
+            gameObject.transform.Rotate(Vector3.forward, quarterTurns * 90, Space.Self);
         }
         else
         {
