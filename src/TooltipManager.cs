@@ -55,17 +55,17 @@ public class TooltipManager : MonoBehaviour
         if (Showing && (CurrentTarget != target))
             _Hide(CurrentTarget);
 
-        Vector3 wpos = (Vector3)pos;
+        Vector3 wpos = pos;
 
 		// In camera space the screen point is projected onto the canvas plane so the tooltip lands
 		// under the pointer.
 		if (canvas.renderMode == RenderMode.ScreenSpaceCamera) {    // Overlay cannot be reliably converted to world space
-            Ray r2 = canvas.worldCamera.ScreenPointToRay(pos);
-            float dd = Vector3.Dot(canvas.worldCamera.transform.forward, r2.direction);
+            Ray ray = canvas.worldCamera.ScreenPointToRay(pos);
+            float rayAlignment = Vector3.Dot(canvas.worldCamera.transform.forward, ray.direction);
 
             // Dividing by the ray's alignment with the camera's forward axis turns the depth into
             // a distance along the slanted ray.
-            wpos = r2.GetPoint((canvas.planeDistance - canvas.worldCamera.nearClipPlane) / dd);
+            wpos = ray.GetPoint((canvas.planeDistance - canvas.worldCamera.nearClipPlane) / rayAlignment);
 		}
 
         CurrentTarget = target;

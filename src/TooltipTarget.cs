@@ -10,7 +10,7 @@ public class TooltipTarget : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
 	private const float hover_delay = 1f;
 
 	private float hoverTimerStart;
-	private Vector2 mp;
+	private Vector2 pointerPosition;
 
 	[field: SerializeField, FormerlySerializedAs("translationKey"), TranslationKey] public string TranslationKey { get; set; }
 
@@ -21,7 +21,7 @@ public class TooltipTarget : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
             && Time.unscaledTime > hoverTimerStart + hover_delay
             && !TooltipManager.Showing)
         {
-            TooltipManager.Show(mp, this);
+            TooltipManager.Show(pointerPosition, this);
         }
     }
     public void OnPointerEnter(PointerEventData eventData) {
@@ -30,7 +30,7 @@ public class TooltipTarget : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
         // one opened.
         if (!TooltipManager.Showing)
         {
-            mp = eventData.position;
+            pointerPosition = eventData.position;
         }
     }
     
@@ -45,7 +45,7 @@ public class TooltipTarget : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
     public void OnPointerMove(PointerEventData eventData) {
         if (!TooltipManager.Showing)
         {
-            mp = eventData.position;
+            pointerPosition = eventData.position;
         }
     }
     /// <summary>
