@@ -11,26 +11,26 @@ public class TutorialEventHookup : MonoBehaviour
 	{
 		// A second handler is added to NewSectorDiscovered below. Both run for every discovered
 		// sector.
-		GlobalEvents.NewSectorDiscovered = (Action<PlanetSector>)Delegate.Combine(GlobalEvents.NewSectorDiscovered, new Action<PlanetSector>(showMainBuildingLocationTutorial));
-		GlobalEvents.PortalBuilt = (Action<PortalBuilding>)Delegate.Combine(GlobalEvents.PortalBuilt, new Action<PortalBuilding>(showPortalFunctionsTutorial));
-		GlobalEvents.BuildingBuilt = (Action<AbstractBuilding>)Delegate.Combine(GlobalEvents.BuildingBuilt, new Action<AbstractBuilding>(showBuildingTutorial));
-		GlobalEvents.NewSectorDiscovered = (Action<PlanetSector>)Delegate.Combine(GlobalEvents.NewSectorDiscovered, new Action<PlanetSector>(showThirdSectorTutorial));
+		GlobalEvents.NewSectorDiscovered += showMainBuildingLocationTutorial;
+		GlobalEvents.PortalBuilt += showPortalFunctionsTutorial;
+		GlobalEvents.BuildingBuilt += showBuildingTutorial;
+		GlobalEvents.NewSectorDiscovered += showThirdSectorTutorial;
 		TileSelectionManager.OnTileHovered += showMetaresourceTileTutorial;
 		TileSelectionManager.OnTileHovered += showExpeditionTileTutorial;
-		GlobalEvents.BuildingToggled = (Action<AbstractBuilding>)Delegate.Combine(GlobalEvents.BuildingToggled, new Action<AbstractBuilding>(showToggleBuildingActivityTutorial));
-		GlobalEvents.ResourceDeficit = (Action)Delegate.Combine(GlobalEvents.ResourceDeficit, new Action(showResourceDeficiencyTutorial));
+		GlobalEvents.BuildingToggled += showToggleBuildingActivityTutorial;
+		GlobalEvents.ResourceDeficit += showResourceDeficiencyTutorial;
 	}
 
 	private void OnDestroy()
 	{
-		GlobalEvents.NewSectorDiscovered = (Action<PlanetSector>)Delegate.Remove(GlobalEvents.NewSectorDiscovered, new Action<PlanetSector>(showMainBuildingLocationTutorial));
-		GlobalEvents.PortalBuilt = (Action<PortalBuilding>)Delegate.Remove(GlobalEvents.PortalBuilt, new Action<PortalBuilding>(showPortalFunctionsTutorial));
-		GlobalEvents.BuildingBuilt = (Action<AbstractBuilding>)Delegate.Remove(GlobalEvents.BuildingBuilt, new Action<AbstractBuilding>(showBuildingTutorial));
-		GlobalEvents.NewSectorDiscovered = (Action<PlanetSector>)Delegate.Remove(GlobalEvents.NewSectorDiscovered, new Action<PlanetSector>(showThirdSectorTutorial));
+		GlobalEvents.NewSectorDiscovered -= showMainBuildingLocationTutorial;
+		GlobalEvents.PortalBuilt -= showPortalFunctionsTutorial;
+		GlobalEvents.BuildingBuilt -= showBuildingTutorial;
+		GlobalEvents.NewSectorDiscovered -= showThirdSectorTutorial;
 		TileSelectionManager.OnTileHovered -= showMetaresourceTileTutorial;
 		TileSelectionManager.OnTileHovered -= showExpeditionTileTutorial;
-		GlobalEvents.BuildingToggled = (Action<AbstractBuilding>)Delegate.Remove(GlobalEvents.BuildingToggled, new Action<AbstractBuilding>(showToggleBuildingActivityTutorial));
-		GlobalEvents.ResourceDeficit = (Action)Delegate.Remove(GlobalEvents.ResourceDeficit, new Action(showResourceDeficiencyTutorial));
+		GlobalEvents.BuildingToggled -= showToggleBuildingActivityTutorial;
+		GlobalEvents.ResourceDeficit -= showResourceDeficiencyTutorial;
 	}
 
 	private static void showMainBuildingLocationTutorial(PlanetSector sector)
