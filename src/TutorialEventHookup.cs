@@ -35,23 +35,23 @@ public class TutorialEventHookup : MonoBehaviour
 
 	private static void showMainBuildingLocationTutorial(PlanetSector sector)
 	{
-		TutorialManager.ShowIfUnknownAndMemorize("MainBuildingLocation");
+		TutorialManager.ShowIfUnknownAndMemorize(Tutorials.MainBuildingLocation);
 	}
 
 	private static void showPortalFunctionsTutorial(PortalBuilding portal)
 	{
-		TutorialManager.ShowIfUnknownAndMemorize("PortalFunctions");
+		TutorialManager.ShowIfUnknownAndMemorize(Tutorials.PortalFunctions);
 	}
 
 	private static void showBuildingTutorial(AbstractBuilding building)
 	{
 		if (building is WindTurbineBuilding)
 		{
-			TutorialManager.ShowIfUnknownAndMemorize("WindTurbineFunction");
+			TutorialManager.ShowIfUnknownAndMemorize(Tutorials.WindTurbineFunction);
 		}
 		else if (building is HouseBuilding)
 		{
-			TutorialManager.ShowIfUnknownAndMemorize("HouseFunction");
+			TutorialManager.ShowIfUnknownAndMemorize(Tutorials.HouseFunction);
 		}
 	}
 
@@ -60,7 +60,7 @@ public class TutorialEventHookup : MonoBehaviour
 		// Index 2 is the third sector, going by the tutorial name.
 		if (sector.Index == 2)
 		{
-			TutorialManager.ShowIfUnknownAndMemorize("ThirdSector");
+			TutorialManager.ShowIfUnknownAndMemorize(Tutorials.ThirdSector);
 		}
 	}
 
@@ -70,7 +70,7 @@ public class TutorialEventHookup : MonoBehaviour
 		// tile.
 		if ((bool)tile && TileSelectionManager.ActiveTileSelection != null && tile.hasTag(TileTag.METARESOURCE))
 		{
-			TutorialManager.ShowIfUnknownAndMemorize("MetaresourceTile");
+			TutorialManager.ShowIfUnknownAndMemorize(Tutorials.MetaresourceTile);
 		}
 	}
 
@@ -78,17 +78,17 @@ public class TutorialEventHookup : MonoBehaviour
 	{
 		if ((bool)tile && TileSelectionManager.ActiveTileSelection != null && (bool)tile.GetComponentInChildren<ExpeditionTarget>())
 		{
-			TutorialManager.ShowIfUnknownAndMemorize("ExpeditionTile");
+			TutorialManager.ShowIfUnknownAndMemorize(Tutorials.ExpeditionTile);
 		}
 	}
 
 	private static void showToggleBuildingActivityTutorial(AbstractBuilding building)
 	{
-		TutorialManager.ShowIfUnknownAndMemorize("ToggleBuildingActivity");
+		TutorialManager.ShowIfUnknownAndMemorize(Tutorials.ToggleBuildingActivity);
 	}
 
 	public static void showResourceDeficiencyTutorial()
 	{
-		TutorialManager.ShowIfUnknownAndMemorize("ResourceDeficiency");
+		TutorialManager.ShowIfUnknownAndMemorize(Tutorials.ResourceDeficiency);
 	}
 }

@@ -49,7 +49,7 @@ public class TutorialPopup : AbstractMenu
 		}
 		set
 		{
-			if (!(CurrentTutorial == null) && CurrentTutorial.pages != null)
+			if (CurrentTutorial != null && CurrentTutorial.pages != null)
 			{
 				// The index is clamped to the valid pages. With an empty list, Mathf.Clamp(value,
 				// 0, -1) gives -1.
