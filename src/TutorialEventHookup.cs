@@ -11,47 +11,47 @@ public class TutorialEventHookup : MonoBehaviour
 	{
 		// A second handler is added to NewSectorDiscovered below. Both run for every discovered
 		// sector.
-		GlobalEvents.NewSectorDiscovered = (Action<PlanetSector>)Delegate.Combine(GlobalEvents.NewSectorDiscovered, new Action<PlanetSector>(showMainBuildingLocationTutorial));
-		GlobalEvents.PortalBuilt = (Action<PortalBuilding>)Delegate.Combine(GlobalEvents.PortalBuilt, new Action<PortalBuilding>(showPortalFunctionsTutorial));
-		GlobalEvents.BuildingBuilt = (Action<AbstractBuilding>)Delegate.Combine(GlobalEvents.BuildingBuilt, new Action<AbstractBuilding>(showBuildingTutorial));
-		GlobalEvents.NewSectorDiscovered = (Action<PlanetSector>)Delegate.Combine(GlobalEvents.NewSectorDiscovered, new Action<PlanetSector>(showThirdSectorTutorial));
+		GlobalEvents.NewSectorDiscovered += showMainBuildingLocationTutorial;
+		GlobalEvents.PortalBuilt += showPortalFunctionsTutorial;
+		GlobalEvents.BuildingBuilt += showBuildingTutorial;
+		GlobalEvents.NewSectorDiscovered += showThirdSectorTutorial;
 		TileSelectionManager.OnTileHovered += showMetaresourceTileTutorial;
 		TileSelectionManager.OnTileHovered += showExpeditionTileTutorial;
-		GlobalEvents.BuildingToggled = (Action<AbstractBuilding>)Delegate.Combine(GlobalEvents.BuildingToggled, new Action<AbstractBuilding>(showToggleBuildingActivityTutorial));
-		GlobalEvents.ResourceDeficit = (Action)Delegate.Combine(GlobalEvents.ResourceDeficit, new Action(showResourceDeficiencyTutorial));
+		GlobalEvents.BuildingToggled += showToggleBuildingActivityTutorial;
+		GlobalEvents.ResourceDeficit += showResourceDeficiencyTutorial;
 	}
 
 	private void OnDestroy()
 	{
-		GlobalEvents.NewSectorDiscovered = (Action<PlanetSector>)Delegate.Remove(GlobalEvents.NewSectorDiscovered, new Action<PlanetSector>(showMainBuildingLocationTutorial));
-		GlobalEvents.PortalBuilt = (Action<PortalBuilding>)Delegate.Remove(GlobalEvents.PortalBuilt, new Action<PortalBuilding>(showPortalFunctionsTutorial));
-		GlobalEvents.BuildingBuilt = (Action<AbstractBuilding>)Delegate.Remove(GlobalEvents.BuildingBuilt, new Action<AbstractBuilding>(showBuildingTutorial));
-		GlobalEvents.NewSectorDiscovered = (Action<PlanetSector>)Delegate.Remove(GlobalEvents.NewSectorDiscovered, new Action<PlanetSector>(showThirdSectorTutorial));
+		GlobalEvents.NewSectorDiscovered -= showMainBuildingLocationTutorial;
+		GlobalEvents.PortalBuilt -= showPortalFunctionsTutorial;
+		GlobalEvents.BuildingBuilt -= showBuildingTutorial;
+		GlobalEvents.NewSectorDiscovered -= showThirdSectorTutorial;
 		TileSelectionManager.OnTileHovered -= showMetaresourceTileTutorial;
 		TileSelectionManager.OnTileHovered -= showExpeditionTileTutorial;
-		GlobalEvents.BuildingToggled = (Action<AbstractBuilding>)Delegate.Remove(GlobalEvents.BuildingToggled, new Action<AbstractBuilding>(showToggleBuildingActivityTutorial));
-		GlobalEvents.ResourceDeficit = (Action)Delegate.Remove(GlobalEvents.ResourceDeficit, new Action(showResourceDeficiencyTutorial));
+		GlobalEvents.BuildingToggled -= showToggleBuildingActivityTutorial;
+		GlobalEvents.ResourceDeficit -= showResourceDeficiencyTutorial;
 	}
 
 	private static void showMainBuildingLocationTutorial(PlanetSector sector)
 	{
-		TutorialManager.ShowIfUnknownAndMemorize("MainBuildingLocation");
+		TutorialManager.ShowIfUnknownAndMemorize(Tutorials.MainBuildingLocation);
 	}
 
 	private static void showPortalFunctionsTutorial(PortalBuilding portal)
 	{
-		TutorialManager.ShowIfUnknownAndMemorize("PortalFunctions");
+		TutorialManager.ShowIfUnknownAndMemorize(Tutorials.PortalFunctions);
 	}
 
 	private static void showBuildingTutorial(AbstractBuilding building)
 	{
 		if (building is WindTurbineBuilding)
 		{
-			TutorialManager.ShowIfUnknownAndMemorize("WindTurbineFunction");
+			TutorialManager.ShowIfUnknownAndMemorize(Tutorials.WindTurbineFunction);
 		}
 		else if (building is HouseBuilding)
 		{
-			TutorialManager.ShowIfUnknownAndMemorize("HouseFunction");
+			TutorialManager.ShowIfUnknownAndMemorize(Tutorials.HouseFunction);
 		}
 	}
 
@@ -60,7 +60,7 @@ public class TutorialEventHookup : MonoBehaviour
 		// Index 2 is the third sector, going by the tutorial name.
 		if (sector.Index == 2)
 		{
-			TutorialManager.ShowIfUnknownAndMemorize("ThirdSector");
+			TutorialManager.ShowIfUnknownAndMemorize(Tutorials.ThirdSector);
 		}
 	}
 
@@ -70,7 +70,7 @@ public class TutorialEventHookup : MonoBehaviour
 		// tile.
 		if ((bool)tile && TileSelectionManager.ActiveTileSelection != null && tile.hasTag(TileTag.METARESOURCE))
 		{
-			TutorialManager.ShowIfUnknownAndMemorize("MetaresourceTile");
+			TutorialManager.ShowIfUnknownAndMemorize(Tutorials.MetaresourceTile);
 		}
 	}
 
@@ -78,17 +78,17 @@ public class TutorialEventHookup : MonoBehaviour
 	{
 		if ((bool)tile && TileSelectionManager.ActiveTileSelection != null && (bool)tile.GetComponentInChildren<ExpeditionTarget>())
 		{
-			TutorialManager.ShowIfUnknownAndMemorize("ExpeditionTile");
+			TutorialManager.ShowIfUnknownAndMemorize(Tutorials.ExpeditionTile);
 		}
 	}
 
 	private static void showToggleBuildingActivityTutorial(AbstractBuilding building)
 	{
-		TutorialManager.ShowIfUnknownAndMemorize("ToggleBuildingActivity");
+		TutorialManager.ShowIfUnknownAndMemorize(Tutorials.ToggleBuildingActivity);
 	}
 
 	public static void showResourceDeficiencyTutorial()
 	{
-		TutorialManager.ShowIfUnknownAndMemorize("ResourceDeficiency");
+		TutorialManager.ShowIfUnknownAndMemorize(Tutorials.ResourceDeficiency);
 	}
 }
