@@ -79,7 +79,7 @@ public class NavigatorTab : Tab
     {
         // Unlock costs are shown only on difficulty 3 and above, matching the rule in
         // PlanetUIButton.OnClickButtonCallback.
-        if (Galaxy.ActiveGalaxy.Difficulty < Difficulty.HARD) return;
+        if ((int)Galaxy.ActiveGalaxy.Difficulty < 3) return;
         ResearchCostText.enabled = !planet.Unlocked;
         if (planet.Unlocked) return;
         // The 40 shown here must stay equal to the research cost deducted in PlanetUIButton.

@@ -1,4 +1,4 @@
-// Named by a `using` line in GlobalValues.2.cs.
+// Named by a `using` line in GlobalValues.cs.
 namespace Systems.general.upgrades
 {
 }
